@@ -1,0 +1,26 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.DynamoDB;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
+{
+    /// <summary>
+    /// Adds an item to a DynamoDB table; the description names only the table.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelDynamoDBCreateItem", TitleResource = "ActivityTitleDynamoDBCreateItem", CategoryResource = "DynamoDBCategoryItem", KeywordsResource = "KeywordDynamoDBCreateItem", HelpId = 100201)]
+    [Activity(Id = "create_item", BinderType = typeof(CreateItemBinder), BelongsTo = typeof(DynamoDBAction))]
+    public class CreateItemActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            CreateItemBinder profile = (CreateItemBinder)args.Binder;
+
+            args.Builder.AppendFormat(R.ActivitySDDynamoDBCreateItem, profile.Table);
+            // Session-based steps are described by session name, others by access key, never both.
+            if (profile.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, profile.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, profile.AccessKey);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.DynamoDB;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
+{
+    /// <summary>
+    /// Table-level step that removes a DynamoDB table; the table comes from Name, not Table.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelDynamoDBDeleteTable", TitleResource = "ActivityTitleDynamoDBDeleteTable", CategoryResource = "DynamoDBCategoryTable", KeywordsResource = "KeywordDynamoDBDeleteTable", HelpId = 100205)]
+    [Activity(Id = "delete_table", BinderType = typeof(DeleteTableBinder), BelongsTo = typeof(DynamoDBAction))]
+    public class DeleteTableActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            DeleteTableBinder profile = (DeleteTableBinder)args.Binder;
+
+            args.Builder.AppendFormat(R.ActivitySDDynamoDBDeleteTable, profile.Name);
+            // Session-based steps are described by session name, others by access key, never both.
+            if (profile.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, profile.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, profile.AccessKey);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using BelveNex.Plugins;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Registers the step that reserves a new elastic address; the resource names must exist in R,
+    /// and the id "allocate_address" keys saved steps to this type.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2AllocateAddress", TitleResource = "ActivityTitleEC2AllocateAddress", CategoryResource = "EC2CategoryAddress", KeywordsResource = "KeywordsEC2AllocateAddress", HelpId = 100301)]
+    [Activity(Id = "allocate_address", BinderType = typeof(AllocateAddressBinder), BelongsTo = typeof(EC2Action))]
+    public class AllocateAddressActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Builds the step's summary line: the action text first, then exactly one credential
+        /// clause.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            AllocateAddressBinder binder = (AllocateAddressBinder)args.Binder;
+            string resultVariable = binder.ResultVariable;
+
+            // The already formatted text is passed to AppendFormat as its format string, so braces
+            // in the variable name would be read as placeholders.
+            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AllocateAddress, resultVariable));
+
+            // Session mode names the shared session; every other mode names the access key
+            // instead.
+            if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
+            else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using BelveNex.Plugins;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Actions;
+using Amazon.Runtime;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Designer entry for creating a security group.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2CreateSecurityGroup",
+        TitleResource = "ActivityTitleEC2CreateSecurityGroup", CategoryResource = "EC2CategorySecurityGroup",
+        KeywordsResource = "KeywordsEC2CreateSecurityGroup", HelpId = 100307)]
+    [Activity(Id = "create_security_group", BinderType = typeof(CreateSecurityGroupBinder), BelongsTo = typeof(EC2Action))]
+    public class CreateSecurityGroupActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var Binder = (CreateSecurityGroupBinder)args.Binder;
+            string groupname = Binder.GroupName;
+            string groupdescription = Binder.GroupDescription;
+            // Name and description are both always shown, even when the description is empty.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CreateSecurityGroup, groupname));
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2GroupDescription, groupdescription));
+            // Session mode names the session; every other mode names the access key.
+            if (Binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+        }
+
+    }
+}

@@ -1,0 +1,37 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// This activity creates a session for the EC2 API 
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R),
+        LabelResource = LocalizableKeys.ActivityLabelEC2CreateSession,
+        TitleResource = LocalizableKeys.ActivityTitleEC2CreateSession,
+        CategoryResource = LocalizableKeys.EC2CategorySession,
+        KeywordsResource = LocalizableKeys.KeywordsEC2CreateSession,
+        CreatesSession = true,
+        HelpId = 100308
+    )]
+
+    [Activity(Id = "create_session",
+        BinderType = typeof(CreateSessionBinder),
+        BelongsTo = typeof(EC2Action))]
+    public class CreateSessionActivity : ActivityInfo
+    {
+        /// <summary>
+        /// The service title and the session name and access key fill the shared create-session
+        /// text, in that argument order.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            CreateSessionBinder binder = (CreateSessionBinder)args.Binder;
+
+            args.Builder.AppendFormat(R.ActivitySDCreateSession, R.ActionTitleEC2, binder.SessionName, binder.AccessKey);
+
+        }
+
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using BelveNex.Plugins;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Actions;
+using Amazon.Runtime;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Designer entry for taking a snapshot of a volume.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2CreateSnapshot",
+        TitleResource = "ActivityTitleEC2CreateSnapshot", CategoryResource = "EC2CategorySnapShot",
+        KeywordsResource = "KeywordsEC2CreateSnapshot", HelpId = 100309)]
+    [Activity(Id = "create_snapshot", BinderType = typeof(CreateSnapShotBinder), BelongsTo = typeof(EC2Action))]
+    public class CreateSnapshotActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var Binder = (CreateSnapShotBinder)args.Binder;
+            string volume = Binder.VolumeID;
+            // The source volume always leads; description and dataset follow only when set.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CreateSnapshot, volume));
+            if (!String.IsNullOrEmpty(Binder.Description)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SnapShotDescription, Binder.Description));
+            // The dataset wording is shared with the instance steps; only the resource key is
+            // reused.
+            if (!String.IsNullOrEmpty(Binder.Dataset)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, Binder.Dataset));
+            // Credential text always closes the description.
+            if (Binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+        }
+
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using BelveNex.Plugins;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Actions;
+using Amazon.Runtime;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Designer entry for creating a volume; the Id and HelpId must stay stable for saved steps and
+    /// help lookup.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2CreateVolume",
+        TitleResource = "ActivityTitleEC2CreateVolume", CategoryResource = "EC2CategoryVolume",
+        KeywordsResource = "KeywordsEC2CreateVolume", HelpId = 100310)]
+    [Activity(Id = "create_volume", BinderType = typeof(CreateVolumeBinder), BelongsTo = typeof(EC2Action))]
+    public class CreateVolumeActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var binder = (CreateVolumeBinder)args.Binder;
+            string size = binder.VolumeSize;
+            // The size always leads the description; every other part below is optional.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CreateVolume, size));
+            // Zone, snapshot and dataset are each appended only when non-empty, so unset fields
+            // leave no empty labels in the text.
+            if (!String.IsNullOrEmpty(binder.AvailabilityZone)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2AvailabilityZone, binder.AvailabilityZone));
+            if (!String.IsNullOrEmpty(binder.SnapShotID)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SanpShotID, binder.SnapShotID));
+            if (!String.IsNullOrEmpty(binder.Dataset)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+            // The credential text always comes last, after all the optional parts.
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+    }
+}

@@ -1,0 +1,32 @@
+using BelveNex.Plugins;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Actions;
+using Amazon.Runtime;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Designer entry for deleting a key pair by name.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2DeleteKeyPair",
+        TitleResource = "ActivityTitleEC2DeleteKeyPair", CategoryResource = "EC2CategoryKeyPair",
+        KeywordsResource = "KeywordsEC2DeleteKeyPair", HelpId = 100311)]
+    [Activity(Id = "delete_keypair", BinderType = typeof(DeleteKeyPairBinder), BelongsTo = typeof(EC2Action))]
+    public class DeleteKeyPairActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var binder = (DeleteKeyPairBinder)args.Binder;
+            string keyname = binder.KeypairName;
+            // The key name is shown as given; there are no optional parts.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2DeleteKeyPair, keyname));
+            // Session mode names the session; every other mode names the access key.
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+    }
+}

@@ -1,0 +1,32 @@
+using BelveNex.Plugins;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Actions;
+using Amazon.Runtime;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Designer entry for deleting a security group by name.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2DeleteSecurityGroup",
+        TitleResource = "ActivityTitleEC2DeleteSecurityGroup", CategoryResource = "EC2CategorySecurityGroup",
+        KeywordsResource = "KeywordsEC2DeleteSecurityGroup", HelpId = 100312)]
+    [Activity(Id = "delete_security_group", BinderType = typeof(DeleteSecurityGroupBinder), BelongsTo = typeof(EC2Action))]
+    public class DeleteSecurityGroupActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var binder = (DeleteSecurityGroupBinder)args.Binder;
+            string groupname = binder.GroupName;
+            // Only the group name is shown; there are no optional parts.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2DeleteSecurityGroup, groupname));
+            // The credential text follows the group name.
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+    }
+}

@@ -1,0 +1,32 @@
+using BelveNex.Plugins;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Registers the step that unbinds an elastic address; the binder's type name keeps its own
+    /// spelling.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2DisassociateAddress", TitleResource = "ActivityTitleEC2DisassociateAddress", CategoryResource = "EC2CategoryAddress", KeywordsResource = "KeywordsEC2DisassociateAddress", HelpId = 100316)]
+    [Activity(Id = "disassociate_address", BinderType = typeof(DiassociateAddressBinder), BelongsTo = typeof(EC2Action))]
+    public class DisassociateAddressActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Summary names the public IP being unbound, then one credential clause.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            DiassociateAddressBinder binder = (DiassociateAddressBinder)args.Binder;
+            string publicIP = binder.PublicIP;
+
+            // Only the IP is shown; the instance is not part of this summary.
+            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DisassociateAddress, publicIP));
+
+            // Session mode names the session; otherwise the access key is shown.
+            if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
+            else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

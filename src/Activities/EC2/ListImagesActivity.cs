@@ -1,0 +1,62 @@
+using System;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// This activity create a list of the available images on Amazon EC2 instance
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R),
+        LabelResource = LocalizableKeys.ActivityLabelEC2ListImages,
+        TitleResource = LocalizableKeys.ActivityTitleEC2ListImages,
+        CategoryResource = LocalizableKeys.EC2CategoryInstance,
+        KeywordsResource = LocalizableKeys.KeywordsEC2ListImages,
+        HelpId = 100320
+    )]
+    [Activity(Id = "list_images",
+       BinderType = typeof(ListImagesBinder),
+       BelongsTo = typeof(EC2Action))]
+    public class ListImagesActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Builds the step text for listing images, with each filter mentioned only when set.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+
+            ListImagesBinder binder = (ListImagesBinder)args.Binder;
+
+            string dataset = binder.Dataset;
+
+            // The dataset goes into the opening clause even if empty.
+            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ListImages, dataset));
+
+            // The image ID, executable-by and owner filters are independent; any mix of them may
+            // be shown.
+            if (!String.IsNullOrEmpty(binder.ImageID))
+            {
+                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ImageID, binder.ImageID));
+            }
+
+            if (!String.IsNullOrEmpty(binder.ExecutableBy))
+            {
+                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ImageCanBeExecutedBy, binder.ExecutableBy));
+            }
+
+            if (!String.IsNullOrEmpty(binder.Owner))
+            {
+                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ImageOwner, binder.Owner));
+            }
+
+            // Session mode names the session; other modes name the access key.
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using BelveNex.Plugins;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Actions;
+using Amazon.Runtime;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Designer entry for listing key pairs; it has no filters, only a target dataset.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2ListKeyPairs",
+        TitleResource = "ActivityTitleEC2ListKeyPairs", CategoryResource = "EC2CategoryKeyPair",
+        KeywordsResource = "KeywordsEC2ListKeyPairs", HelpId = 100321)]
+    [Activity(Id = "list_keypairs", BinderType = typeof(ListKeyPairsBinder), BelongsTo = typeof(EC2Action))]
+    public class ListKeyPairsActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var Binder = (ListKeyPairsBinder)args.Binder;
+            string dataset = Binder.Dataset;
+            // The dataset is shown even when empty.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ListKeyPairs, dataset));
+            // The credential text follows the dataset.
+            if(Binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+        }
+
+    }
+}

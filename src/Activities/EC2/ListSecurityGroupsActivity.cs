@@ -1,0 +1,39 @@
+using System;
+using BelveNex.Plugins;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Actions;
+using Amazon.Runtime;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// Designer entry for listing security groups.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2ListSecurityGroups", 
+        TitleResource = "ActivityTitleEC2ListSecurityGroups", CategoryResource = "EC2CategorySecurityGroup",
+        KeywordsResource = "KeywordsEC2ListSecurityGroups", HelpId = 100323)]
+    [Activity(Id = "list_security_groups", BinderType = typeof(ListSecurityGroupsBinder), BelongsTo = typeof(EC2Action))]
+    public class ListSecurityGroupsActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var Binder = (ListSecurityGroupsBinder)args.Binder;
+            string dataset = Binder.Dataset;
+            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ListSecurityGroups, dataset));
+
+            // The group name filter is optional; without it the text reads as listing all groups.
+            if (!String.IsNullOrEmpty(Binder.GroupName))
+            {
+                // The wording reuses the RDS security group resource string.
+                args.Builder.AppendFormat(string.Format(R.ActivitySDRDSSecurityGroup, Binder.GroupName));
+            }
+            // The credential text always comes last.
+            if (Binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+        }
+
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// This activity reboots an instance on Amazon EC2 service
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R),
+        LabelResource = LocalizableKeys.ActivityLabelEC2RebootInstance,
+        TitleResource = LocalizableKeys.ActivityTitleEC2RebootInstance,
+        CategoryResource = LocalizableKeys.EC2CategoryInstance,
+        KeywordsResource = LocalizableKeys.KeywordsEC2RebootInstance,
+        HelpId = 100326)]
+    [Activity(Id = "reboot_instance",
+        BinderType = typeof(RebootInstanceBinder),
+        BelongsTo = typeof(EC2Action))]
+    public class RebootInstanceActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Builds the reboot-instance step text; only the instance ID and connection are reported,
+        /// with no dataset.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+  
+            RebootInstanceBinder binder = (RebootInstanceBinder)args.Binder;
+
+            string instanceId = binder.InstanceID;
+ 
+            // A brace in the instance ID would disturb the second formatting pass done by
+            // AppendFormat.
+            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2RebootInstance, instanceId));
+
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

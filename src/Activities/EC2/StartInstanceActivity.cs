@@ -1,0 +1,50 @@
+using System;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// This activity starts an instance on Amazon EC2 service
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R),
+        LabelResource = LocalizableKeys.ActivityLabelEC2StartInstance,
+        TitleResource = LocalizableKeys.ActivityTitleEC2StartInstance,
+        CategoryResource = LocalizableKeys.EC2CategoryInstance,
+        KeywordsResource = LocalizableKeys.KeywordsEC2StartInstance,
+        HelpId = 100329)]
+    [Activity(Id = "start_instance",
+        BinderType = typeof(StartInstanceBinder),
+        BelongsTo = typeof(EC2Action))]
+    public class StartInstanceActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Builds the start-instance step text from the instance ID, an optional dataset and the
+        /// connection.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+
+            StartInstanceBinder binder = (StartInstanceBinder)args.Binder;
+
+            string instanceId = binder.InstanceID;
+  
+            // The ID is formatted in before AppendFormat parses the result, so a brace in the ID
+            // would break it.
+            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StartInstance, instanceId));
+
+            // The dataset clause is omitted when no dataset name is set.
+            if (!String.IsNullOrEmpty(binder.Dataset))
+            {
+                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+            }
+
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

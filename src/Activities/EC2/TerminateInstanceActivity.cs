@@ -1,0 +1,51 @@
+using System;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.EC2
+{
+    /// <summary>
+    /// This activity terminates an instance on Amazon EC2 service
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R),
+        LabelResource = LocalizableKeys.ActivityLabelEC2TerminateInstance,
+        TitleResource = LocalizableKeys.ActivityTitleEC2TerminateInstance,
+        CategoryResource = LocalizableKeys.EC2CategoryInstance,
+        KeywordsResource = LocalizableKeys.KeywordsEC2TerminateInstance,
+        HelpId = 100331
+    )]
+    [Activity(Id = "terminate_instance",
+        BinderType = typeof(TerminateInstanceBinder),
+        BelongsTo = typeof(EC2Action))]
+    public class TerminateInstanceActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Builds the terminate-instance step text from the instance ID, an optional dataset and
+        /// the connection.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+  
+            TerminateInstanceBinder binder = (TerminateInstanceBinder)args.Binder;
+
+            string instanceId = binder.InstanceID;
+
+            // The ID is formatted into the text first, which is then used again as a format
+            // string.
+            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2TerminateInstance, instanceId));
+
+            if (!String.IsNullOrEmpty(binder.Dataset))
+            {
+                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+            }
+
+            // Any mode but Session_Based is described by access key.
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.RDS;
+
+namespace BelveNex.Plugins.Amazon.Activities.RDS
+{
+    /// <summary>
+    /// The activity that reboots an instance.
+    /// </summary>
+    [Activity(Id = "reboot_instance", BinderType = typeof(RebootInstanceBinder), BelongsTo = typeof(RDSAction))]
+    [ActivityMetadata(ResourceClass = typeof(Resources.Plugins.Amazon.R), LabelResource = "ActivityLabelRDSRebootInstance",
+                      TitleResource = "ActivityTitleRDSRebootInstance", CategoryResource = "RDSCategoryInstance", KeywordsResource = "KeywordsRDSRebootInstance",
+                      HelpId = 100414)]
+    public class RebootInstanceActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            var binder = (RebootInstanceBinder)args.Binder;
+            // This uses the EC2 reboot string, not an RDS-specific one.
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDEC2RebootInstance,binder.InstanceIdentifier);
+            if (!string.IsNullOrEmpty(binder.Dataset))
+            {
+                // Here the format and its arguments go to AppendFormat directly, unlike the double
+                // formatting used in the create and modify activities.
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
+            }
+
+            if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
+            else args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+    }
+}

@@ -1,0 +1,67 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.S3;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.S3
+{
+    /// <summary>
+    /// Registers the copy-object step; source key, source bucket and destination bucket always open
+    /// the summary.
+    /// </summary>
+    [ActivityMetadata(
+		ResourceClass = typeof( R ),
+		LabelResource = "ActivityLabelS3CopyObject",
+		TitleResource = "ActivityTitleS3CopyObject",
+		CategoryResource = "S3CategoryObject",
+		KeywordsResource = "KeywordsS3CopyObject",
+		HelpId = 100501 )]
+    [Activity(
+		Id = "copy_object",
+		BinderType = typeof( CopyObjectBinder ),
+		BelongsTo = typeof( S3Action ) )]
+    public class CopyObjectActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            CopyObjectBinder binder = (CopyObjectBinder)args.Binder;
+
+            args.Builder.AppendFormat(R.ActivitySDS3CopyObject, binder.KeyName, binder.BucketName, binder.DestinationBucket);
+
+            // Without a destination key only the buckets are described.
+            if (!string.IsNullOrEmpty(binder.DestinationKey))
+            {
+                args.Builder.AppendFormat(R.ActivitySDS3DestinationKey, binder.DestinationKey);
+            }
+
+            if (!string.IsNullOrEmpty(binder.SourceVersionID))
+            {
+                args.Builder.AppendFormat(R.ActivitySDS3SourceVersionID, binder.SourceVersionID);
+            }
+
+            // Any nonzero metadata option is reported as overwriting the existing object; the
+            // value itself is not shown.
+            if (binder.MetaDataOptions != 0)
+            {
+                args.Builder.AppendFormat(R.ActivitySDS3OverwriteExistingObject);
+            }
+
+            // The canned ACL appears only when it differs from Private.
+            if (!(binder.ACLOptions == CannedACL.Private))
+            {
+                args.Builder.AppendFormat(R.ActivitySDS3SetObjectAccessControlList, binder.ACLOptions.ToString());
+            }
+
+            args.Builder.AppendFormat(R.ActivitySDS3Timeout, binder.Timeout.ToString());
+
+            // Exactly one credential line is written, chosen by the connection mode.
+            if (binder.Mode == Provider.Session_Based)
+            {
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            }
+            else
+            {
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.S3;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.S3
+{
+    /// <summary>
+    /// Describes creating a bucket in the chosen region.
+    /// </summary>
+    [Activity(Id = "create_bucket", BinderType = typeof(CreateBucketBinder), BelongsTo = typeof(S3Action))]
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelS3CreateBucket", TitleResource = "ActivityTitleS3CreateBucket", CategoryResource = "S3CategoryBucket", KeywordsResource = "KeywordsS3CreateBucket", HelpId = 100502)]
+    public class CreateBucketActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            CreateBucketBinder binder = (CreateBucketBinder)args.Binder;
+            // The region is converted with ToString, so it must not be null.
+            args.Builder.AppendFormat(R.ActivitySDS3CreateBucket, binder.BucketName, binder.Regions.ToString());
+
+            //Add In Session details
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+
+        } // end method DescribeStep
+    } // end class CreateBucketActivity
+} // end namespace BelveNex.Plugins.Amazon.Activities.S3

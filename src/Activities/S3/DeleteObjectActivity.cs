@@ -1,0 +1,42 @@
+using BelveNex.Plugins;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.S3;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.S3
+{
+	/// <summary>
+	/// Registers the delete-object step; the summary is only the key, the bucket and the credential
+	/// source.
+	/// </summary>
+	[ActivityMetadata(
+		ResourceClass = typeof( R ),
+		LabelResource = "ActivityLabelS3DeleteObject",
+		TitleResource = "ActivityTitleS3DeleteObject",
+		CategoryResource = "S3CategoryObject",
+		KeywordsResource = "KeywordsS3DeleteObject",
+		HelpId = 100505 )]
+	[Activity(
+		Id = "delete_object",
+		BinderType = typeof( DeleteObjectBinder ),
+		BelongsTo = typeof( S3Action ) )]
+	public class DeleteObjectActivity : ActivityInfo
+	{
+		public override void DescribeStep( DescribeStepArgs args )
+		{
+			DeleteObjectBinder binder = ( DeleteObjectBinder ) args.Binder;
+
+			args.Builder.AppendFormat( R.ActivitySDS3DeleteObject, binder.KeyName, binder.BucketName );
+
+			// Any mode other than session-based is described by its access key.
+			if( binder.Mode == Provider.Session_Based )
+			{
+				args.Builder.AppendFormat( R.ActivitySDSession, binder.SessionName );
+			}
+			else
+			{
+				args.Builder.AppendFormat( R.ActivitySDAccessKey, binder.AccessKey );
+			}
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.S3
+{
+    /// <summary>
+    /// Describes listing every bucket the credentials can see into a dataset.
+    /// </summary>
+    [Activity(Id = "list_buckets", BinderType = typeof(Binders.S3.ListBucketsBinder), BelongsTo = typeof(S3Action))]
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelS3ListBuckets", TitleResource = "ActivityTitleS3ListBuckets", CategoryResource = "S3CategoryBucket", KeywordsResource = "KeywordsS3ListBuckets", HelpId = 100512)]
+    public class ListBucketsActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            Binders.S3.ListBucketsBinder binder = (Binders.S3.ListBucketsBinder)args.Binder;
+            // The dataset name is always shown, even when empty.
+            args.Builder.AppendFormat(R.ActivitySDS3ListBuckets, binder.Dataset);
+
+            //Add In Session details
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+
+        } // end method DescribeStep
+    } // end class ListBucketsActivity
+} // end namespace BelveNex.Plugins.Amazon.Activities.S3

@@ -1,0 +1,22 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.SES
+{
+    /// <summary>
+    /// Closes a named SES session; its id "end_session" is only unique within the SES action.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSESEndSession", TitleResource = "ActivityTitleSESEndSession", CategoryResource = "SESCategorySession", KeywordsResource = "KeywordSESEndSession", HelpId = 100603)]
+    [Activity(Id = "end_session", BinderType = typeof(EndSessionBinder), BelongsTo = typeof(SESAction))]
+    public class EndSessionActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            EndSessionBinder binder = (EndSessionBinder)args.Binder;
+            // Uses the shared end-session text with the SES title filled in, so it matches the
+            // DynamoDB counterpart.
+            args.Builder.AppendFormat(R.ActivitySDEndSession, R.ActionTitleSES, binder.SessionName);
+        }
+    }
+}

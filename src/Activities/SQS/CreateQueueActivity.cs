@@ -1,0 +1,33 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.SQS;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.SQS
+{
+    /// <summary>
+    /// Describes creating an SQS queue and where its result is stored.
+    /// </summary>
+    [Activity(Id = "create_queue", BinderType = typeof(CreateQueueBinder), BelongsTo = typeof(SQSAction))]
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSQSCreateQueue", TitleResource = "ActivityTitleSQSCreateQueue", CategoryResource = "SQSCategoryQueue", KeywordsResource = "KeywordSQSCreateQueue", HelpId = 100803)]
+    public class CreateQueueActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            CreateQueueBinder binder = (CreateQueueBinder)args.Binder;
+
+            // The resource text is formatted first, then passed to AppendFormat as the format
+            // itself, so any brace left in the queue name is read as a placeholder.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSCreateQueue, binder.QueueName));
+
+            // The result variable is always shown, even when empty.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSStoreQueueBelvenexVariable, binder.ResultVariable));
+
+            //Add In Session details
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+
+        } // end method DescribeStep
+    } // end class CreateQueueActivity
+} // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,0 +1,29 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.SQS;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.SQS
+{
+    /// <summary>
+    /// Describes reading queue attributes into a result variable.
+    /// </summary>
+    [Activity(Id = "get_queue_attributes", BinderType = typeof(GetQueueAttributeBinder), BelongsTo = typeof(SQSAction))]
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSQSGetQueueAttributes", TitleResource = "ActivityTitleSQSGetQueueAttributes", CategoryResource = "SQSCategoryQueue", KeywordsResource = "KeywordSQSGetQueueAttributes", HelpId = 100808)]
+    public class GetQueueAttributesActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            GetQueueAttributeBinder binder = (GetQueueAttributeBinder)args.Binder;
+
+            // The attributes option is converted with ToString, so it must not be null.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSGetQueueAttributes, binder.QueueURL, 
+                binder.SQSAttributesOptions.ToString(), binder.ResultVariable));
+
+            //Add In Session details
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        } // end method DescribeStep
+    } // end class GetQueueAttributesActivity
+} // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,0 +1,35 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.SQS;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.SQS
+{
+    /// <summary>
+    /// Describes listing SQS queues into a dataset, optionally filtered by prefix.
+    /// </summary>
+    [Activity(Id = "list_queues", BinderType = typeof(ListQueueBinder), BelongsTo = typeof(SQSAction))]
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSQSListQueues", TitleResource = "ActivityTitleSQSListQueues", CategoryResource = "SQSCategoryQueue", KeywordsResource = "KeywordSQSListQueues", HelpId = 100809)]
+    public class ListQueuesActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            ListQueueBinder binder = (ListQueueBinder)args.Binder;
+
+            // The dataset name goes through string.Format and then AppendFormat, so braces in it
+            // are parsed twice.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSListQueues, binder.Dataset));
+
+            // The prefix clause is left out when the prefix is null or empty.
+            if (!string.IsNullOrEmpty(binder.Prefix))
+            {
+                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSPrefix, binder.Prefix));
+            }
+
+            //Add In Session details
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        } // end method DescribeStep
+    } // end class ListQueuesActivity
+} // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,0 +1,52 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.SQS;
+using BelveNex.Resources.Plugins.Amazon;
+using System;
+
+namespace BelveNex.Plugins.Amazon.Activities.SQS
+{
+    /// <summary>
+    /// Describes receiving messages, listing only the options the user filled in.
+    /// </summary>
+    [Activity(Id = "receive_message", BinderType = typeof(ReceiveMessageBinder), BelongsTo = typeof(SQSAction))]
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSQSReceiveMessage", TitleResource = "ActivityTitleSQSReceiveMessage", CategoryResource = "SQSCategoryMessage", KeywordsResource = "KeywordSQSReceiveMessage", HelpId = 100810)]
+    public class ReceiveMessageActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            ReceiveMessageBinder binder = (ReceiveMessageBinder)args.Binder;
+
+            // Each clause is appended in order: queue, dataset, count, timeout, attributes, then
+            // session or key.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSReceiveMessage, binder.QueueURL));
+
+            if(!string.IsNullOrEmpty(binder.Dataset))
+            {
+                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSStoreMessageIntoDataSet, binder.Dataset));
+            }
+            
+            // MaxNumber is a string, so an empty value means no count is shown rather than zero.
+            if(!String.IsNullOrEmpty(binder.MaxNumber))
+            {
+                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSReturnMessages, binder.MaxNumber));
+            }
+            
+            // An empty timeout leaves the visibility clause out entirely.
+            if(!String.IsNullOrEmpty(binder.Timeout))
+            {
+                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSSetVisibilityTimeout, binder.Timeout));
+            }
+
+            // The attributes setting is always shown; ToString is called on it, so it must not be
+            // null.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSReturnMessageAttributes, binder.MessageAttributes.ToString()));
+
+            //Add In Session details
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+
+        } // end method DescribeStep
+    } // end class ReceiveMessageActivity
+} // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,0 +1,28 @@
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.SQS;
+using BelveNex.Resources.Plugins.Amazon;
+
+namespace BelveNex.Plugins.Amazon.Activities.SQS
+{
+    /// <summary>
+    /// Describes setting queue attributes; only the queue URL appears in the summary.
+    /// </summary>
+    [Activity(Id = "set_queue_attributes", BinderType = typeof(SetQueueAttributeBinder), BelongsTo = typeof(SQSAction))]
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSQSSetQueueAttributes", TitleResource = "ActivityTitleSQSSetQueueAttributes", CategoryResource = "SQSCategoryQueue", KeywordsResource = "KeywordSQSSetQueueAttributes", HelpId = 100813)]
+    public class SetQueueAttributesActivity : ActivityInfo
+    {
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            SetQueueAttributeBinder binder = (SetQueueAttributeBinder)args.Binder;
+
+            // The attribute values are not listed, so the summary stays short whatever is set.
+            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSSetQueueAttributes, binder.QueueURL));
+
+            //Add In Session details
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
+            else
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        } // end method DescribeStep
+    } // end class SetQueueAttributesActivity
+} // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,0 +1,32 @@
+using BelveNex.Plugins;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+using GetDomainMetadataBinder = BelveNex.Plugins.Amazon.Binders.SimpleDB.GetDomainMetadataBinder;
+
+namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
+{
+    /// <summary>
+    /// Registers the step that reads a domain's metadata into a dataset.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSimpleDBGetDomainMetaData", TitleResource = "ActivityTitleSimpleDBGetDomainMetaData", CategoryResource = "SimpleDBCategoryDomain", KeywordsResource = "KeywordsSimpleDBGetDomainMetaData", HelpId = 100707)]
+    [Activity(Id = "get_domain_metadata", BinderType = typeof(GetDomainMetadataBinder), BelongsTo = typeof(SimpleDBAction))]
+    public class GetDomainMetaDataActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Summary fills domain {0} and dataset {1}, then one credential clause.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            GetDomainMetadataBinder binder = (GetDomainMetadataBinder)args.Binder;
+            string domain = binder.DomainName;
+            string dataset = binder.Dataset;
+
+            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetDomainMetaData, domain, dataset));
+
+            // Session mode names the session; otherwise the access key is shown.
+            if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
+            else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using BelveNex.Plugins;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+
+namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
+{
+    /// <summary>
+    /// Registers the step that lists domains into a dataset, with paging through a next token.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSimpleDBListDomains", TitleResource = "ActivityTitleSimpleDBListDomains", CategoryResource = "SimpleDBCategoryDomain", KeywordsResource = "KeywordsSimpleDBListDomains", HelpId = 100708)]
+    [Activity(Id = "list_domains", BinderType = typeof(ListDomainsBinder), BelongsTo = typeof(SimpleDBAction))]
+    public class ListDomainsActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Summary: dataset, then the incoming token if set, then the variable that gets the next
+        /// token, then credentials.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            ListDomainsBinder binder = (ListDomainsBinder)args.Binder;
+            string dataset = binder.Dataset;
+            string nextToken = binder.NextToken;
+            // ResultVariable names the variable that receives the next page token, not the result
+            // list.
+            string nextTokenVar = binder.ResultVariable;
+
+            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBListDomains, dataset));
+
+            // Empty token means start from the first page, so no token clause is shown.
+            if (!string.IsNullOrEmpty(nextToken))
+            {
+                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBNextToken, nextToken));
+            }
+            // The token variable clause appears only when one is named.
+            if (!string.IsNullOrEmpty(nextTokenVar))
+            {
+                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateVariableWithNextToken, nextTokenVar));
+            }
+
+            // Session mode names the session; otherwise the access key is shown.
+            if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
+            else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using BelveNex.Plugins;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+
+namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
+{
+    /// <summary>
+    /// Registers the query step; unlike its siblings it sets no category resource.
+    /// </summary>
+    [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelSimpleDBQuery", TitleResource = "ActivityTitleSimpleDBQuery", KeywordsResource = "KeywordsSimpleDBQuery", HelpId = 100710)]
+    [Activity(Id = "query", BinderType = typeof(QueryBinder), BelongsTo = typeof(SimpleDBAction))]
+    public class QueryActivity : ActivityInfo
+    {
+        /// <summary>
+        /// Summary: query text, target dataset, optional paging token and token variable, then
+        /// credentials.
+        /// </summary>
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            QueryBinder binder = (QueryBinder)args.Binder;
+            string query = binder.Query;
+            string dataset = binder.Dataset;
+            string nextToken = binder.NextToken;
+            // ResultVariable holds the name of the variable that receives the next page token.
+            string nextTokenVar = binder.ResultVariable;
+
+            // The query text is formatted in and then reparsed by AppendFormat, so braces in a
+            // query can break the summary.
+            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBQuery, query));
+            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateDatasetWithQueryResult, dataset));
+
+            // No token means the query starts from the first page.
+            if (!string.IsNullOrEmpty(nextToken))
+            {
+                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBNextToken, nextToken));
+            }
+            // The token variable clause appears only when one is named.
+            if (!string.IsNullOrEmpty(nextTokenVar))
+            {
+                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateVariableWithNextToken, nextTokenVar));
+            }
+
+            // Session mode names the session; otherwise the access key is shown.
+            if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
+            else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+    }
+}

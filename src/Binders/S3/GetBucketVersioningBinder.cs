@@ -1,0 +1,108 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using BelveNex.Plugins.Amazon.Constructs;
+
+namespace BelveNex.Plugins.Amazon.Binders.S3
+{
+    /// <summary>
+    /// Settings for reading a bucket's versioning state into a named variable, plus custom headers.
+    /// </summary>
+    public class GetBucketVersioningBinder : SessionBinder
+    {
+        /// <summary>
+        /// The header list is created here so Load can always clear it and the UI can bind to it
+        /// before any load.
+        /// </summary>
+        public GetBucketVersioningBinder()
+        {
+            ItemAttribute = new ObservableCollection<Header>();
+        }
+
+        #region Bucket Name
+
+        private string _BucketName;
+        public string BucketName
+        {
+            get => _BucketName;
+            set
+            {
+                _BucketName = value;
+                RaisePropertyChanged("BucketName");
+            }
+        }
+
+        #endregion
+
+        #region Result Variable
+
+        private string _ResulatVariable;
+        public string ResulatVariable
+        {
+            get => _ResulatVariable;
+            set
+            {
+                _ResulatVariable = value;
+                RaisePropertyChanged("ResulatVariable");
+            }
+        }
+
+        #endregion
+
+        #region Headers
+
+        public ObservableCollection<Header> ItemAttribute { get; set; }
+
+        #endregion
+
+        public string RBucketName
+        {
+            get
+            {
+                if (string.IsNullOrWhiteSpace(BucketName))
+                    throw new MissingRequiredParameterException(nameof(BucketName).ToUpper());
+                return BucketName;
+            }
+        }
+
+        /// <summary>
+        /// The property name is spelled ResulatVariable, but the stored key and the error both use
+        /// RESULTVARIABLE. Keep the key unchanged or saved steps will no longer load.
+        /// </summary>
+        public string RResulatVariable
+        {
+            get
+            {
+                if (string.IsNullOrWhiteSpace(ResulatVariable))
+                    throw new MissingRequiredParameterException("RESULTVARIABLE");
+                return ResulatVariable;
+            }
+        }
+
+        public override void Load(AmlParam p, IContext context)
+        {
+            base.Load(p, context);
+
+            BucketName = p.GetString("BUCKETNAME");
+            ResulatVariable = p.GetString("RESULTVARIABLE");
+
+            // The collection is refilled in place so existing bindings stay attached.
+            ItemAttribute.Clear();
+            foreach (var h in p.GetObjects<Header>())
+                ItemAttribute.Add(h);
+        }
+
+        public override void Save(AmlParam p, IContext context)
+        {
+            base.Save(p, context);
+            p.Set("BUCKETNAME", BucketName);
+            p.Set("RESULTVARIABLE", ResulatVariable);
+
+            // With no headers, objects already on p are kept as they are.
+            if (ItemAttribute.Count > 0)
+            {
+                p.RemoveObjects();
+                p.AddObjects(ItemAttribute.ToList());
+            }
+        }
+    }
+}
