@@ -1,5 +1,4 @@
 using BelveNex.Utilities.UI.Attributes;
-using BelveNex.Utilities.UI.ComponentModel;
 using R = BelveNex.Resources.Plugins.Amazon.R;
 
 namespace BelveNex.Plugins.Amazon.Actions

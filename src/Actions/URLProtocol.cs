@@ -1,5 +1,4 @@
 using BelveNex.Utilities.UI.Attributes;
-using BelveNex.Utilities.UI.ComponentModel;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Actions

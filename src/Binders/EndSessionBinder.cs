@@ -1,5 +1,4 @@
 using BelveNex.Plugins.Amazon.Actions;
-using Yunit.Data;
 
 namespace BelveNex.Plugins.Amazon.Binders
 {

@@ -1,6 +1,5 @@
 using System;
 using BelveNex.Plugins.Amazon.Actions;
-using Yunit.Data;
 
 namespace BelveNex.Plugins.Amazon.Binders
 {

@@ -1,5 +1,4 @@
 using System;
-using Rebex.Mail;
 using BelveNex.Plugins.Amazon.Data;
 using BelveNex.Plugins.Amazon.Actions;
 

@@ -17,7 +17,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             args.Builder.AppendFormat(R.ActivitySDCreateSession, (R.ActionTitleS3), binder.SessionName, binder.AccessKey);
 
             // Any protocol other than HTTP is reported as using HTTPS.
-            if(binder.URLProtocol != UrlSchemeProtocol.HTTP)
+            if(binder.URLProtocol != URLProtocol.HTTP)
             {
                 args.Builder.AppendFormat(R.ActivitySDS3UseHttps);
             }

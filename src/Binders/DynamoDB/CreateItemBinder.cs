@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using BelveNex.Plugins.Amazon.Data;
+using Attribute = BelveNex.Plugins.Amazon.Data.Attribute;
 
 namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
 {

@@ -3,9 +3,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
     #region using statements
 
     using BelveNex.Plugins.Amazon.Binders;
-    using BelveNex.Plugins.Amazon.Plugins.Amazon;
     using BelveNex.Plugins.Amazon.Actions;
-    using BelveNex.Plugins.Amazon.Crypto;
 
     #endregion
 

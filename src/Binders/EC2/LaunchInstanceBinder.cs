@@ -2,8 +2,6 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
 {
     using BelveNex.Plugins.Amazon.Actions;
     using BelveNex.Plugins.Amazon.Binders;
-    using BelveNex.Plugins.Amazon.Crypto;
-    using BelveNex.Plugins.Amazon.Plugins.Amazon;
     using BelveNex.Resources.Plugins.Amazon;
 
     /// <summary>

@@ -1,9 +1,7 @@
 namespace BelveNex.Plugins.Amazon.Binders.EC2
 {
     using BelveNex.Plugins.Amazon.Binders;
-    using BelveNex.Plugins.Amazon.Plugins.Amazon;
     using BelveNex.Plugins.Amazon.Actions;
-    using BelveNex.Plugins.Amazon.Crypto;
 
     /// <summary>
     /// Holds the public address to give up.

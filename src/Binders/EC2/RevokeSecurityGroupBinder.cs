@@ -4,8 +4,6 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
 
     using BelveNex.Plugins.Amazon.Actions;
     using BelveNex.Plugins.Amazon.Binders.EC2;
-    using BelveNex.Plugins.Amazon.Crypto;
-    using BelveNex.Plugins.Amazon.Plugins.Amazon;
 
     #endregion
 

@@ -2,8 +2,6 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
 {
     using BelveNex.Plugins.Amazon.Actions;
     using BelveNex.Plugins.Amazon.Binders;
-    using BelveNex.Plugins.Amazon.Crypto;
-    using BelveNex.Plugins.Amazon.Plugins.Amazon;
 
     /// <summary>
     /// Holds the server to start and an optional dataset name for the result.

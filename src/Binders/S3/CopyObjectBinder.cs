@@ -1,8 +1,6 @@
 using System.Collections.ObjectModel;
-using BelveNex.Plugins.Actions.Files;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Constructs;
-using BelveNex.Plugins.Utilities;
 
 namespace BelveNex.Plugins.Amazon.Binders.S3
 {

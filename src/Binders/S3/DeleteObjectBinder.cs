@@ -1,5 +1,4 @@
 using BelveNex.Plugins.Amazon.Constructs;
-using BelveNex.Plugins.Utilities;
 using System.Collections.ObjectModel;
 
 namespace BelveNex.Plugins.Amazon.Binders.S3

@@ -1,4 +1,3 @@
-using BelveNex.Plugins.Utilities;
 
 namespace BelveNex.Plugins.Amazon.Binders.S3
 {

@@ -1,5 +1,4 @@
 using BelveNex.Plugins.Amazon.Actions;
-using BelveNex.Plugins.Utilities;
 
 namespace BelveNex.Plugins.Amazon.Binders.S3
 {
