@@ -137,7 +137,7 @@ namespace BelveNex.Plugins.Amazon.Client
 
             }
 
-            message.Priority = binder.Importance;
+            message.Priority = (MailPriority)binder.Importance;
 
             // Confidential is written as the header value "Company-Confidential". Every other
             // level is written as its enum name.

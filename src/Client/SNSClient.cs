@@ -67,7 +67,7 @@ namespace BelveNex.Plugins.Amazon.Client
                 {
                     foreach (global::Amazon.SimpleNotificationService.Model.Topic topic in response.ListTopicsResult.Topics)
                     {
-
+                        dataset.Rows.Add(dataset.CreateRow(topic.TopicArn));
                     }
                     nextToken = response.ListTopicsResult.NextToken;
                 }

@@ -1,6 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Constructs.SES;
 
 namespace BelveNex.Plugins.Amazon.Activities.SES
 {
@@ -18,6 +20,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SES
             // The service title is passed in so the shared create-session text reads correctly for
             // both SES and DynamoDB.
             args.Builder.AppendFormat(R.ActivitySDCreateSession, R.ActionTitleSES, binder.SessionName, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateSessionBinder binder = (CreateSessionBinder)args.Binder;
+            SESSteps.Run(() => Steps.OpenSession(args.Context, binder.SessionName, SESSteps.Connect(Steps.Config<SESConfigConstruct>(binder))));
         }
     }
 }

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SES;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SES
 {
@@ -36,6 +37,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SES
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            DeleteIdentityBinder binder = (DeleteIdentityBinder)args.Binder;
+            SESSteps.Run(() => SESSteps.GetClient(binder, args.Context).DeleteIdentity(binder.RIdentity));
         }
     }
 }

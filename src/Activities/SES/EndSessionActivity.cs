@@ -1,6 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SES
 {
@@ -17,6 +19,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SES
             // Uses the shared end-session text with the SES title filled in, so it matches the
             // DynamoDB counterpart.
             args.Builder.AppendFormat(R.ActivitySDEndSession, R.ActionTitleSES, binder.SessionName);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            EndSessionBinder binder = (EndSessionBinder)args.Binder;
+            Steps.EndSession<SESClient>(args.Context, binder.SessionName);
         }
     }
 }

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SES;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SES
 {
@@ -23,6 +24,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SES
                 args.Builder.AppendFormat(R.ActivitySDSession, profile.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, profile.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListIdentitiesBinder binder = (ListIdentitiesBinder)args.Binder;
+            SESSteps.Run(() => args.Context.SetDataset(binder.RResultDataset, SESSteps.GetClient(binder, args.Context).ListIdentities()));
         }
     }
 }

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SES;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SES
 {
@@ -37,6 +38,18 @@ namespace BelveNex.Plugins.Amazon.Activities.SES
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            SendEmailBinder binder = (SendEmailBinder)args.Binder;
+            SESSteps.Run(() =>
+            {
+                // From and To are required; the client reads the rest of the binder itself.
+                string from = binder.RFrom, to = binder.RTo;
+                string messageId = SESSteps.GetClient(binder, args.Context).SendEmail(binder);
+                if (!string.IsNullOrEmpty(binder.ResultVariable)) args.Context.SetVariable(binder.ResultVariable, messageId);
+            });
         }
     }
 }

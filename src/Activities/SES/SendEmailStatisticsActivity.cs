@@ -1,6 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SES;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SES
 {
@@ -36,6 +38,18 @@ namespace BelveNex.Plugins.Amazon.Activities.SES
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            SendEmailStatisticsBinder binder = (SendEmailStatisticsBinder)args.Binder;
+            SESSteps.Run(() =>
+            {
+                string resultDataset = binder.RResultDataset;
+                SESClient client = SESSteps.GetClient(binder, args.Context);
+                args.Context.SetDataset(resultDataset, client.GetSendQuota());
+                if (!string.IsNullOrEmpty(binder.StatisticsDataset)) args.Context.SetDataset(binder.StatisticsDataset, client.GetSendStatistics());
+            });
         }
     }
 }

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SES;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SES
 {
@@ -35,6 +36,19 @@ namespace BelveNex.Plugins.Amazon.Activities.SES
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            VerifyIdentityBinder binder = (VerifyIdentityBinder)args.Binder;
+            SESSteps.Run(() =>
+            {
+                // Only a domain has a token; an address is verified without one.
+                string identity = binder.RIdentity;
+                string resultVariable = binder.IdentityType == IdentityType.Domain ? binder.RResultVariable : null;
+                string token = SESSteps.GetClient(binder, args.Context).VerifyIdentity(identity, binder.IdentityType);
+                if (resultVariable != null) args.Context.SetVariable(resultVariable, token);
+            });
         }
     }
 }
