@@ -45,7 +45,7 @@ namespace Rebex.Mail
         public HeaderList Headers { get; private set; }
         public MailPriority Priority { get; set; }
 
-        /// <summary>Writes the whole message (MIME) to the stream.</summary>
+        /// <summary>Writes the whole message (MIME, lines ending in CRLF) to the stream.</summary>
         public void Save(Stream output)
         {
             MimeMessage message = new MimeMessage();
@@ -67,7 +67,9 @@ namespace Rebex.Mail
             foreach (Attachment attachment in Attachments)
                 body.Attachments.Add(attachment.FileName);
             message.Body = body.ToMessageBody();
-            message.WriteTo(output);
+            FormatOptions format = FormatOptions.Default.Clone();
+            format.NewLineFormat = NewLineFormat.Dos;
+            message.WriteTo(format, output);
         }
 
         private static void Copy(MailAddressCollection from, InternetAddressList to)
