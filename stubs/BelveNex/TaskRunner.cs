@@ -139,6 +139,11 @@ namespace BelveNex.Plugins
             {
                 report.Error = e;
             }
+            catch (Exception e)
+            {
+                // Any other failure of the step is reported under the name of its type.
+                report.Error = new BelveNexException(e.GetType().Name, e.Message);
+            }
             report.Set.AddRange(Context.Changes);
             return report;
         }
