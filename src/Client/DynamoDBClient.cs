@@ -86,8 +86,9 @@ namespace BelveNex.Plugins.Amazon.Client
             {
                 ListTablesRequest request = new ListTablesRequest();
                 // Each request asks for at most 20 names. The loop keeps going while the response
-                // reports a last evaluated table name.
+                // reports a last evaluated table name, and starts after it.
                 request.Limit = 20;
+                request.ExclusiveStartTableName = lastEvaluatedTableName;
 
                 ListTablesResponse response = dynamoDBClient.ListTables(request);
                 ListTablesResult result = response.ListTablesResult;
@@ -370,7 +371,7 @@ namespace BelveNex.Plugins.Amazon.Client
 
             if (!string.IsNullOrWhiteSpace(construct.RangeAttributeName))
             {
-                QueryOperator op = construct.Operator;
+                QueryOperator op = (QueryOperator)construct.Operator;
                 List<AttributeValue> attributes = new List<AttributeValue>();
 
                 // Between needs two bounds, so RangeAttributeName is then read as a

@@ -1,5 +1,9 @@
+using System.Linq;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.DynamoDB;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.DynamoDB;
+using BelveNex.Plugins.Amazon.Constructs.DynamoDB;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
@@ -21,6 +25,16 @@ namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
                 args.Builder.AppendFormat(R.ActivitySDSession, profile.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, profile.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateItemBinder binder = (CreateItemBinder)args.Binder;
+            DynamoDBSteps.Run(() =>
+            {
+                DynamoDBClient client = DynamoDBSteps.GetClient(binder, args.Context);
+                client.CreateItem(new ItemConstruct { TableName = binder.RTable, ItemAttribute = binder.ItemAttribute.ToList() });
+            });
         }
     }
 }

@@ -1,4 +1,7 @@
 using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Constructs.DynamoDB;
+using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Protocols.DynamoDB;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
@@ -17,6 +20,12 @@ namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
             // The same format string as SES, with the DynamoDB title filled in as the service
             // name.
             args.Builder.AppendFormat(R.ActivitySDCreateSession, R.ActionTitleDynamoDB, binder.SessionName, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateSessionBinder binder = (CreateSessionBinder)args.Binder;
+            DynamoDBSteps.Run(() => Steps.OpenSession(args.Context, binder.SessionName, DynamoDBSteps.Connect(Steps.Config<DynamoDBConfigConstruct>(binder))));
         }
     }
 }

@@ -1,4 +1,6 @@
 using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
@@ -16,6 +18,12 @@ namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
             EndSessionBinder binder = (EndSessionBinder)args.Binder;
             // Uses the shared end-session text with the DynamoDB title filled in.
             args.Builder.AppendFormat(R.ActivitySDEndSession, R.ActionTitleDynamoDB, binder.SessionName);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            EndSessionBinder binder = (EndSessionBinder)args.Binder;
+            Steps.EndSession<DynamoDBClient>(args.Context, binder.SessionName);
         }
     }
 }

@@ -1,5 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.DynamoDB;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.DynamoDB;
+using BelveNex.Plugins.Amazon.Constructs.DynamoDB;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
@@ -21,6 +24,17 @@ namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
                 args.Builder.AppendFormat(R.ActivitySDSession, profile.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, profile.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetItemBinder binder = (GetItemBinder)args.Binder;
+            DynamoDBSteps.Run(() =>
+            {
+                DynamoDBClient client = DynamoDBSteps.GetClient(binder, args.Context);
+                ItemConstruct key = DynamoDBSteps.Key(binder.RTable, binder.RHash, binder.HashType, binder.Range, binder.RangeType);
+                args.Context.SetDataset(binder.RResultDataset, client.GetItem(key));
+            });
         }
     }
 }

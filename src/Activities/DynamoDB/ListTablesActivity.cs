@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.DynamoDB;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.DynamoDB;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
@@ -21,6 +23,16 @@ namespace BelveNex.Plugins.Amazon.Activities.DynamoDB
                 args.Builder.AppendFormat(R.ActivitySDSession, profile.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, profile.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListTablesBinder binder = (ListTablesBinder)args.Binder;
+            DynamoDBSteps.Run(() =>
+            {
+                DynamoDBClient client = DynamoDBSteps.GetClient(binder, args.Context);
+                args.Context.SetDataset(binder.RResultDataset, client.ListTables());
+            });
         }
     }
 }

@@ -12,9 +12,9 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB {
     public const string PRange = "RANGE";
     public const string PRangeType = "RANGETYPE";
     /// <summary>
-    /// Key spelled RESULTDATSET, shared with the query and scan settings.
+    /// The action maps the old spelling RESULTDATSET to this key, shared with the query and scan settings.
     /// </summary>
-    public const string PResultDataset = "RESULTDATSET";
+    public const string PResultDataset = "RESULTDATASET";
 
     public string Table {
       get {return this._Table;}

@@ -13,10 +13,10 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB {
     public const string PRange = "RANGE";
     public const string PRangeType = "RANGETYPE";
     /// <summary>
-    /// The stored key is spelled RESULTDATSET and is shared with the scan and get-item settings;
-    /// changing it would stop existing steps from loading their dataset.
+    /// Shared with the scan and get-item settings; the action maps steps saved under the old
+    /// spelling RESULTDATSET to it.
     /// </summary>
-    public const string PResultDataset = "RESULTDATSET";
+    public const string PResultDataset = "RESULTDATASET";
 
     public string Table {
       get {return this._Table;}

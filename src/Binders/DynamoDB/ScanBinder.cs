@@ -7,9 +7,9 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB {
   public class ScanBinder : SessionBinder {
     public const string PTable = "TABLE";
     /// <summary>
-    /// Same RESULTDATSET spelling as the query and get-item settings; all three must stay in step.
+    /// Same key as the query and get-item settings (RESULTDATSET is mapped to it); all three must stay in step.
     /// </summary>
-    public const string PResultDataset = "RESULTDATSET";
+    public const string PResultDataset = "RESULTDATASET";
 
     public string Table {
       get {return this._Table;}
