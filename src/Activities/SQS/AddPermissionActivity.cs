@@ -2,6 +2,7 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
 using System.Linq;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -28,5 +29,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            AddPermissionBinder binder = (AddPermissionBinder)args.Binder;
+            SQSSteps.Run(() => SQSSteps.GetClient(binder, args.Context).AddPermission(binder.RQueueURL, binder.RLabel, binder.RActionName, binder.RAccountID));
+        } // end method Execute
     } // end class AddPermissionActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -27,5 +28,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ChangeMessageBinder binder = (ChangeMessageBinder)args.Binder;
+            SQSSteps.Run(() => SQSSteps.GetClient(binder, args.Context).ChangeMessageVisibility(binder.RQueueURL, binder.RHandle, binder.RTimeout));
+        } // end method Execute
     } // end class ChangeMessageVisibilityActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

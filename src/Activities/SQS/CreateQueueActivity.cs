@@ -1,6 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -29,5 +31,15 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateQueueBinder binder = (CreateQueueBinder)args.Binder;
+            SQSSteps.Run(() =>
+            {
+                SQSClient client = SQSSteps.GetClient(binder, args.Context);
+                args.Context.SetVariable(binder.RResultVariable, client.CreateQueue(binder.RQueueName, binder.RTimeOut));
+            });
+        } // end method Execute
     } // end class CreateQueueActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Constructs.SQS;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -18,5 +20,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             // from it.
             args.Builder.AppendFormat(R.ActivitySDCreateSession, (R.ActionTitleSQS), binder.SessionName, binder.AccessKey);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            Binders.CreateSessionBinder binder = (Binders.CreateSessionBinder)args.Binder;
+            SQSSteps.Run(() => Steps.OpenSession(args.Context, binder.SessionName, SQSSteps.Connect(Steps.Config<SQSConfigConstruct>(binder))));
+        } // end method Execute
     } // end class CreateSessionActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -26,5 +27,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            DeleteMessageBinder binder = (DeleteMessageBinder)args.Binder;
+            SQSSteps.Run(() => SQSSteps.GetClient(binder, args.Context).DeleteMessage(binder.RQueueURL, binder.RHandle));
+        } // end method Execute
     } // end class DeleteMessageActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

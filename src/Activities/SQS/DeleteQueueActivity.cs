@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -25,5 +26,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            DeleteQueueBinder binder = (DeleteQueueBinder)args.Binder;
+            SQSSteps.Run(() => SQSSteps.GetClient(binder, args.Context).DeleteQueue(binder.RQueueURL));
+        } // end method Execute
     } // end class DeleteQueueActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -16,5 +18,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             // Only the session name is shown, because ending a session needs no access key.
             args.Builder.AppendFormat(R.ActivitySDEndSession, (R.ActionTitleSQS), binder.SessionName);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            Binders.EndSessionBinder binder = (Binders.EndSessionBinder)args.Binder;
+            Steps.EndSession<SQSClient>(args.Context, binder.SessionName);
+        } // end method Execute
     } // end class EndSessionActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

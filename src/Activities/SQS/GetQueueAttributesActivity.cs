@@ -1,6 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -25,5 +27,15 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetQueueAttributeBinder binder = (GetQueueAttributeBinder)args.Binder;
+            SQSSteps.Run(() =>
+            {
+                SQSClient client = SQSSteps.GetClient(binder, args.Context);
+                args.Context.SetVariable(binder.RResultVariable, client.GetQueueAttributes(binder.RQueueURL, binder.SQSAttributesOptions.ToString()));
+            });
+        } // end method Execute
     } // end class GetQueueAttributesActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

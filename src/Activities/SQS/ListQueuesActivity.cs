@@ -1,6 +1,10 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Types;
+using System.Collections.Generic;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -31,5 +35,18 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListQueueBinder binder = (ListQueueBinder)args.Binder;
+            SQSSteps.Run(() =>
+            {
+                SQSClient client = SQSSteps.GetClient(binder, args.Context);
+                DataSet dataSet = new DataSet("QueueUrl");
+                foreach (string queueUrl in client.ListQueues(binder.Prefix) ?? new List<string>())
+                    dataSet.Rows.Add(dataSet.CreateRow(queueUrl));
+                args.Context.SetDataset(binder.RDataset, dataSet);
+            });
+        } // end method Execute
     } // end class ListQueuesActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

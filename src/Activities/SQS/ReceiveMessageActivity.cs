@@ -2,6 +2,10 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
 using System;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Constructs.SQS;
+using System.Collections.Generic;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -48,5 +52,20 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ReceiveMessageBinder binder = (ReceiveMessageBinder)args.Binder;
+            SQSSteps.Run(() =>
+            {
+                SQSClient client = SQSSteps.GetClient(binder, args.Context);
+                List<SQSMessagConstruct> messages = client.ReceiveMessage(binder.RQueueURL,
+                    string.IsNullOrEmpty(binder.MaxNumber) ? 0 : binder.RMaxNumber,
+                    string.IsNullOrEmpty(binder.Timeout) ? 0 : binder.RTimeout,
+                    binder.MessageAttributes.ToString());
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, SQSSteps.Messages(messages));
+            });
+        } // end method Execute
     } // end class ReceiveMessageActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

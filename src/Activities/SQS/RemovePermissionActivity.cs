@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -24,5 +25,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            RemovePermissionBinder binder = (RemovePermissionBinder)args.Binder;
+            SQSSteps.Run(() => SQSSteps.GetClient(binder, args.Context).RemovePermission(binder.RQueueURL, binder.RLabel));
+        } // end method Execute
     } // end class RemovePermissionActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

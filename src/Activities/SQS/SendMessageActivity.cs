@@ -2,6 +2,9 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
 using System.Linq;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Constructs.SQS;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -33,5 +36,17 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            SendMessageBinder binder = (SendMessageBinder)args.Binder;
+            SQSSteps.Run(() =>
+            {
+                SQSClient client = SQSSteps.GetClient(binder, args.Context);
+                SQSMessagConstruct message = client.SendMessage(binder.RQueueURL, binder.RMessageData);
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, SQSSteps.Messages(new[] { message }));
+            });
+        } // end method Execute
     } // end class SendMessageActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,6 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.SQS;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols;
+using System.Linq;
 
 namespace BelveNex.Plugins.Amazon.Activities.SQS
 {
@@ -24,5 +26,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            SetQueueAttributeBinder binder = (SetQueueAttributeBinder)args.Binder;
+            SQSSteps.Run(() => SQSSteps.GetClient(binder, args.Context).SetQueueAttributes(binder.RQueueURL, binder.Attributes.ToList()));
+        } // end method Execute
     } // end class SetQueueAttributesActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.SQS

@@ -1,0 +1,29 @@
+using System;
+using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.SimpleDB;
+
+namespace BelveNex.Plugins.Amazon.Protocols.SimpleDB
+{
+    /// <summary>The client of a SimpleDB step, and its errors as SimpleDB codes (SDBFailed for the rest).</summary>
+    public static class SimpleDBSteps
+    {
+        public static SimpleDBClient Connect(SimpleDBConfigConstruct config)
+        {
+            SimpleDBClient client = new SimpleDBClient();
+            client.ConnectToAmazon(config);
+            return client;
+        }
+
+        public static SimpleDBClient GetClient(SessionBinder binder, IContext context)
+        {
+            return Steps.GetClient(binder, context, () => Connect(Steps.Config<SimpleDBConfigConstruct>(binder)));
+        }
+
+        public static void Run(Action calls)
+        {
+            Steps.Run(AmazonError.SDBFailed, calls);
+        }
+    }
+}
