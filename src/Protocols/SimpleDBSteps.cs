@@ -3,6 +3,7 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.SimpleDB;
+using Attribute = BelveNex.Plugins.Amazon.Constructs.Attribute;
 
 namespace BelveNex.Plugins.Amazon.Protocols.SimpleDB
 {
@@ -24,6 +25,15 @@ namespace BelveNex.Plugins.Amazon.Protocols.SimpleDB
         public static void Run(Action calls)
         {
             Steps.Run(AmazonError.SDBFailed, calls);
+        }
+
+        /// <summary>
+        /// The condition of a put or delete step, or null without one: Replace carries "has this
+        /// value" (true) or "does not exist" (false), as the client reads it.
+        /// </summary>
+        public static Attribute Condition(bool isCondition, string name, string value, bool isExist)
+        {
+            return isCondition ? new Attribute { Name = name, Value = value, Replace = isExist } : null;
         }
     }
 }

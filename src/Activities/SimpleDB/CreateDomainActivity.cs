@@ -2,6 +2,7 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -25,6 +26,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateDomainsBinder binder = (CreateDomainsBinder)args.Binder;
+            SimpleDBSteps.Run(() => SimpleDBSteps.GetClient(binder, args.Context).CreateDomain(binder.RDomainName));
         }
     }
 }

@@ -2,6 +2,9 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Constructs.SimpleDB;
+using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -22,6 +25,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             CreateSessionBinder binder = (CreateSessionBinder)args.Binder;
 
             args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDCreateSession, BelveNex.Resources.Plugins.Amazon.R.ActionTitleSimpleDB, binder.SessionName, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateSessionBinder binder = (CreateSessionBinder)args.Binder;
+            SimpleDBSteps.Run(() => Steps.OpenSession(args.Context, binder.SessionName, SimpleDBSteps.Connect(Steps.Config<SimpleDBConfigConstruct>(binder))));
         }
     }
 }

@@ -2,6 +2,8 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
+using System.Linq;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -45,6 +47,13 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            DeleteAttributesBinder binder = (DeleteAttributesBinder)args.Binder;
+            SimpleDBSteps.Run(() => SimpleDBSteps.GetClient(binder, args.Context).DeleteAttributes(binder.RDomainName, binder.RItemName,
+                binder.ItemAttribute.ToList(), SimpleDBSteps.Condition(binder.IsCondition, binder.AttributeName, binder.AttributeValue, binder.IsExist)));
         }
     }
 }

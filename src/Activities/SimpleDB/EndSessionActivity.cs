@@ -2,6 +2,8 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -20,6 +22,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             EndSessionBinder binder = (EndSessionBinder)args.Binder;
 
             args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEndSession, BelveNex.Resources.Plugins.Amazon.R.ActionTitleSimpleDB, binder.SessionName);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            EndSessionBinder binder = (EndSessionBinder)args.Binder;
+            Steps.EndSession<SimpleDBClient>(args.Context, binder.SessionName);
         }
     }
 }

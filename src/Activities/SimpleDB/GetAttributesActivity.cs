@@ -2,6 +2,9 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
+using BelveNex.Plugins.Types;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -27,6 +30,19 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetAttributesBinder binder = (GetAttributesBinder)args.Binder;
+            SimpleDBSteps.Run(() =>
+            {
+                SimpleDBClient client = SimpleDBSteps.GetClient(binder, args.Context);
+                DataSet dataSet = new DataSet("Name", "Value");
+                foreach (Constructs.Attribute attribute in client.GetAttributes(binder.RDomainName, binder.RItemName, binder.Attributes, binder.IsRead))
+                    dataSet.Rows.Add(dataSet.CreateRow(attribute.Name, attribute.Value));
+                args.Context.SetDataset(binder.RDataset, dataSet);
+            });
         }
     }
 }

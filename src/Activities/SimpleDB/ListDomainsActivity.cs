@@ -2,6 +2,10 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
+using BelveNex.Plugins.Types;
+using System.Collections.Generic;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -41,6 +45,24 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListDomainsBinder binder = (ListDomainsBinder)args.Binder;
+            SimpleDBSteps.Run(() =>
+            {
+                SimpleDBClient client = SimpleDBSteps.GetClient(binder, args.Context);
+                string nextToken;
+                List<string> domains = client.ListDomains(string.IsNullOrEmpty(binder.MaxNo) ? 0 : GenericBinder.GetInt("MAXDOMAIN", binder.MaxNo),
+                    binder.NextToken, out nextToken);
+                DataSet dataSet = new DataSet("DomainName");
+                foreach (string domain in domains ?? new List<string>())
+                    dataSet.Rows.Add(dataSet.CreateRow(domain));
+                args.Context.SetDataset(binder.RDataset, dataSet);
+                if (!string.IsNullOrEmpty(binder.ResultVariable))
+                    args.Context.SetVariable(binder.ResultVariable, nextToken);
+            });
         }
     }
 }

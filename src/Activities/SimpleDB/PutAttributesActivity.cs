@@ -2,6 +2,8 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
+using System.Linq;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -44,6 +46,13 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            PutAttributesBinder binder = (PutAttributesBinder)args.Binder;
+            SimpleDBSteps.Run(() => SimpleDBSteps.GetClient(binder, args.Context).PutAttributes(binder.RDomainName, binder.RItemName,
+                binder.ItemAttribute.ToList(), SimpleDBSteps.Condition(binder.IsCondition, binder.AttributeName, binder.AttributeValue, binder.IsExist)));
         }
     }
 }

@@ -2,6 +2,10 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.SimpleDB;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.SimpleDB;
+using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
+using BelveNex.Plugins.Types;
 
 namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
 {
@@ -44,6 +48,22 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            QueryBinder binder = (QueryBinder)args.Binder;
+            SimpleDBSteps.Run(() =>
+            {
+                SimpleDBClient client = SimpleDBSteps.GetClient(binder, args.Context);
+                string nextToken;
+                DataSet dataSet = new DataSet("ItemName", "Attributes");
+                foreach (SimpleDBItemConstruct item in client.QueryData(binder.RQuery, binder.NextToken, binder.IsRead, out nextToken))
+                    dataSet.Rows.Add(dataSet.CreateRow(item.ItemName, item.Attributes));
+                args.Context.SetDataset(binder.RDataset, dataSet);
+                if (!string.IsNullOrEmpty(binder.ResultVariable))
+                    args.Context.SetVariable(binder.ResultVariable, nextToken);
+            });
         }
     }
 }
