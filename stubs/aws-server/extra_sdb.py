@@ -123,7 +123,7 @@ OPS = {
 
 
 def tokens(expression):
-    """(kind, text): kind is name, value, op or word (lower-cased); quotes are taken off."""
+    """(kind, text): kind is name, value, op or word (keywords match in any case); quotes are taken off."""
     out, pos = [], 0
     while expression[pos:].strip():
         match = TOKEN.match(expression, pos)

@@ -36,7 +36,7 @@ namespace BelveNex.Plugins.Amazon.Tests
             Assert.StartsWith(server.Url + "/123456789012/q", url);
             string prefix = url.Substring(url.LastIndexOf('/') + 1);
 
-            tasks.Run("<AMAWSSQS ACTIVITY=\"list_queues\" SESSION=\"s\" PREFIX=\"" + prefix + "\" RESULTDATASET=\"queues\" />");
+            tasks.Run("<AMAWSSQS ACTIVITY=\"list_queues\" ACCESSKEY=\"testing\" SECRETKEY=\"testing\" SERVICEURL=\"" + server.Url + "\" PREFIX=\"" + prefix + "\" RESULTDATASET=\"queues\" />");
             Assert.Equal(url, tasks.Context.Datasets["queues"].Rows[0][0]);
 
             tasks.Run(Line("delete_queue", url, ""),
