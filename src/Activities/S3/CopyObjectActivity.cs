@@ -1,6 +1,9 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -62,6 +65,29 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CopyObjectBinder binder = (CopyObjectBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                S3Client client = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute, binder.MetaDataAttribute);
+                S3ObjectItemConstruct item = client.CopyObject(new S3CopyObjectRequestConstruct
+                {
+                    SourceBucket = binder.RBucketName,
+                    SourceKey = binder.RKeyName,
+                    SourceVersionId = binder.SourceVersionID,
+                    DestinationBucket = binder.RDestinationBucket,
+                    DestinationKey = binder.DestinationKey,
+                    Directive = binder.MetaDataOptions.ToString(),
+                    CannedACL = binder.ACLOptions.ToString(),
+                    // TIMEOUT is in seconds, the request's in milliseconds.
+                    Timeout = binder.RTimeout * 1000
+                });
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, S3Steps.ToDataSet(new[] { item }, S3Steps.ObjectColumns));
+            });
         }
     }
 }

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -24,5 +25,11 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateBucketBinder binder = (CreateBucketBinder)args.Binder;
+            S3Steps.Run(() => S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).CreateBucket(binder.RBucketName, binder.Regions.ToString()));
+        }
     } // end class CreateBucketActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.S3

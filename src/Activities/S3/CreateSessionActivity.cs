@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -22,5 +24,11 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                 args.Builder.AppendFormat(R.ActivitySDS3UseHttps);
             }
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            Binders.S3.CreateSessionBinder binder = (Binders.S3.CreateSessionBinder)args.Binder;
+            S3Steps.Run(() => Steps.OpenSession(args.Context, binder.SessionName, S3Steps.Connect(S3Steps.Config(binder))));
+        }
     } // end class CreateSessionActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.S3

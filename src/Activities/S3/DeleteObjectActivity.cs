@@ -2,6 +2,7 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -37,6 +38,13 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
 			{
 				args.Builder.AppendFormat( R.ActivitySDAccessKey, binder.AccessKey );
 			}
+		}
+
+		public override void Execute( ExecuteStepArgs args )
+		{
+			DeleteObjectBinder binder = ( DeleteObjectBinder ) args.Binder;
+			S3Steps.Run( () => S3Steps.GetClient( binder, args.Context, binder.ItemAttribute )
+				.DeleteObject( binder.RBucketName, binder.RKeyName, binder.VersionID, binder.MFACode ) );
 		}
 	}
 }

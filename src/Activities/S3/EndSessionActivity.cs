@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -16,5 +18,11 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             // Reuses the shared end-session text, filled with the S3 title.
             args.Builder.AppendFormat(R.ActivitySDEndSession, (R.ActionTitleS3), binder.SessionName);
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            Binders.S3.EndSessionBinder binder = (Binders.S3.EndSessionBinder)args.Binder;
+            Steps.EndSession<S3Client>(args.Context, binder.SessionName);
+        }
     } // end class EndSessionActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.S3

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -49,5 +52,15 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
          }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetACLBinder binder = (GetACLBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                List<S3ACLConstruct> acl = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetACL(binder.RBucketName, binder.KeyName, binder.VersionID);
+                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(acl, "User", "Permission"));
+            });
+        }
     }
 }

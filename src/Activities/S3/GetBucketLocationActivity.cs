@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -36,6 +37,16 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetBucketLocationBinder binder = (GetBucketLocationBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                string location = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetBucketLocation(binder.RBucketName);
+                args.Context.SetVariable(binder.RResulatVariable, location);
+            });
         }
     }
 }

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -35,6 +36,16 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetBucketVersioningBinder binder = (GetBucketVersioningBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                string status = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetBucketVersioning(binder.RBucketName);
+                args.Context.SetVariable(binder.RResulatVariable, status);
+            });
         }
     }
 }

@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+using System.IO;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -54,6 +59,36 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetObjectBinder binder = (GetObjectBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                S3Client client = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute);
+                List<S3ObjectItemConstruct> items = new List<S3ObjectItemConstruct>();
+                if (binder.IsStoreVariable)
+                {
+                    string body;
+                    items.Add(client.GetObjectInString(binder.RBucketName, binder.RKeyName, binder.VersionID, out body));
+                    args.Context.SetVariable(binder.ResultVariable, body);
+                }
+                else
+                {
+                    // KEYNAME is a mask: each key that passes the filter goes into the folder FILE
+                    // names, under its own name; when FILE is no folder, it is the file written.
+                    foreach (string key in S3Steps.Keys(client, binder.RBucketName, binder.RKeyName, binder.MatchCase, binder.ExcludeMask,
+                        binder.ExcludeRegularExpression, binder.HasIfNewerThan, binder.IfNewerThan, binder.HasIfOlderThan, binder.IfOlderThan))
+                    {
+                        string file = Directory.Exists(binder.StoreFile) ? Path.Combine(binder.StoreFile, key) : binder.StoreFile;
+                        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
+                        items.Add(client.GetObjectInFile(binder.RBucketName, key, binder.VersionID, file));
+                    }
+                }
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, S3Steps.ToDataSet(items, S3Steps.ObjectColumns));
+            });
         }
     }
 }

@@ -1,6 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -53,6 +54,17 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            GetPresignedURLBinder binder = (GetPresignedURLBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                string url = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute)
+                    .GetPreSignedUrl(binder.RBucketName, binder.RKeyName, binder.ProtocolOptions.ToString(), binder.HTTPOptions.ToString(), binder.Expression);
+                args.Context.SetVariable(binder.RResulatVariable, url);
+            });
         }
     }
 }

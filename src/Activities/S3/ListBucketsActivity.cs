@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -23,5 +26,15 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
         } // end method DescribeStep
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            Binders.S3.ListBucketsBinder binder = (Binders.S3.ListBucketsBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                List<BucketConstruct> buckets = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetBuckets();
+                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(buckets, "BucketName", "CreationDate"));
+            });
+        }
     } // end class ListBucketsActivity
 } // end namespace BelveNex.Plugins.Amazon.Activities.S3

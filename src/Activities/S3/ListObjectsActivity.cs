@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -52,6 +55,26 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListObjectsBinder binder = (ListObjectsBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                string nextMarker;
+                List<S3ObjectItemConstruct> items = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).ListObjects(new S3ListRequestConstruct
+                {
+                    BucketName = binder.RBucketName,
+                    Prefix = binder.Prefix,
+                    KeyMarker = binder.Marker,
+                    Delimiter = binder.Delimiter,
+                    MaxKeys = string.IsNullOrEmpty(binder.MaxKey) ? 0 : binder.RMaxKey
+                }, out nextMarker);
+                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(items, S3Steps.ListColumns));
+                if (!string.IsNullOrEmpty(binder.ResulatVariable))
+                    args.Context.SetVariable(binder.ResulatVariable, nextMarker);
+            });
         }
     }
 }

@@ -1,6 +1,10 @@
+using System.Collections.Generic;
+using System.Linq;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -53,6 +57,29 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListVersionsBinder binder = (ListVersionsBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                string nextKeyMarker, nextVersionIdMarker;
+                List<S3ObjectItemConstruct> items = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).ListVersions(new S3ListRequestConstruct
+                {
+                    BucketName = binder.RBucketName,
+                    Prefix = binder.Prefix,
+                    KeyMarker = binder.Marker,
+                    VersionIdMarker = binder.VersionID,
+                    Delimiter = binder.Delimiter,
+                    MaxKeys = string.IsNullOrEmpty(binder.MaxKey) ? 0 : binder.RMaxKey
+                }, out nextKeyMarker, out nextVersionIdMarker);
+                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(items, S3Steps.ListColumns.Concat(new[] { "VersionId", "IsLatest", "IsDeleteMarker" }).ToArray()));
+                if (!string.IsNullOrEmpty(binder.ResulatVariableNextMarker))
+                    args.Context.SetVariable(binder.ResulatVariableNextMarker, nextKeyMarker);
+                if (!string.IsNullOrEmpty(binder.ResulatVariableVersionID))
+                    args.Context.SetVariable(binder.ResulatVariableVersionID, nextVersionIdMarker);
+            });
         }
     }
 }

@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+using System.IO;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -79,6 +84,55 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            PutObjectBinder binder = (PutObjectBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                S3Client client = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute, binder.MetaDataAttribute);
+                List<S3ObjectItemConstruct> items = new List<S3ObjectItemConstruct>();
+                if (binder.IsFile)
+                {
+                    // FILE is a file or a mask in a folder; each file is put under its path below
+                    // that folder, after KEYNAME as a prefix, or under KEYNAME when it is the only one.
+                    string folder = Path.GetDirectoryName(Path.GetFullPath(binder.RFiles));
+                    string[] files = Directory.GetFiles(folder, Path.GetFileName(binder.RFiles),
+                        binder.IncludeSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+                    foreach (string file in files)
+                    {
+                        string key = files.Length == 1 && !string.IsNullOrEmpty(binder.KeyName)
+                            ? binder.KeyName : binder.KeyName + Path.GetRelativePath(folder, file).Replace(Path.DirectorySeparatorChar, '/');
+                        items.Add(client.PutObject(Request(binder, key, file, null)));
+                    }
+                }
+                else
+                {
+                    items.Add(client.PutObject(Request(binder, binder.RKeyName, null, binder.RData)));
+                }
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, S3Steps.ToDataSet(items, S3Steps.ObjectColumns));
+            });
+        }
+
+        private static S3ObjectRequestConstruct Request(PutObjectBinder binder, string key, string file, string data)
+        {
+            return new S3ObjectRequestConstruct
+            {
+                BucketName = binder.RBucketName,
+                Key = key,
+                FilePath = file,
+                ContentBody = data,
+                CannedACL = binder.ACLOptions.ToString(),
+                AWSStorageClass = binder.AWSStorageClass.ToString(),
+                AWSServerSideEncryption = binder.AWSServerSideEncryption.ToString(),
+                ContentType = binder.ContentType,
+                GenerateMD5Digest = binder.IsGenerateMD5,
+                MD5Digest = binder.MD5Digest,
+                // TIMEOUT is in seconds, the request's in milliseconds.
+                Timeout = binder.RTimeout * 1000
+            };
         }
     }
 }

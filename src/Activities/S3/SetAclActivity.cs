@@ -1,6 +1,9 @@
+using System.Linq;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -61,6 +64,26 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            SetACLBinder binder = (SetACLBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                S3SetACLRequestConstruct request = new S3SetACLRequestConstruct { BucketName = binder.RBucketName, Key = binder.KeyName, VersionId = binder.VersionID };
+                if (binder.IscannedACL)
+                {
+                    request.CannedACL = binder.ACLOptions.ToString();
+                }
+                else
+                {
+                    request.OwnerID = binder.ROwnerID;
+                    request.DisplayName = binder.RDisplayName;
+                    request.ACL = binder.ACLListAttribute.ToList();
+                }
+                S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).SetACL(request);
+            });
         }
     }
 }

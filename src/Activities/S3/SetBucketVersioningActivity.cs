@@ -1,6 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -36,6 +38,19 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
             }
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            SetBucketVersioningBinder binder = (SetBucketVersioningBinder)args.Binder;
+            S3Steps.Run(() =>
+            {
+                S3Client client = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute);
+                // Turning MFA delete on or off needs the MFA codes; otherwise they are optional.
+                bool mfaDelete = binder.MFC != MFCOptions.DoesntMatter;
+                client.SetBucketVersioning(binder.RBucketName, binder.Versions.GetParameter(), mfaDelete ? binder.RMFACode : binder.MFACode,
+                    mfaDelete ? binder.MFC.GetParameter() : null);
+            });
         }
     }
 }
