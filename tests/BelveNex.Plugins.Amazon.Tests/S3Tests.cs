@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Types;
 using Xunit;
@@ -111,14 +112,14 @@ namespace BelveNex.Plugins.Amazon.Tests
         }
 
         [Fact]
-        public void APresignedUrlFetchesTheObject()
+        public async Task APresignedUrlFetchesTheObject()
         {
             string bucket = Bucket("url-1");
             string expires = DateTime.Now.AddHours(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             tasks.Run(Step("put_object", bucket + " KEYNAME=\"page\" DATA=\"shared\""),
                 Step("get_presigned_url", bucket + " KEYNAME=\"page\" EXPIRES=\"" + expires + "\" RESULTVARIABLE=\"url\""));
             using (HttpClient http = new HttpClient())
-                Assert.Equal("shared", http.GetStringAsync((string)tasks.Context.Variables["url"]).GetAwaiter().GetResult());
+                Assert.Equal("shared", await http.GetStringAsync((string)tasks.Context.Variables["url"]));
         }
 
         [Theory]
