@@ -11,13 +11,21 @@ import argparse
 import glob
 import importlib
 import io
+import itertools
 import os
 import re
 import sys
 from urllib.parse import parse_qsl
 
+import moto.sqs.models
 from moto.moto_server.werkzeug_app import DomainDispatcherApplication, create_backend_app
 from werkzeug.serving import run_simple
+
+# A task has no expression language, so a later step can only name a receipt handle it can know:
+# the server numbers them (receipt-1, receipt-2, ...) where moto makes them at random; moto still
+# checks each one.
+RECEIPTS = itertools.count(1)
+moto.sqs.models.generate_receipt_handle = lambda: f"receipt-{next(RECEIPTS)}"
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 CREDENTIAL = re.compile(r"Credential=[^/]+/\d{8}/([^/]+)/([^/]+)/aws4_request")
