@@ -2,6 +2,8 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -30,6 +32,16 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            AttachVolumeBinder binder = (AttachVolumeBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                client.AttachVolume(binder.RVolumeID, binder.RInstanceID, binder.RDevice);
+            });
         }
     }
 }

@@ -3,6 +3,9 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Actions;
 using Amazon.Runtime;
+using System.IO;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -34,6 +37,20 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateKeyBinder binder = (CreateKeyBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                string keyName = binder.RKeypairName;
+                string file = binder.RFilePath;
+                // The key material comes only once: without OVERWRITEFILE an existing file stops the step before the key is made.
+                if (!binder.IsOverwrite && File.Exists(file))
+                    throw new ActivityException(AmazonError.FileAlreadyExist, R.ErrorFileAlreadyExist);
+                EC2Steps.GetClient(binder, args.Context).CreateKeyPair(keyName, file);
+            });
         }
 
     }

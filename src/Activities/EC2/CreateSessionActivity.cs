@@ -1,6 +1,10 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
+using BelveNex.Plugins.Amazon.Constructs.EC2;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -31,6 +35,12 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             args.Builder.AppendFormat(R.ActivitySDCreateSession, R.ActionTitleEC2, binder.SessionName, binder.AccessKey);
 
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateSessionBinder binder = (CreateSessionBinder)args.Binder;
+            EC2Steps.Run(() => Steps.OpenSession(args.Context, binder.SessionName, EC2Steps.Connect(Steps.Config<EC2ConfigConstruct>(binder))));
         }
 
     }

@@ -4,6 +4,9 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Actions;
 using Amazon.Runtime;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
+using BelveNex.Plugins.Amazon.Constructs.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -31,6 +34,18 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateSnapShotBinder binder = (CreateSnapShotBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                EC2SnapshotConstruct snapshot = client.CreateSnapshot(binder.RVolumeID, binder.Description);
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, EC2Steps.ToDataSet(new[] { snapshot }));
+            });
         }
 
     }

@@ -4,6 +4,9 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Actions;
 using Amazon.Runtime;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
+using BelveNex.Plugins.Amazon.Constructs.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -33,6 +36,18 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateVolumeBinder binder = (CreateVolumeBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                EC2VolumeConstruct volume = client.CreateVolume(binder.RAvailabilityZone, binder.RVolumeSize, binder.SnapShotID);
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, EC2Steps.ToDataSet(new[] { volume }));
+            });
         }
 
     }

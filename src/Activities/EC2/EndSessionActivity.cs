@@ -1,6 +1,9 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -30,6 +33,12 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             // The argument order must match the placeholders in the shared end-session text.
             args.Builder.AppendFormat(R.ActivitySDEndSession, R.ActionTitleEC2, binder.SessionName);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            EndSessionBinder binder = (EndSessionBinder)args.Binder;
+            Steps.EndSession<EC2Client>(args.Context, binder.SessionName);
         }
 
     }

@@ -3,6 +3,10 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Resources.Plugins.Amazon;
+using System.Collections.Generic;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
+using BelveNex.Plugins.Amazon.Constructs.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -80,6 +84,33 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            LaunchInstanceBinder binder = (LaunchInstanceBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                EC2RunInstancesRequestConstruct request = new EC2RunInstancesRequestConstruct
+                {
+                    ImageId = binder.RImageIDParameter,
+                    InstanceType = binder.RInstanceTypeParameter,
+                    SecurityGroup = binder.RSecurityGroup,
+                    KeyName = binder.RKeyPairName,
+                    // The default zone, "No Preference", leaves the placement to the service.
+                    Placement = binder.RAvailabilityZone == Parameters.Default_EC2AvailabilityZone ? null : binder.RAvailabilityZone,
+                    MaxCount = binder.RNumberInstance,
+                    KernelId = binder.KernalID,
+                    RamdiskId = binder.RAMDiskID,
+                    UserData = binder.UserData,
+                    SubnetId = binder.SubnetID,
+                    Monitoring = binder.IsEnable
+                };
+                List<EC2RunningInstanceConstruct> instances = client.LaunchInstance(request);
+                if (!string.IsNullOrEmpty(binder.Dataset))
+                    args.Context.SetDataset(binder.Dataset, EC2Steps.ToDataSet(instances));
+            });
         }
     }
 }

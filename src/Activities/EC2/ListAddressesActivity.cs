@@ -2,6 +2,8 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -34,6 +36,16 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // Session mode names the shared session; any other mode names the access key.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);
             else args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListAddressBinder binder = (ListAddressBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                args.Context.SetDataset(binder.RDataset, EC2Steps.ToDataSet(client.ListAddresses(binder.PublicIP)));
+            });
         }
     }
 }

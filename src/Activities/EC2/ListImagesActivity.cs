@@ -3,6 +3,8 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Resources.Plugins.Amazon;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -57,6 +59,16 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListImagesBinder binder = (ListImagesBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                args.Context.SetDataset(binder.RDataset, EC2Steps.ToDataSet(client.ListImages(binder.ImageID, binder.ExecutableBy, binder.Owner)));
+            });
         }
     }
 }

@@ -3,6 +3,9 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Actions;
 using Amazon.Runtime;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
+using BelveNex.Plugins.Types;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -26,6 +29,19 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListKeyPairsBinder binder = (ListKeyPairsBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                DataSet dataSet = new DataSet("KeyName");
+                foreach (string keyName in client.GetKeyPairs())
+                    dataSet.Rows.Add(dataSet.CreateRow(keyName));
+                args.Context.SetDataset(binder.RDataset, dataSet);
+            });
         }
 
     }

@@ -6,6 +6,8 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Actions;
 using Amazon.Runtime;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
@@ -34,6 +36,16 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListVolumesBinder binder = (ListVolumesBinder)args.Binder;
+            EC2Steps.Run(() =>
+            {
+                EC2Client client = EC2Steps.GetClient(binder, args.Context);
+                args.Context.SetDataset(binder.RDataset, EC2Steps.ToDataSet(client.ListVolumes(binder.VolumeID)));
+            });
         }
         /// <summary>
         /// Builds the same sentence from raw AML parameters instead of a binder, so both paths
