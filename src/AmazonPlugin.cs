@@ -1,5 +1,6 @@
 using BelveNex.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Protocols.EC2;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 using BelveNex.Plugins.Amazon.Protocols.DynamoDB;
 using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
