@@ -11,21 +11,18 @@ import argparse
 import glob
 import importlib
 import io
-import itertools
 import os
 import re
 import sys
 from urllib.parse import parse_qsl
 
-import moto.sqs.models
+from moto.moto_api._internal import mock_random
 from moto.moto_server.werkzeug_app import DomainDispatcherApplication, create_backend_app
 from werkzeug.serving import run_simple
 
-# A task has no expression language, so a later step can only name a receipt handle it can know:
-# the server numbers them (receipt-1, receipt-2, ...) where moto makes them at random; moto still
-# checks each one.
-RECEIPTS = itertools.count(1)
-moto.sqs.models.generate_receipt_handle = lambda: f"receipt-{next(RECEIPTS)}"
+# A task has no expression language, so a later step can only name an id (an EC2 instance, an SQS
+# receipt handle) that it can know: moto's ids are seeded, the same on every fresh start.
+SEED = 42
 
 HERE = os.path.dirname(os.path.abspath(__file__))
 CREDENTIAL = re.compile(r"Credential=[^/]+/\d{8}/([^/]+)/([^/]+)/aws4_request")
@@ -70,6 +67,7 @@ def main():
     parser.add_argument("-p", "--port", type=int, default=5000)
     args = parser.parse_args()
     os.environ.setdefault("MOTO_PORT", str(args.port))
+    mock_random.seed(SEED)
     app = Extras(DomainDispatcherApplication(create_backend_app), load_handlers())
     run_simple(args.host, args.port, app, threaded=True)
 
