@@ -1,5 +1,6 @@
 using BelveNex.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon

@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using System;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.RDS;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
@@ -56,6 +60,19 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
 
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            AuthorizeSecurityGroupBinder binder = (AuthorizeSecurityGroupBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                List<RDSSecurityGroupConstruct> groups = binder.CIDRIP
+                    ? client.AuthorizeDBSecurityGroup(binder.RGroupName, binder.RCIDRIPName, null, null)
+                    : client.AuthorizeDBSecurityGroup(binder.RGroupName, null, binder.REC2SecurityName, binder.ROwnerID);
+                RDSSteps.SetDataset(args.Context, binder.Dataset, groups);
+            });
         }
     }
 }

@@ -1,5 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.RDS;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
 {
@@ -73,5 +76,31 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             else args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
         }
 
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateInstanceBinder binder = (CreateInstanceBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                RDSDBInstanceConstruct instance = new RDSDBInstanceConstruct
+                {
+                    DBInstanceIdentifier = binder.RInstanceIdentifier,
+                    DBInstanceClass = binder.RInstanceType,
+                    // "No Preference" stands for no zone chosen.
+                    AvailabilityZone = binder.RAvailabilityZone == AvaibilityZoneType.NoPreference.GetParameter() ? null : binder.RAvailabilityZone,
+                    MasterUsername = binder.RMasterUserName,
+                    EndPointPort = binder.RPort,
+                    AllocatedStorage = binder.RSize,
+                    Engine = binder.Engine,
+                    DBSecurityGroup = binder.SecurityGroup,
+                    DBParameterGroup = binder.ParameterGroup,
+                    DBName = binder.DatabaseName,
+                    BackupRetentionPeriod = RDSSteps.Optional(binder.BackupPeriod, () => binder.RBackupPeriod),
+                    PreferredBackupWindow = binder.BackupWindow,
+                    PreferredMaintenanceWindow = binder.MaintananceWindow
+                };
+                RDSSteps.SetDataset(args.Context, binder.Dataset, client.CreateDBInstance(instance, binder.MasterPassword));
+            });
+        }
     }
 }

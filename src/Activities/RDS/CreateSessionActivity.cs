@@ -1,5 +1,9 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.RDS;
+using BelveNex.Plugins.Amazon.Protocols;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
 {
@@ -20,6 +24,15 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             var binder = (CreateSessionBinder)args.Binder;
             args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDCreateSession, Resources.Plugins.Amazon.R.ActionTitleRDS, binder.SessionName, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateSessionBinder binder = (CreateSessionBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                Steps.OpenSession(args.Context, binder.SessionName, RDSSteps.Connect(Steps.Config<RDSConfigConstruct>(binder)));
+            });
         }
     }
 }

@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
 {
@@ -29,5 +31,14 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             else args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
         }
 
+        public override void Execute(ExecuteStepArgs args)
+        {
+            CreateSnapShotBinder binder = (CreateSnapShotBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                RDSSteps.SetDataset(args.Context, binder.Dataset, client.CreateDBSnapshot(binder.RSnapshotIdentifier, binder.RInstanceIdentifier));
+            });
+        }
     }
 }

@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
 {
@@ -39,5 +41,14 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             else args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
         }
 
+        public override void Execute(ExecuteStepArgs args)
+        {
+            DeleteInstanceBinder binder = (DeleteInstanceBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                RDSSteps.SetDataset(args.Context, binder.Dataset, client.DeleteDBInstance(binder.RInstanceIdentifier, binder.IsSkipFinalSnapshot, binder.FinalSnapshot));
+            });
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
@@ -40,6 +42,16 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            DeleteSnapShotBinder binder = (DeleteSnapShotBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                RDSSteps.SetDataset(args.Context, binder.Dataset, client.DeleteDBSnapshot(binder.RSnapshotIdentifier));
+            });
         }
     }
 }

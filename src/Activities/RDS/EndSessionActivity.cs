@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
 {
@@ -19,6 +21,12 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             var binder = (EndSessionBinder)args.Binder;
             args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDEndSession, Resources.Plugins.Amazon.R.ActionTitleRDS, binder.SessionName);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            EndSessionBinder binder = (EndSessionBinder)args.Binder;
+            Steps.EndSession<RDSClient>(args.Context, binder.SessionName);
         }
     }
 }

@@ -1,5 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
 {
@@ -38,5 +40,15 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             else args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
         }
 
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListInstancesBinder binder = (ListInstancesBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                int records = RDSSteps.Optional(binder.Records, () => binder.RRecords);
+                RDSSteps.SetDataset(args.Context, binder.RDataset, client.ListDBInstances(binder.InstanceIdentifier, binder.Marker, records));
+            });
+        }
     }
 }

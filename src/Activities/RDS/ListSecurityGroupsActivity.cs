@@ -1,6 +1,8 @@
 using System;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 using BelveNex.Resources.Plugins.Amazon;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
@@ -51,6 +53,17 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
                 args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
+        }
+
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ListSecurityGroupBinder binder = (ListSecurityGroupBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                int records = RDSSteps.Optional(binder.Records, () => binder.RRecords);
+                RDSSteps.SetDataset(args.Context, binder.RDataset, client.ListDBSecurityGroups(binder.GroupName, binder.Marker, records));
+            });
         }
     }
 }

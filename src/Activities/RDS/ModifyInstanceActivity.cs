@@ -1,5 +1,8 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.RDS;
+using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Constructs.RDS;
+using BelveNex.Plugins.Amazon.Protocols.RDS;
 
 namespace BelveNex.Plugins.Amazon.Activities.RDS
 {
@@ -63,5 +66,25 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             else args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDAccessKey, binder.AccessKey);
         }
 
+        public override void Execute(ExecuteStepArgs args)
+        {
+            ModifyInstanceBinder binder = (ModifyInstanceBinder)args.Binder;
+            RDSSteps.Run(() =>
+            {
+                RDSClient client = RDSSteps.GetClient(binder, args.Context);
+                RDSDBInstanceConstruct instance = new RDSDBInstanceConstruct
+                {
+                    DBInstanceIdentifier = binder.RInstanceIdentifier,
+                    DBInstanceClass = binder.RInstanceType,
+                    AllocatedStorage = binder.RSize,
+                    BackupRetentionPeriod = RDSSteps.Optional(binder.BackupPeriod, () => binder.RBackupPeriod),
+                    DBSecurityGroup = binder.SecurityGroup,
+                    DBParameterGroup = binder.ParameterGroup,
+                    PreferredBackupWindow = binder.BackupWindow,
+                    PreferredMaintenanceWindow = binder.MaintananceWindow
+                };
+                RDSSteps.SetDataset(args.Context, binder.Dataset, client.ModifyDBInstance(instance, binder.MasterPassword, binder.IsApply));
+            });
+        }
     }
 }
