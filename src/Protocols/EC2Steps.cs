@@ -1,18 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.EC2;
-using BelveNex.Plugins.Types;
 
 namespace BelveNex.Plugins.Amazon.Protocols.EC2
 {
     /// <summary>
     /// What the EC2 steps share: the client of a step, the mapping of an EC2 error, and the
-    /// dataset of a list of constructs.
+    /// ingress rules.
     /// </summary>
     public static class EC2Steps
     {
@@ -59,14 +56,5 @@ namespace BelveNex.Plugins.Amazon.Protocols.EC2
             };
         }
 
-        /// <summary>One column per property of the construct, one row per item (a missing one gives none).</summary>
-        public static DataSet ToDataSet<T>(IEnumerable<T> items)
-        {
-            PropertyInfo[] fields = typeof(T).GetProperties();
-            DataSet dataSet = new DataSet(fields.Select(f => f.Name).ToArray());
-            foreach (T item in items.Where(i => i != null))
-                dataSet.Rows.Add(dataSet.CreateRow(fields.Select(f => f.GetValue(item)).ToArray()));
-            return dataSet;
-        }
     }
 }

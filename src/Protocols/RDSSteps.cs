@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.RDS;
-using BelveNex.Plugins.Types;
 
 namespace BelveNex.Plugins.Amazon.Protocols.RDS
 {
@@ -43,11 +40,7 @@ namespace BelveNex.Plugins.Amazon.Protocols.RDS
         public static void SetDataset<T>(IContext context, string name, IEnumerable<T> items)
         {
             if (string.IsNullOrEmpty(name)) return;
-            PropertyInfo[] fields = typeof(T).GetProperties();
-            DataSet dataSet = new DataSet(fields.Select(f => f.Name).ToArray());
-            foreach (T item in items)
-                dataSet.Rows.Add(dataSet.CreateRow(fields.Select(f => f.GetValue(item)).ToArray()));
-            context.SetDataset(name, dataSet);
+            context.SetDataset(name, Steps.ToDataSet(items));
         }
     }
 }

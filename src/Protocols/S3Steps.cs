@@ -80,14 +80,6 @@ namespace BelveNex.Plugins.Amazon.Protocols.S3_
             return client.GetObjectsFilter(filter);
         }
 
-        /// <summary>A dataset with the named properties of each item as its columns, one row an item.</summary>
-        public static DataSet ToDataSet<T>(IEnumerable<T> items, params string[] columns)
-        {
-            DataSet dataSet = new DataSet(columns);
-            foreach (T item in items)
-                dataSet.Rows.Add(dataSet.CreateRow(columns.Select(c => typeof(T).GetProperty(c).GetValue(item)).ToArray()));
-            return dataSet;
-        }
 
         private static S3ConfigConstruct Config(S3ConfigConstruct config, URLProtocol protocol)
         {

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Amazon.Runtime;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Plugins.Amazon.Constructs;
+using BelveNex.Plugins.Types;
 
 namespace BelveNex.Plugins.Amazon.Protocols
 {
@@ -92,6 +95,19 @@ namespace BelveNex.Plugins.Amazon.Protocols
             {
                 throw ToActivityException(e, failed);
             }
+        }
+
+        /// <summary>
+        /// A dataset of the items: one column per named property (every public property when none is
+        /// named), one row per item; a missing item gives no row.
+        /// </summary>
+        public static DataSet ToDataSet<T>(IEnumerable<T> items, params string[] columns)
+        {
+            if (columns.Length == 0) columns = typeof(T).GetProperties().Select(p => p.Name).ToArray();
+            DataSet dataSet = new DataSet(columns);
+            foreach (T item in items.Where(i => i != null))
+                dataSet.Rows.Add(dataSet.CreateRow(columns.Select(c => typeof(T).GetProperty(c).GetValue(item)).ToArray()));
+            return dataSet;
         }
 
         public static ActivityException ToActivityException(AmazonServiceException e, AmazonError failed)

@@ -5,6 +5,7 @@ using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Actions;
 using Amazon.Runtime;
 using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.EC2;
 using BelveNex.Plugins.Amazon.Constructs.EC2;
 
@@ -46,7 +47,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 EC2Client client = EC2Steps.GetClient(binder, args.Context);
                 EC2VolumeConstruct volume = client.CreateVolume(binder.RAvailabilityZone, binder.RVolumeSize, binder.SnapShotID);
                 if (!string.IsNullOrEmpty(binder.Dataset))
-                    args.Context.SetDataset(binder.Dataset, EC2Steps.ToDataSet(new[] { volume }));
+                    args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(new[] { volume }));
             });
         }
 

@@ -5,6 +5,7 @@ using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Resources.Plugins.Amazon;
 using System.Collections.Generic;
 using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.EC2;
 using BelveNex.Plugins.Amazon.Constructs.EC2;
 
@@ -109,7 +110,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 };
                 List<EC2RunningInstanceConstruct> instances = client.LaunchInstance(request);
                 if (!string.IsNullOrEmpty(binder.Dataset))
-                    args.Context.SetDataset(binder.Dataset, EC2Steps.ToDataSet(instances));
+                    args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(instances));
             });
         }
     }

@@ -3,6 +3,7 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
@@ -44,7 +45,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             EC2Steps.Run(() =>
             {
                 EC2Client client = EC2Steps.GetClient(binder, args.Context);
-                args.Context.SetDataset(binder.RDataset, EC2Steps.ToDataSet(client.ListAddresses(binder.PublicIP)));
+                args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(client.ListAddresses(binder.PublicIP)));
             });
         }
     }

@@ -4,6 +4,7 @@ using BelveNex.Plugins.Amazon.Binders;
 using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
@@ -67,7 +68,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             EC2Steps.Run(() =>
             {
                 EC2Client client = EC2Steps.GetClient(binder, args.Context);
-                args.Context.SetDataset(binder.RDataset, EC2Steps.ToDataSet(client.ListImages(binder.ImageID, binder.ExecutableBy, binder.Owner)));
+                args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(client.ListImages(binder.ImageID, binder.ExecutableBy, binder.Owner)));
             });
         }
     }

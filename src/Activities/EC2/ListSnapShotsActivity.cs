@@ -5,6 +5,7 @@ using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Plugins.Amazon.Actions;
 using Amazon.Runtime;
 using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.EC2;
 
 namespace BelveNex.Plugins.Amazon.Activities.EC2
@@ -52,7 +53,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             EC2Steps.Run(() =>
             {
                 EC2Client client = EC2Steps.GetClient(binder, args.Context);
-                args.Context.SetDataset(binder.RDataset, EC2Steps.ToDataSet(client.ListSnapshots(binder.SnapShotID, binder.ROwner, binder.RestorableBy)));
+                args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(client.ListSnapshots(binder.SnapShotID, binder.ROwner, binder.RestorableBy)));
             });
         }
 

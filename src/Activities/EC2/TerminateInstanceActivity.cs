@@ -5,6 +5,7 @@ using BelveNex.Plugins.Amazon.Binders.EC2;
 using BelveNex.Resources.Plugins.Amazon;
 using System.Collections.Generic;
 using BelveNex.Plugins.Amazon.Client;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.EC2;
 using BelveNex.Plugins.Amazon.Constructs.EC2;
 
@@ -60,7 +61,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 EC2Client client = EC2Steps.GetClient(binder, args.Context);
                 List<EC2InstanceStateChangeConstruct> changes = client.TerminateInstance(binder.RInstanceID);
                 if (!string.IsNullOrEmpty(binder.Dataset))
-                    args.Context.SetDataset(binder.Dataset, EC2Steps.ToDataSet(changes));
+                    args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(changes));
             });
         }
     }

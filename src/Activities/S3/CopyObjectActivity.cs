@@ -3,6 +3,7 @@ using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
@@ -86,7 +87,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                     Timeout = binder.RTimeout * 1000
                 });
                 if (!string.IsNullOrEmpty(binder.Dataset))
-                    args.Context.SetDataset(binder.Dataset, S3Steps.ToDataSet(new[] { item }, S3Steps.ObjectColumns));
+                    args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(new[] { item }, S3Steps.ObjectColumns));
             });
         }
     }

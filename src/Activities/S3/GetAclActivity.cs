@@ -3,6 +3,7 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
@@ -59,7 +60,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             S3Steps.Run(() =>
             {
                 List<S3ACLConstruct> acl = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetACL(binder.RBucketName, binder.KeyName, binder.VersionID);
-                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(acl, "User", "Permission"));
+                args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(acl, "User", "Permission"));
             });
         }
     }

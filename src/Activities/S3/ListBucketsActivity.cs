@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
@@ -33,7 +34,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             S3Steps.Run(() =>
             {
                 List<BucketConstruct> buckets = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetBuckets();
-                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(buckets, "BucketName", "CreationDate"));
+                args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(buckets, "BucketName", "CreationDate"));
             });
         }
     } // end class ListBucketsActivity

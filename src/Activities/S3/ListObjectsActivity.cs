@@ -3,6 +3,7 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
@@ -71,7 +72,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                     Delimiter = binder.Delimiter,
                     MaxKeys = string.IsNullOrEmpty(binder.MaxKey) ? 0 : binder.RMaxKey
                 }, out nextMarker);
-                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(items, S3Steps.ListColumns));
+                args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(items, S3Steps.ListColumns));
                 if (!string.IsNullOrEmpty(binder.ResulatVariable))
                     args.Context.SetVariable(binder.ResulatVariable, nextMarker);
             });

@@ -4,6 +4,7 @@ using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
@@ -74,7 +75,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                     Delimiter = binder.Delimiter,
                     MaxKeys = string.IsNullOrEmpty(binder.MaxKey) ? 0 : binder.RMaxKey
                 }, out nextKeyMarker, out nextVersionIdMarker);
-                args.Context.SetDataset(binder.RDataset, S3Steps.ToDataSet(items, S3Steps.ListColumns.Concat(new[] { "VersionId", "IsLatest", "IsDeleteMarker" }).ToArray()));
+                args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(items, S3Steps.ListColumns.Concat(new[] { "VersionId", "IsLatest", "IsDeleteMarker" }).ToArray()));
                 if (!string.IsNullOrEmpty(binder.ResulatVariableNextMarker))
                     args.Context.SetVariable(binder.ResulatVariableNextMarker, nextKeyMarker);
                 if (!string.IsNullOrEmpty(binder.ResulatVariableVersionID))

@@ -5,6 +5,7 @@ using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.S3;
+using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
@@ -112,7 +113,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                     items.Add(client.PutObject(Request(binder, binder.RKeyName, null, binder.RData)));
                 }
                 if (!string.IsNullOrEmpty(binder.Dataset))
-                    args.Context.SetDataset(binder.Dataset, S3Steps.ToDataSet(items, S3Steps.ObjectColumns));
+                    args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(items, S3Steps.ObjectColumns));
             });
         }
 
