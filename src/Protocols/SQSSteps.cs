@@ -31,10 +31,7 @@ namespace BelveNex.Plugins.Amazon.Protocols
         /// <summary>A dataset of messages, one row each.</summary>
         public static DataSet Messages(IEnumerable<SQSMessagConstruct> messages)
         {
-            DataSet dataSet = new DataSet("MessageId", "ReceiptHandle", "MD5OfBody", "Body", "Attribute");
-            foreach (SQSMessagConstruct message in messages)
-                dataSet.Rows.Add(dataSet.CreateRow(message.MessageId, message.ReceiptHandle, message.MD5OfBody, message.Body, message.Attribute));
-            return dataSet;
+            return Steps.ToDataSet(messages, "MessageId", "ReceiptHandle", "MD5OfBody", "Body", "Attribute");
         }
     }
 }
