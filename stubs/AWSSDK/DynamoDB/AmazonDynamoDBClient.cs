@@ -75,18 +75,6 @@ namespace Amazon.DynamoDB
             Service = new V4::Amazon.DynamoDBv2.AmazonDynamoDBClient(awsAccessKeyId, awsSecretAccessKey, config.Settings);
         }
 
-        /// <summary>Waits on a v4 call; its service error becomes the replacement's AmazonServiceException.</summary>
-        internal static T Call<T>(Func<Task<T>> call)
-        {
-            try
-            {
-                return call().GetAwaiter().GetResult();
-            }
-            catch (V4::Amazon.Runtime.AmazonServiceException e)
-            {
-                throw new AmazonServiceException(e.Message, e.ErrorCode, e.StatusCode, e);
-            }
-        }
 
         public CreateTableResponse CreateTable(CreateTableRequest request)
         {
@@ -99,7 +87,7 @@ namespace Amazon.DynamoDB
             };
             AddKey(create, request.KeySchema.HashKeyElement, V4::Amazon.DynamoDBv2.KeyType.HASH);
             AddKey(create, request.KeySchema.RangeKeyElement, V4::Amazon.DynamoDBv2.KeyType.RANGE);
-            Call(() => Service.CreateTableAsync(create));
+            Runtime.V4Call.Wait(() => Service.CreateTableAsync(create));
             return new CreateTableResponse();
         }
 
@@ -112,13 +100,13 @@ namespace Amazon.DynamoDB
 
         public DeleteTableResponse DeleteTable(DeleteTableRequest request)
         {
-            Call(() => Service.DeleteTableAsync(new V4Model.DeleteTableRequest { TableName = request.TableName }));
+            Runtime.V4Call.Wait(() => Service.DeleteTableAsync(new V4Model.DeleteTableRequest { TableName = request.TableName }));
             return new DeleteTableResponse();
         }
 
         public UpdateTableResponse UpdateTable(UpdateTableRequest request)
         {
-            Call(() => Service.UpdateTableAsync(new V4Model.UpdateTableRequest
+            Runtime.V4Call.Wait(() => Service.UpdateTableAsync(new V4Model.UpdateTableRequest
             {
                 TableName = request.TableName,
                 ProvisionedThroughput = request.ProvisionedThroughput.ToV4()
@@ -128,7 +116,7 @@ namespace Amazon.DynamoDB
 
         public ListTablesResponse ListTables(ListTablesRequest request)
         {
-            V4Model.ListTablesResponse response = Call(() => Service.ListTablesAsync(new V4Model.ListTablesRequest
+            V4Model.ListTablesResponse response = Runtime.V4Call.Wait(() => Service.ListTablesAsync(new V4Model.ListTablesRequest
             {
                 Limit = request.Limit,
                 ExclusiveStartTableName = request.ExclusiveStartTableName
@@ -145,7 +133,7 @@ namespace Amazon.DynamoDB
 
         public DescribeTableResponse DescribeTable(DescribeTableRequest request)
         {
-            V4Model.TableDescription table = Call(() => Service.DescribeTableAsync(new V4Model.DescribeTableRequest { TableName = request.TableName })).Table;
+            V4Model.TableDescription table = Runtime.V4Call.Wait(() => Service.DescribeTableAsync(new V4Model.DescribeTableRequest { TableName = request.TableName })).Table;
             return new DescribeTableResponse
             {
                 DescribeTableResult = new DescribeTableResult
@@ -190,7 +178,7 @@ namespace Amazon.DynamoDB
             };
             if (request.Expected != null)
                 put.Expected = request.Expected.ToDictionary(e => e.Key, e => new V4Model.ExpectedAttributeValue { Exists = e.Value.Exists });
-            Call(() => Service.PutItemAsync(put));
+            Runtime.V4Call.Wait(() => Service.PutItemAsync(put));
             return new PutItemResponse();
         }
     }

@@ -199,13 +199,13 @@ namespace Amazon.DynamoDB.DocumentModel
         /// <summary>The item with this key, or null when there is none.</summary>
         public Document GetItem(Primitive hashKey, Primitive rangeKey)
         {
-            Item item = AmazonDynamoDBClient.Call(() => Service.GetItemAsync(new V4Model.GetItemRequest { TableName = TableName, Key = Key(hashKey, rangeKey) })).Item;
+            Item item = Runtime.V4Call.Wait(() => Service.GetItemAsync(new V4Model.GetItemRequest { TableName = TableName, Key = Key(hashKey, rangeKey) })).Item;
             return item == null || item.Count == 0 ? null : Document.FromV4(item);
         }
 
         public void DeleteItem(Primitive hashKey, Primitive rangeKey)
         {
-            AmazonDynamoDBClient.Call(() => Service.DeleteItemAsync(new V4Model.DeleteItemRequest { TableName = TableName, Key = Key(hashKey, rangeKey) }));
+            Runtime.V4Call.Wait(() => Service.DeleteItemAsync(new V4Model.DeleteItemRequest { TableName = TableName, Key = Key(hashKey, rangeKey) }));
         }
 
         /// <summary>The items with the config's hash key whose range key meets its filter, Limit a page.</summary>
@@ -220,7 +220,7 @@ namespace Amazon.DynamoDB.DocumentModel
 
             return new Search(start =>
             {
-                V4Model.QueryResponse page = AmazonDynamoDBClient.Call(() => Service.QueryAsync(new V4Model.QueryRequest
+                V4Model.QueryResponse page = Runtime.V4Call.Wait(() => Service.QueryAsync(new V4Model.QueryRequest
                 {
                     TableName = TableName,
                     KeyConditions = conditions,
@@ -241,7 +241,7 @@ namespace Amazon.DynamoDB.DocumentModel
         {
             return new Search(start =>
             {
-                V4Model.ScanResponse page = AmazonDynamoDBClient.Call(() => Service.ScanAsync(new V4Model.ScanRequest
+                V4Model.ScanResponse page = Runtime.V4Call.Wait(() => Service.ScanAsync(new V4Model.ScanRequest
                 {
                     TableName = TableName,
                     Limit = config.Limit,
@@ -279,7 +279,7 @@ namespace Amazon.DynamoDB.DocumentModel
 
         public void Execute()
         {
-            V4Model.BatchGetItemResponse response = AmazonDynamoDBClient.Call(() => table.Service.BatchGetItemAsync(new V4Model.BatchGetItemRequest
+            V4Model.BatchGetItemResponse response = Runtime.V4Call.Wait(() => table.Service.BatchGetItemAsync(new V4Model.BatchGetItemRequest
             {
                 RequestItems = new Dictionary<string, V4Model.KeysAndAttributes>
                 {

@@ -10,31 +10,31 @@ namespace Amazon.EC2
     {
         public AllocateAddressResponse AllocateAddress(AllocateAddressRequest request)
         {
-            V4Model.AllocateAddressResponse answer = Call(() => client.AllocateAddressAsync(new V4Model.AllocateAddressRequest()));
+            V4Model.AllocateAddressResponse answer = Runtime.V4Call.Wait(() => client.AllocateAddressAsync(new V4Model.AllocateAddressRequest()));
             return new AllocateAddressResponse { AllocateAddressResult = new AllocateAddressResult { PublicIp = answer.PublicIp } };
         }
 
         public AssociateAddressResponse AssociateAddress(AssociateAddressRequest request)
         {
-            Call(() => client.AssociateAddressAsync(new V4Model.AssociateAddressRequest { InstanceId = request.InstanceId, PublicIp = request.PublicIp }));
+            Runtime.V4Call.Wait(() => client.AssociateAddressAsync(new V4Model.AssociateAddressRequest { InstanceId = request.InstanceId, PublicIp = request.PublicIp }));
             return new AssociateAddressResponse();
         }
 
         public DisassociateAddressResponse DisassociateAddress(DisassociateAddressRequest request)
         {
-            Call(() => client.DisassociateAddressAsync(new V4Model.DisassociateAddressRequest { PublicIp = request.PublicIp }));
+            Runtime.V4Call.Wait(() => client.DisassociateAddressAsync(new V4Model.DisassociateAddressRequest { PublicIp = request.PublicIp }));
             return new DisassociateAddressResponse();
         }
 
         public ReleaseAddressResponse ReleaseAddress(ReleaseAddressRequest request)
         {
-            Call(() => client.ReleaseAddressAsync(new V4Model.ReleaseAddressRequest { PublicIp = request.PublicIp }));
+            Runtime.V4Call.Wait(() => client.ReleaseAddressAsync(new V4Model.ReleaseAddressRequest { PublicIp = request.PublicIp }));
             return new ReleaseAddressResponse();
         }
 
         public DescribeAddressesResponse DescribeAddresses(DescribeAddressesRequest request)
         {
-            V4Model.DescribeAddressesResponse answer = Call(() => client.DescribeAddressesAsync(new V4Model.DescribeAddressesRequest { PublicIps = request.PublicIp }));
+            V4Model.DescribeAddressesResponse answer = Runtime.V4Call.Wait(() => client.DescribeAddressesAsync(new V4Model.DescribeAddressesRequest { PublicIps = request.PublicIp }));
             List<Address> addresses = All(answer.Addresses, a => new Address { InstanceId = a.InstanceId, PublicIp = a.PublicIp });
             return new DescribeAddressesResponse { DescribeAddressesResult = new DescribeAddressesResult { Address = addresses } };
         }

@@ -11,7 +11,7 @@ namespace Amazon.EC2
         public DescribeImagesResponse DescribeImages(DescribeImagesRequest request)
         {
             V4Model.DescribeImagesRequest send = new V4Model.DescribeImagesRequest { ImageIds = request.ImageId, ExecutableUsers = request.ExecutableBy, Owners = request.Owner };
-            V4Model.DescribeImagesResponse answer = Call(() => client.DescribeImagesAsync(send));
+            V4Model.DescribeImagesResponse answer = Runtime.V4Call.Wait(() => client.DescribeImagesAsync(send));
             return new DescribeImagesResponse { DescribeImagesResult = new DescribeImagesResult { Image = All(answer.Images, Map) } };
         }
 

@@ -10,7 +10,7 @@ namespace Amazon.EC2
     {
         public DescribeInstancesResponse DescribeInstances(DescribeInstancesRequest request)
         {
-            V4Model.DescribeInstancesResponse answer = Call(() => client.DescribeInstancesAsync(new V4Model.DescribeInstancesRequest { InstanceIds = request.InstanceId }));
+            V4Model.DescribeInstancesResponse answer = Runtime.V4Call.Wait(() => client.DescribeInstancesAsync(new V4Model.DescribeInstancesRequest { InstanceIds = request.InstanceId }));
             return new DescribeInstancesResponse { DescribeInstancesResult = new DescribeInstancesResult { Reservation = All(answer.Reservations, Map) } };
         }
 
@@ -33,31 +33,31 @@ namespace Amazon.EC2
                 send.Placement = new V4Model.Placement { AvailabilityZone = request.Placement.AvailabilityZone };
             if (request.Monitoring != null)
                 send.Monitoring = request.Monitoring.Enabled;
-            V4Model.RunInstancesResponse answer = Call(() => client.RunInstancesAsync(send));
+            V4Model.RunInstancesResponse answer = Runtime.V4Call.Wait(() => client.RunInstancesAsync(send));
             return new RunInstancesResponse { RunInstancesResult = new RunInstancesResult { Reservation = answer.Reservation == null ? null : Map(answer.Reservation) } };
         }
 
         public StartInstancesResponse StartInstances(StartInstancesRequest request)
         {
-            V4Model.StartInstancesResponse answer = Call(() => client.StartInstancesAsync(new V4Model.StartInstancesRequest { InstanceIds = request.InstanceId }));
+            V4Model.StartInstancesResponse answer = Runtime.V4Call.Wait(() => client.StartInstancesAsync(new V4Model.StartInstancesRequest { InstanceIds = request.InstanceId }));
             return new StartInstancesResponse { StartInstancesResult = new StartInstancesResult { StartingInstances = All(answer.StartingInstances, Map) } };
         }
 
         public StopInstancesResponse StopInstances(StopInstancesRequest request)
         {
-            V4Model.StopInstancesResponse answer = Call(() => client.StopInstancesAsync(new V4Model.StopInstancesRequest { InstanceIds = request.InstanceId, Force = request.Force }));
+            V4Model.StopInstancesResponse answer = Runtime.V4Call.Wait(() => client.StopInstancesAsync(new V4Model.StopInstancesRequest { InstanceIds = request.InstanceId, Force = request.Force }));
             return new StopInstancesResponse { StopInstancesResult = new StopInstancesResult { StoppingInstances = All(answer.StoppingInstances, Map) } };
         }
 
         public TerminateInstancesResponse TerminateInstances(TerminateInstancesRequest request)
         {
-            V4Model.TerminateInstancesResponse answer = Call(() => client.TerminateInstancesAsync(new V4Model.TerminateInstancesRequest { InstanceIds = request.InstanceId }));
+            V4Model.TerminateInstancesResponse answer = Runtime.V4Call.Wait(() => client.TerminateInstancesAsync(new V4Model.TerminateInstancesRequest { InstanceIds = request.InstanceId }));
             return new TerminateInstancesResponse { TerminateInstancesResult = new TerminateInstancesResult { TerminatingInstance = All(answer.TerminatingInstances, Map) } };
         }
 
         public RebootInstancesResponse RebootInstances(RebootInstancesRequest request)
         {
-            Call(() => client.RebootInstancesAsync(new V4Model.RebootInstancesRequest { InstanceIds = request.InstanceId }));
+            Runtime.V4Call.Wait(() => client.RebootInstancesAsync(new V4Model.RebootInstancesRequest { InstanceIds = request.InstanceId }));
             return new RebootInstancesResponse();
         }
 

@@ -10,25 +10,25 @@ namespace Amazon.EC2
     {
         public CreateKeyPairResponse CreateKeyPair(CreateKeyPairRequest request)
         {
-            V4Model.CreateKeyPairResponse answer = Call(() => client.CreateKeyPairAsync(new V4Model.CreateKeyPairRequest { KeyName = request.KeyName }));
+            V4Model.CreateKeyPairResponse answer = Runtime.V4Call.Wait(() => client.CreateKeyPairAsync(new V4Model.CreateKeyPairRequest { KeyName = request.KeyName }));
             return new CreateKeyPairResponse { CreateKeyPairResult = new CreateKeyPairResult { KeyPair = new KeyPair { KeyName = answer.KeyPair?.KeyName, KeyMaterial = answer.KeyPair?.KeyMaterial } } };
         }
 
         public DeleteKeyPairResponse DeleteKeyPair(DeleteKeyPairRequest request)
         {
-            Call(() => client.DeleteKeyPairAsync(new V4Model.DeleteKeyPairRequest { KeyName = request.KeyName }));
+            Runtime.V4Call.Wait(() => client.DeleteKeyPairAsync(new V4Model.DeleteKeyPairRequest { KeyName = request.KeyName }));
             return new DeleteKeyPairResponse();
         }
 
         public DescribeKeyPairsResponse DescribeKeyPairs(DescribeKeyPairsRequest request)
         {
-            V4Model.DescribeKeyPairsResponse answer = Call(() => client.DescribeKeyPairsAsync(new V4Model.DescribeKeyPairsRequest()));
+            V4Model.DescribeKeyPairsResponse answer = Runtime.V4Call.Wait(() => client.DescribeKeyPairsAsync(new V4Model.DescribeKeyPairsRequest()));
             return new DescribeKeyPairsResponse { DescribeKeyPairsResult = new DescribeKeyPairsResult { KeyPair = All(answer.KeyPairs, k => new KeyPair { KeyName = k.KeyName }) } };
         }
 
         public DescribeAvailabilityZonesResponse DescribeAvailabilityZones(DescribeAvailabilityZonesRequest request)
         {
-            V4Model.DescribeAvailabilityZonesResponse answer = Call(() => client.DescribeAvailabilityZonesAsync(new V4Model.DescribeAvailabilityZonesRequest()));
+            V4Model.DescribeAvailabilityZonesResponse answer = Runtime.V4Call.Wait(() => client.DescribeAvailabilityZonesAsync(new V4Model.DescribeAvailabilityZonesRequest()));
             List<AvailabilityZone> zones = All(answer.AvailabilityZones, z => new AvailabilityZone { ZoneName = z.ZoneName });
             return new DescribeAvailabilityZonesResponse { DescribeAvailabilityZonesResult = new DescribeAvailabilityZonesResult { AvailabilityZone = zones } };
         }

@@ -10,31 +10,31 @@ namespace Amazon.EC2
     {
         public CreateSecurityGroupResponse CreateSecurityGroup(CreateSecurityGroupRequest request)
         {
-            Call(() => client.CreateSecurityGroupAsync(new V4Model.CreateSecurityGroupRequest { GroupName = request.GroupName, Description = request.GroupDescription }));
+            Runtime.V4Call.Wait(() => client.CreateSecurityGroupAsync(new V4Model.CreateSecurityGroupRequest { GroupName = request.GroupName, Description = request.GroupDescription }));
             return new CreateSecurityGroupResponse();
         }
 
         public DeleteSecurityGroupResponse DeleteSecurityGroup(DeleteSecurityGroupRequest request)
         {
-            Call(() => client.DeleteSecurityGroupAsync(new V4Model.DeleteSecurityGroupRequest { GroupName = request.GroupName }));
+            Runtime.V4Call.Wait(() => client.DeleteSecurityGroupAsync(new V4Model.DeleteSecurityGroupRequest { GroupName = request.GroupName }));
             return new DeleteSecurityGroupResponse();
         }
 
         public DescribeSecurityGroupsResponse DescribeSecurityGroups(DescribeSecurityGroupsRequest request)
         {
-            V4Model.DescribeSecurityGroupsResponse answer = Call(() => client.DescribeSecurityGroupsAsync(new V4Model.DescribeSecurityGroupsRequest { GroupNames = request.GroupName }));
+            V4Model.DescribeSecurityGroupsResponse answer = Runtime.V4Call.Wait(() => client.DescribeSecurityGroupsAsync(new V4Model.DescribeSecurityGroupsRequest { GroupNames = request.GroupName }));
             return new DescribeSecurityGroupsResponse { DescribeSecurityGroupsResult = new DescribeSecurityGroupsResult { SecurityGroup = All(answer.SecurityGroups, Map) } };
         }
 
         public AuthorizeSecurityGroupIngressResponse AuthorizeSecurityGroupIngress(AuthorizeSecurityGroupIngressRequest request)
         {
-            Call(() => client.AuthorizeSecurityGroupIngressAsync(new V4Model.AuthorizeSecurityGroupIngressRequest { GroupName = request.GroupName, IpPermissions = Permissions(request) }));
+            Runtime.V4Call.Wait(() => client.AuthorizeSecurityGroupIngressAsync(new V4Model.AuthorizeSecurityGroupIngressRequest { GroupName = request.GroupName, IpPermissions = Permissions(request) }));
             return new AuthorizeSecurityGroupIngressResponse();
         }
 
         public RevokeSecurityGroupIngressResponse RevokeSecurityGroupIngress(RevokeSecurityGroupIngressRequest request)
         {
-            Call(() => client.RevokeSecurityGroupIngressAsync(new V4Model.RevokeSecurityGroupIngressRequest { GroupName = request.GroupName, IpPermissions = Permissions(request) }));
+            Runtime.V4Call.Wait(() => client.RevokeSecurityGroupIngressAsync(new V4Model.RevokeSecurityGroupIngressRequest { GroupName = request.GroupName, IpPermissions = Permissions(request) }));
             return new RevokeSecurityGroupIngressResponse();
         }
 

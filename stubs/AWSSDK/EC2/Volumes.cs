@@ -17,44 +17,44 @@ namespace Amazon.EC2
                 Size = int.Parse(request.Size, CultureInfo.InvariantCulture),
                 SnapshotId = request.SnapshotId
             };
-            V4Model.CreateVolumeResponse answer = Call(() => client.CreateVolumeAsync(send));
+            V4Model.CreateVolumeResponse answer = Runtime.V4Call.Wait(() => client.CreateVolumeAsync(send));
             return new CreateVolumeResponse { CreateVolumeResult = new CreateVolumeResult { Volume = answer.Volume == null ? null : Map(answer.Volume) } };
         }
 
         public DeleteVolumeResponse DeleteVolume(DeleteVolumeRequest request)
         {
-            Call(() => client.DeleteVolumeAsync(new V4Model.DeleteVolumeRequest { VolumeId = request.VolumeId }));
+            Runtime.V4Call.Wait(() => client.DeleteVolumeAsync(new V4Model.DeleteVolumeRequest { VolumeId = request.VolumeId }));
             return new DeleteVolumeResponse();
         }
 
         public AttachVolumeResponse AttachVolume(AttachVolumeRequest request)
         {
-            Call(() => client.AttachVolumeAsync(new V4Model.AttachVolumeRequest { VolumeId = request.VolumeId, InstanceId = request.InstanceId, Device = request.Device }));
+            Runtime.V4Call.Wait(() => client.AttachVolumeAsync(new V4Model.AttachVolumeRequest { VolumeId = request.VolumeId, InstanceId = request.InstanceId, Device = request.Device }));
             return new AttachVolumeResponse();
         }
 
         public DetachVolumeResponse DetachVolume(DetachVolumeRequest request)
         {
             V4Model.DetachVolumeRequest send = new V4Model.DetachVolumeRequest { VolumeId = request.VolumeId, InstanceId = request.InstanceId, Device = request.Device, Force = request.Force };
-            Call(() => client.DetachVolumeAsync(send));
+            Runtime.V4Call.Wait(() => client.DetachVolumeAsync(send));
             return new DetachVolumeResponse();
         }
 
         public DescribeVolumesResponse DescribeVolumes(DescribeVolumesRequest request)
         {
-            V4Model.DescribeVolumesResponse answer = Call(() => client.DescribeVolumesAsync(new V4Model.DescribeVolumesRequest { VolumeIds = request.VolumeId }));
+            V4Model.DescribeVolumesResponse answer = Runtime.V4Call.Wait(() => client.DescribeVolumesAsync(new V4Model.DescribeVolumesRequest { VolumeIds = request.VolumeId }));
             return new DescribeVolumesResponse { DescribeVolumesResult = new DescribeVolumesResult { Volume = All(answer.Volumes, Map) } };
         }
 
         public CreateSnapshotResponse CreateSnapshot(CreateSnapshotRequest request)
         {
-            V4Model.CreateSnapshotResponse answer = Call(() => client.CreateSnapshotAsync(new V4Model.CreateSnapshotRequest { VolumeId = request.VolumeId, Description = request.Description }));
+            V4Model.CreateSnapshotResponse answer = Runtime.V4Call.Wait(() => client.CreateSnapshotAsync(new V4Model.CreateSnapshotRequest { VolumeId = request.VolumeId, Description = request.Description }));
             return new CreateSnapshotResponse { CreateSnapshotResult = answer.Snapshot == null ? null : new CreateSnapshotResult { Snapshot = Map(answer.Snapshot) } };
         }
 
         public DeleteSnapshotResponse DeleteSnapshot(DeleteSnapshotRequest request)
         {
-            Call(() => client.DeleteSnapshotAsync(new V4Model.DeleteSnapshotRequest { SnapshotId = request.SnapshotId }));
+            Runtime.V4Call.Wait(() => client.DeleteSnapshotAsync(new V4Model.DeleteSnapshotRequest { SnapshotId = request.SnapshotId }));
             return new DeleteSnapshotResponse();
         }
 
@@ -65,7 +65,7 @@ namespace Amazon.EC2
                 send.OwnerIds = new List<string> { request.Owner };
             if (request.RestorableBy != null)
                 send.RestorableByUserIds = new List<string> { request.RestorableBy };
-            V4Model.DescribeSnapshotsResponse answer = Call(() => client.DescribeSnapshotsAsync(send));
+            V4Model.DescribeSnapshotsResponse answer = Runtime.V4Call.Wait(() => client.DescribeSnapshotsAsync(send));
             return new DescribeSnapshotsResponse { DescribeSnapshotsResult = new DescribeSnapshotsResult { Snapshot = All(answer.Snapshots, Map) } };
         }
 

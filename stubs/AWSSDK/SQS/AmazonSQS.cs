@@ -152,12 +152,12 @@ namespace Amazon.SQS
         {
             try
             {
-                return call().GetAwaiter().GetResult();
+                return V4Call.Wait(call);
             }
-            catch (V4::Amazon.Runtime.AmazonServiceException e)
+            catch (AmazonServiceException e)
             {
                 string code = e.ErrorCode == "QueueDoesNotExist" ? "NonExistentQueue" : (e.ErrorCode ?? string.Empty).Replace("AWS.SimpleQueueService.", "");
-                throw new AmazonServiceException(e.Message, code, e.StatusCode, e);
+                throw new AmazonServiceException(e.Message, code, e.StatusCode, e.InnerException);
             }
         }
     }
