@@ -1,10 +1,11 @@
 """RDS's RevokeDBSecurityGroupIngress, which moto answers with a 500: served on moto's own DB
 security groups, and rendered by moto's own serializer in the shape moto gives
-AuthorizeDBSecurityGroupIngress."""
+AuthorizeDBSecurityGroupIngress. And CreateDBInstance's Engine taken without regard to case, as RDS
+takes it (moto knows only the lower-case names RDS reports)."""
 from moto.core.serialize import XFormedAttributePicker, get_serializer_class
 from moto.core.utils import get_service_model
 from moto.rds.exceptions import RDSClientError
-from moto.rds.models import rds_backends
+from moto.rds.models import RDSBackend, rds_backends
 
 ACCOUNT = "123456789012"
 
@@ -37,5 +38,15 @@ def revoke_ingress(params, region):
     except RDSClientError as error:
         return render(error)
 
+
+create_db_instance = RDSBackend.create_db_instance
+
+
+def create_db_instance_any_case(backend, db_kwargs):
+    db_kwargs["engine"] = (db_kwargs.get("engine") or "").lower()
+    return create_db_instance(backend, db_kwargs)
+
+
+RDSBackend.create_db_instance = create_db_instance_any_case
 
 HANDLERS = {("rds", "RevokeDBSecurityGroupIngress"): revoke_ingress}

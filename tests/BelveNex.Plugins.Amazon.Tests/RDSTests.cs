@@ -29,7 +29,7 @@ namespace BelveNex.Plugins.Amazon.Tests
 
         private static string Create(string id)
         {
-            return Step("create_instance", "INSTANCEID=\"" + id + "\" MASTERUSER=\"admin\" MASTERPWD=\"secret123\" ENGINE=\"mysql\"");
+            return Step("create_instance", "INSTANCEID=\"" + id + "\" MASTERUSER=\"admin\" MASTERPWD=\"secret123\"");
         }
 
         private DataSet Dataset(string name)
