@@ -65,9 +65,17 @@ namespace BelveNex.Plugins.Amazon.Protocols.S3_
         public static List<string> Keys(S3Client client, string bucketName, string keyMask, bool matchCase, string excludeMask, bool regularExpression,
             bool hasIfNewerThan, DateTimeBinder ifNewerThan, bool hasIfOlderThan, DateTimeBinder ifOlderThan)
         {
+            S3Filter filter = Filter(keyMask, matchCase, excludeMask, regularExpression, hasIfNewerThan, ifNewerThan, hasIfOlderThan, ifOlderThan);
+            filter.BucketName = bucketName;
+            return client.GetObjectsFilter(filter);
+        }
+
+        /// <summary>The step's filter, for the keys of a bucket or the files put.</summary>
+        public static S3Filter Filter(string keyMask, bool matchCase, string excludeMask, bool regularExpression,
+            bool hasIfNewerThan, DateTimeBinder ifNewerThan, bool hasIfOlderThan, DateTimeBinder ifOlderThan)
+        {
             S3Filter filter = new S3Filter
             {
-                BucketName = bucketName,
                 KeyNameMask = keyMask,
                 MatchCase = matchCase,
                 ExcludeMask = excludeMask ?? string.Empty,
@@ -77,9 +85,8 @@ namespace BelveNex.Plugins.Amazon.Protocols.S3_
             };
             if (hasIfNewerThan) filter.NewerDateTime = ifNewerThan.Value;
             if (hasIfOlderThan) filter.OlderDateTime = ifOlderThan.Value;
-            return client.GetObjectsFilter(filter);
+            return filter;
         }
-
 
         private static S3ConfigConstruct Config(S3ConfigConstruct config, URLProtocol protocol)
         {

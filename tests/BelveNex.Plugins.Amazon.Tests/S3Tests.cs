@@ -167,6 +167,29 @@ namespace BelveNex.Plugins.Amazon.Tests
         }
 
         [Fact]
+        public void CopyDeleteAndPutTakeTheKeysThatPassTheFilter()
+        {
+            string source = Bucket("filter-source"), copies = Bucket("filter-copies"), uploads = Bucket("filter-uploads");
+            string folder = Directory.CreateTempSubdirectory().FullName;
+            Directory.CreateDirectory(Path.Combine(folder, "sub"));
+            foreach (string key in new[] { "a.txt", "b.txt", "c.log", "sub/d.txt" })
+            {
+                File.WriteAllText(Path.Combine(folder, key), "x");
+                tasks.Run(Step("put_object", source + " KEYNAME=\"" + key + "\" DATA=\"x\""));
+            }
+            tasks.Run(Step("copy_object", source + " KEYNAME=\"*.txt\" EXCLUDE=\"b*\" DESTBUCKET=\"filter-copies\" RESULTDATASET=\"copied\""),
+                Step("delete_object", source + " KEYNAME=\"*.txt\" EXCLUDE=\"b*\""),
+                Step("put_object", uploads + " FILE=\"" + Path.Combine(folder, "*.txt") + "\" SUBFOLDERS=\"yes\" EXCLUDE=\"b*\""),
+                Step("list_objects", source + " RESULTDATASET=\"left\""),
+                Step("list_objects", copies + " RESULTDATASET=\"copies\""),
+                Step("list_objects", uploads + " RESULTDATASET=\"uploads\""));
+            Assert.Equal(2, tasks.Context.Datasets["copied"].Rows.Count);
+            Assert.Equal(new object[] { "b.txt", "c.log" }, Column(tasks.Context.Datasets["left"], "KeyName"));
+            Assert.Equal(new object[] { "a.txt", "sub/d.txt" }, Column(tasks.Context.Datasets["copies"], "KeyName"));
+            Assert.Equal(new object[] { "a.txt", "sub/d.txt" }, Column(tasks.Context.Datasets["uploads"], "KeyName"));
+        }
+
+        [Fact]
         public void AnUnknownBucketGivesNoSuchBucket()
         {
             Assert.Equal(AmazonError.NoSuchBucket, Tasks.ErrorOf(tasks.Fail(Step("list_objects", "BUCKETNAME=\"no-such-bucket\" RESULTDATASET=\"d\""))));

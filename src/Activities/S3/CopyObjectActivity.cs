@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
@@ -74,20 +76,26 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             S3Steps.Run(() =>
             {
                 S3Client client = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute, binder.MetaDataAttribute);
-                S3ObjectItemConstruct item = client.CopyObject(new S3CopyObjectRequestConstruct
+                // KEYNAME is a mask, as in get_object, unless SOURCEVERSION names one version of one
+                // key; each key is copied under its own name, or under DESTKEY when it is the only one.
+                List<string> keys = string.IsNullOrEmpty(binder.SourceVersionID)
+                    ? S3Steps.Keys(client, binder.RBucketName, binder.RKeyName, binder.MatchCase, binder.ExcludeMask, binder.ExcludeRegularExpression,
+                        binder.HasIfNewerThan, binder.IfNewerThan, binder.HasIfOlderThan, binder.IfOlderThan)
+                    : new List<string> { binder.RKeyName };
+                List<S3ObjectItemConstruct> items = keys.Select(key => client.CopyObject(new S3CopyObjectRequestConstruct
                 {
                     SourceBucket = binder.RBucketName,
-                    SourceKey = binder.RKeyName,
+                    SourceKey = key,
                     SourceVersionId = binder.SourceVersionID,
                     DestinationBucket = binder.RDestinationBucket,
-                    DestinationKey = binder.DestinationKey,
+                    DestinationKey = keys.Count == 1 && !string.IsNullOrEmpty(binder.DestinationKey) ? binder.DestinationKey : key,
                     Directive = binder.MetaDataOptions.ToString(),
                     CannedACL = binder.ACLOptions.ToString(),
                     // TIMEOUT is in seconds, the request's in milliseconds.
                     Timeout = binder.RTimeout * 1000
-                });
+                })).ToList();
                 if (!string.IsNullOrEmpty(binder.Dataset))
-                    args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(new[] { item }, S3Steps.ObjectColumns));
+                    args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(items, S3Steps.ObjectColumns));
             });
         }
     }

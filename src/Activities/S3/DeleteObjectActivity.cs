@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using BelveNex.Plugins;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
+using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Protocols.S3_;
 
@@ -43,8 +45,16 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
 		public override void Execute( ExecuteStepArgs args )
 		{
 			DeleteObjectBinder binder = ( DeleteObjectBinder ) args.Binder;
-			S3Steps.Run( () => S3Steps.GetClient( binder, args.Context, binder.ItemAttribute )
-				.DeleteObject( binder.RBucketName, binder.RKeyName, binder.VersionID, binder.MFACode ) );
+			S3Steps.Run( () =>
+			{
+				S3Client client = S3Steps.GetClient( binder, args.Context, binder.ItemAttribute );
+				// KEYNAME is a mask, as in get_object, unless VERSION names one version of one key.
+				foreach ( string key in string.IsNullOrEmpty( binder.VersionID )
+					? S3Steps.Keys( client, binder.RBucketName, binder.RKeyName, binder.MatchCase, binder.ExcludeMask, binder.ExcludeRegularExpression,
+						binder.HasIfNewerThan, binder.IfNewerThan, binder.HasIfOlderThan, binder.IfOlderThan )
+					: new List<string> { binder.RKeyName } )
+					client.DeleteObject( binder.RBucketName, key, binder.VersionID, binder.MFACode );
+			} );
 		}
 	}
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using BelveNex.Libraries.AWS.S3.Filter;
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
@@ -96,15 +98,20 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                 List<S3ObjectItemConstruct> items = new List<S3ObjectItemConstruct>();
                 if (binder.IsFile)
                 {
-                    // FILE is a file or a mask in a folder; each file is put under its path below
-                    // that folder, after KEYNAME as a prefix, or under KEYNAME when it is the only one.
+                    // FILE is a file or a mask in a folder; each file that passes the filter is put
+                    // under its path below that folder, after KEYNAME as a prefix, or under KEYNAME
+                    // when FILE names one file.
                     string folder = Path.GetDirectoryName(Path.GetFullPath(binder.RFiles));
+                    S3Filter filter = S3Steps.Filter(string.Empty, binder.MatchCase, binder.ExcludeMask, binder.ExcludeRegularExpression,
+                        binder.HasIfNewerThan, binder.IfNewerThan, binder.HasIfOlderThan, binder.IfOlderThan);
                     string[] files = Directory.GetFiles(folder, Path.GetFileName(binder.RFiles),
-                        binder.IncludeSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+                        binder.IncludeSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
+                        .Where(file => filter.CheckExcludeMask(Below(folder, file)) && filter.IsNewerThan(File.GetLastWriteTime(file).ToString("o"))
+                            && filter.IsOlderThan(File.GetLastWriteTime(file).ToString("o"))).ToArray();
                     foreach (string file in files)
                     {
-                        string key = files.Length == 1 && !string.IsNullOrEmpty(binder.KeyName)
-                            ? binder.KeyName : binder.KeyName + Path.GetRelativePath(folder, file).Replace(Path.DirectorySeparatorChar, '/');
+                        string key = Path.GetFileName(binder.RFiles).IndexOfAny(new[] { '*', '?' }) < 0 && !string.IsNullOrEmpty(binder.KeyName)
+                            ? binder.KeyName : binder.KeyName + Below(folder, file);
                         items.Add(client.PutObject(Request(binder, key, file, null)));
                     }
                 }
@@ -115,6 +122,11 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                 if (!string.IsNullOrEmpty(binder.Dataset))
                     args.Context.SetDataset(binder.Dataset, Steps.ToDataSet(items, S3Steps.ObjectColumns));
             });
+        }
+
+        private static string Below(string folder, string file)
+        {
+            return Path.GetRelativePath(folder, file).Replace(Path.DirectorySeparatorChar, '/');
         }
 
         private static S3ObjectRequestConstruct Request(PutObjectBinder binder, string key, string file, string data)
