@@ -106,12 +106,15 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                         binder.HasIfNewerThan, binder.IfNewerThan, binder.HasIfOlderThan, binder.IfOlderThan);
                     string[] files = Directory.GetFiles(folder, Path.GetFileName(binder.RFiles),
                         binder.IncludeSubFolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
-                        .Where(file => filter.CheckExcludeMask(Below(folder, file)) && filter.IsNewerThan(File.GetLastWriteTime(file).ToString("o"))
-                            && filter.IsOlderThan(File.GetLastWriteTime(file).ToString("o"))).ToArray();
+                        .Where(file =>
+                        {
+                            string written = File.GetLastWriteTime(file).ToString("o");
+                            return filter.CheckExcludeMask(Below(folder, file)) && filter.IsNewerThan(written) && filter.IsOlderThan(written);
+                        }).ToArray();
+                    bool oneFile = Path.GetFileName(binder.RFiles).IndexOfAny(new[] { '*', '?' }) < 0;
                     foreach (string file in files)
                     {
-                        string key = Path.GetFileName(binder.RFiles).IndexOfAny(new[] { '*', '?' }) < 0 && !string.IsNullOrEmpty(binder.KeyName)
-                            ? binder.KeyName : binder.KeyName + Below(folder, file);
+                        string key = oneFile && !string.IsNullOrEmpty(binder.KeyName) ? binder.KeyName : binder.KeyName + Below(folder, file);
                         items.Add(client.PutObject(Request(binder, key, file, null)));
                     }
                 }
