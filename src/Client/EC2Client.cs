@@ -587,10 +587,9 @@ namespace BelveNex.Plugins.Amazon.Client
                                 string userPair = string.Empty;
                                 foreach (global::Amazon.EC2.Model.UserIdGroupPair pair in ipPermission.UserIdGroupPair)
                                 {
-                                    // A group pair is added as "(groupName,userId)" after the port
-                                    // text. The string is reassigned on each pass, so only one
-                                    // pair per rule ends up in the output.
-                                    userPair = string.Format("({0},{1})", pair.GroupName, pair.UserId);
+                                    // Each group pair is added as "(groupName,userId)" after the
+                                    // port text.
+                                    userPair += string.Format("({0},{1})", pair.GroupName, pair.UserId);
                                 }
 
                                 if (secGrp.IpPermission != string.Empty)

@@ -104,8 +104,8 @@ namespace BelveNex.Plugins.Amazon.Client
 			else
 				s3ObjectRequest.ContentBody = objRequest.ContentBody;
 			// Unrecognised or empty canned ACL, storage class and encryption names fall back to
-			// AuthenticatedRead, Standard and None respectively.
-			s3ObjectRequest.CannedACL = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3CannedACL>(objRequest.CannedACL, global::Amazon.S3.Model.S3CannedACL.AuthenticatedRead);
+			// Private, Standard and None respectively.
+			s3ObjectRequest.CannedACL = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3CannedACL>(objRequest.CannedACL, global::Amazon.S3.Model.S3CannedACL.Private);
             s3ObjectRequest.StorageClass = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3StorageClass>(objRequest.AWSStorageClass, global::Amazon.S3.Model.S3StorageClass.Standard);
             s3ObjectRequest.ServerSideEncryptionMethod = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.ServerSideEncryptionMethod>(objRequest.AWSServerSideEncryption, global::Amazon.S3.Model.ServerSideEncryptionMethod.None);
 			if (!string.IsNullOrEmpty(objRequest.ContentType))
@@ -319,12 +319,14 @@ namespace BelveNex.Plugins.Amazon.Client
 					s3ObjectList.Add(item);
 				}
 				// Only one page is fetched; nextKeyMarker stays empty unless the listing is
-				// truncated and the service returned NextMarker, so callers pass it back as
-				// KeyMarker to get the next page.
+				// truncated. It is then NextMarker, else (no delimiter) the page's last key, and
+				// callers pass it back as KeyMarker to get the next page.
 				if (response.IsTruncated)
 				{
 					if (!string.IsNullOrEmpty(response.NextMarker))
 						nextKeyMarker = response.NextMarker;
+					else if (response.S3Objects.Count > 0)
+						nextKeyMarker = response.S3Objects[response.S3Objects.Count - 1].Key;
 				}
 			}
 			return s3ObjectList;
@@ -353,7 +355,7 @@ namespace BelveNex.Plugins.Amazon.Client
 			if (!string.IsNullOrEmpty(copyObject.Directive))
                 request.Directive = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3MetadataDirective>(copyObject.Directive, global::Amazon.S3.Model.S3MetadataDirective.COPY);
 			if (!string.IsNullOrEmpty(copyObject.CannedACL))
-                request.CannedACL = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3CannedACL>(copyObject.CannedACL, global::Amazon.S3.Model.S3CannedACL.AuthenticatedRead);
+                request.CannedACL = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3CannedACL>(copyObject.CannedACL, global::Amazon.S3.Model.S3CannedACL.Private);
 			if (!string.IsNullOrEmpty(copyObject.ContentType))
 				request.ContentType = copyObject.ContentType;
 			if (copyObject.Timeout > 0)
@@ -535,9 +537,9 @@ namespace BelveNex.Plugins.Amazon.Client
 					request.VersionId = setaclRequest.VersionId;
 			}
 			// A canned ACL, when given, wins and the explicit ACL list is ignored; an unrecognised
-			// canned name falls back to AuthenticatedRead.
+			// canned name falls back to Private.
 			if (!string.IsNullOrEmpty(setaclRequest.CannedACL))
-                request.CannedACL = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3CannedACL>(setaclRequest.CannedACL, global::Amazon.S3.Model.S3CannedACL.AuthenticatedRead);
+                request.CannedACL = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.S3CannedACL>(setaclRequest.CannedACL, global::Amazon.S3.Model.S3CannedACL.Private);
 			else
 			{
 				string allUsersGroup = "http://acs.amazonaws.com/groups/global/AllUsers";
@@ -662,9 +664,9 @@ namespace BelveNex.Plugins.Amazon.Client
 			global::Amazon.S3.Model.ListObjectsRequest request = new global::Amazon.S3.Model.ListObjectsRequest();
 			request.BucketName = filter.BucketName;
             // A mask with no wildcard characters ("*", "?", "|") is used as a server-side prefix
-            // to narrow the listing; wildcard masks list the whole bucket and rely on CheckKeyName
-            // alone.
-            if (!filter.KeyNameMask.Contains("*") && !filter.KeyNameMask.Contains("?") && !filter.KeyNameMask.Contains("|"))
+            // to narrow the listing; wildcard and regular-expression masks list the whole bucket
+            // and rely on CheckKeyName alone.
+            if (!filter.RegularExpression && !filter.KeyNameMask.Contains("*") && !filter.KeyNameMask.Contains("?") && !filter.KeyNameMask.Contains("|"))
             {
 				request.Prefix = filter.KeyNameMask;
             }		
@@ -784,8 +786,8 @@ namespace BelveNex.Plugins.Amazon.Client
 		static global::Amazon.S3.AmazonS3Config GetS3Configuration(S3ConfigConstruct config)
 		{
 			global::Amazon.S3.AmazonS3Config s3Config = new global::Amazon.S3.AmazonS3Config();
-            // An empty or unrecognised protocol name falls back to HTTP.
-            s3Config.CommunicationProtocol = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.Protocol>(config.CommunicationProtocol, global::Amazon.S3.Model.Protocol.HTTP);
+            // An empty or unrecognised protocol name falls back to HTTPS.
+            s3Config.CommunicationProtocol = Utilities.v11.StringUtilities.StringToEnum<global::Amazon.S3.Model.Protocol>(config.CommunicationProtocol, global::Amazon.S3.Model.Protocol.HTTPS);
 			if (!string.IsNullOrEmpty(config.ServiceURL))
 				s3Config.ServiceURL = config.ServiceURL;
 			if (!string.IsNullOrEmpty(config.UserAgent))

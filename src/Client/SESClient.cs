@@ -117,13 +117,14 @@ namespace BelveNex.Plugins.Amazon.Client
             if (!String.IsNullOrEmpty(binder.Attachments))
             {
                 // Attachment entries are separated by semicolons.
-                var attachments = binder.Attachments.Split(';');
+                var attachments = binder.Attachments.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var attachment in attachments)
                 {
                     // Each entry is split into a folder and a file-name pattern, so wildcards
                     // work. For example "C:\docs\*.pdf" attaches every PDF in that folder, and a
-                    // pattern matching nothing adds no attachment.
-                    var filenames = Directory.GetFiles(Path.GetDirectoryName(attachment), Path.GetFileName(attachment));
+                    // pattern matching nothing adds no attachment. A bare file name is looked for
+                    // in the current folder.
+                    var filenames = Directory.GetFiles(Path.GetDirectoryName(Path.GetFullPath(attachment)), Path.GetFileName(attachment));
                     foreach (var filename in filenames)
                     {
                         message.Attachments.Add(new Attachment(filename));

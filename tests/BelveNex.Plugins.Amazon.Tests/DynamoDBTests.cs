@@ -83,6 +83,16 @@ namespace BelveNex.Plugins.Amazon.Tests
         }
 
         [Fact]
+        public void MoreThanTwentyTablesAreAllListed()
+        {
+            tasks.Run(Session());
+            for (int i = 0; i < 21; i++)
+                tasks.Run(Step("create_table", "NAME=\"ddbPage" + i + "\" HASH=\"Id\""));
+            tasks.Run(Step("list_tables", "RESULTDATASET=\"t\""));
+            Assert.Equal(21, Dataset("t").Rows.Count(r => ((string)r[0]).StartsWith("ddbPage")));
+        }
+
+        [Fact]
         public void SessionIsOpenedUsedAndEnded()
         {
             tasks.Run(Session(), Step("list_tables", "RESULTDATASET=\"t\""), Step("end_session", ""));

@@ -111,6 +111,16 @@ namespace BelveNex.Plugins.Amazon.Tests
         }
 
         [Fact]
+        public void EveryGroupPairOfARuleIsListed()
+        {
+            tasks.Run(Line("create_security_group", "SECURITYGROUP=\"" + name + "\" SECURITYGROUPDESC=\"app\""));
+            foreach (string source in new[] { "default", name })
+                tasks.Run(Line("authorize_security_group", "SECURITYGROUP=\"" + name + "\" USERID=\"123456789012\" SOURCEGROUP=\"" + source + "\" SOURCEOWNERID=\"123456789012\""));
+            tasks.Run(Line("list_security_groups", "SECURITYGROUP=\"" + name + "\" RESULTDATASET=\"pairs\""));
+            Assert.Equal(new[] { "-(-1)(,123456789012)(,123456789012)" }, Column("pairs", "IpPermission"));
+        }
+
+        [Fact]
         public void KeyPairsAreCreatedWithTheirKeyFileListedAndDeleted()
         {
             string file = Path.Combine(Path.GetTempPath(), name + ".pem");

@@ -152,6 +152,7 @@ namespace BelveNex.Plugins.Amazon.Tests
         [InlineData("KEYNAME=\"a.txt\"", "a.txt")]
         [InlineData("KEYNAME=\"*.txt|*.log\" EXCLUDE=\"b*|sub/*\"", "a.txt c.log")]
         [InlineData("KEYNAME=\"^(a|b)\\.txt$\" EXCLUDE=\"^b\" RE=\"yes\"", "a.txt")]
+        [InlineData("KEYNAME=\"log$\" EXCLUDE=\"^b\" RE=\"yes\"", "c.log")]
         [InlineData("KEYNAME=\"*\" ISNEWERTHAN=\"2000-01-01\"", "a.txt b.txt c.log sub/d.txt")]
         [InlineData("KEYNAME=\"*\" ISOLDERTHAN=\"2000-01-01\"", "")]
         public void GetObjectFetchesTheKeysThatPassTheFilter(string filter, string expected)

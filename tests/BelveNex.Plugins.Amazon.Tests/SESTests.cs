@@ -74,7 +74,7 @@ namespace BelveNex.Plugins.Amazon.Tests
             File.WriteAllText(Path.Combine(folder, "report.txt"), "attached");
             long before = DeliveryAttempts();
 
-            string raw = Send("BODY=\"Hello\" ATTACH=\"" + Path.Combine(folder, "*.txt") + "\"");
+            string raw = Send("BODY=\"Hello\" ATTACH=\"" + Path.Combine(folder, "*.txt") + ";\"");
 
             Assert.Contains("filename=report.txt\r\n\r\nattached\r\n", raw);
             Assert.Equal(before + 1, DeliveryAttempts());

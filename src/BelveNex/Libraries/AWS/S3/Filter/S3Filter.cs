@@ -114,6 +114,10 @@ namespace BelveNex.Libraries.AWS.S3.Filter
         {
             string mask = ExcludeMask;
 
+            // An empty mask excludes nothing.
+            if (mask.Length == 0)
+                return true;
+
             // In regex mode the mask is used as it stands, so '|' works as regex alternation and
             // not as a list separator.
             if (!_regex)
