@@ -15,10 +15,7 @@ namespace BelveNex.Plugins.Amazon.Actions
         [EnumMarkup(Parameter = "ami-22b0534b", LabelResource = "EnumLabelami22b0534b", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
         ami22b0534b = 1,
 
-        /// <summary>
-        /// The Parameter string here ends with a trailing space, unlike the other entries.
-        /// </summary>
-        [EnumMarkup(Parameter = "ami-2cb05345 ", LabelResource = "EnumLabelami2cb05345", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
+        [EnumMarkup(Parameter = "ami-2cb05345", LabelResource = "EnumLabelami2cb05345", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
         ami2cb05345 = 2,
 
         [EnumMarkup(Parameter = "ami-84db39ed", LabelResource = "EnumLabelami84db39ed", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
@@ -36,10 +33,7 @@ namespace BelveNex.Plugins.Amazon.Actions
         [EnumMarkup(Parameter = "ami-cdc22ea4", LabelResource = "EnumLabelamicdc22ea4", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
         amicdc22ea4 = 7,
 
-        /// <summary>
-        /// This Parameter has no hyphen, unlike the other image IDs.
-        /// </summary>
-        [EnumMarkup(Parameter = "ami2bc32f42", LabelResource = "EnumLabelami2bc32f42", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
+        [EnumMarkup(Parameter = "ami-2bc32f42", LabelResource = "EnumLabelami2bc32f42", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
         ami2bc32f42 = 8
     }
 }

@@ -52,11 +52,7 @@ namespace BelveNex.Plugins.Amazon.Actions
 
         InvalidClientTokenId = 48011,
         SignatureDoesNotMatch = 48012,
-        /// <summary>
-        /// NoSuchDomain shares 48008 with DynamoDBFailed, so casting 48008 to this enum gives
-        /// whichever name the runtime picks first.
-        /// </summary>
-        NoSuchDomain = 48008,
+        NoSuchDomain = 48010,
         InvalidQueryExpression = 48009,
 
         // RDS Exceptions

@@ -85,12 +85,12 @@ namespace BelveNex.Plugins.Amazon.Tests
         {
             tasks.Run(Line("create_volume", "SIZE=\"4\" ZONE=\"us-east-1a\" RESULTDATASET=\"volume\""));
             string volume = Column("volume", "VolumeId").Single();
-            tasks.Run(Line("create_snapshot", "VOLUMEID=\"" + volume + "\" SNAPSHOTDESC=\"nightly\" RESULTDATASET=\"snapshot\""));
+            tasks.Run(Line("create_snapshot", "VOLUMEID=\"" + volume + "\" SNAPSHOTDESC=\"{nightly}\" RESULTDATASET=\"snapshot\""));
             string snapshot = Column("snapshot", "SnapshotId").Single();
             tasks.Run(Line("list_snapshots", "SNAPSHOTID=\"" + snapshot + "\" RESULTDATASET=\"snapshots\""),
                 Line("delete_snapshot", "SNAPSHOTID=\"" + snapshot + "\""),
                 Line("list_snapshots", "RESULTDATASET=\"left\""));
-            Assert.Equal(new[] { "nightly" }, Column("snapshots", "Description"));
+            Assert.Equal(new[] { "{nightly}" }, Column("snapshots", "Description"));
             Assert.Equal(new[] { volume }, Column("snapshots", "VolumeId"));
             Assert.DoesNotContain(snapshot, Column("left", "SnapshotId"));
         }
@@ -99,14 +99,14 @@ namespace BelveNex.Plugins.Amazon.Tests
         public void SecurityGroupRulesAreAuthorizedAndRevoked()
         {
             string rule = "SECURITYGROUP=\"" + name + "\" USERID=\"123456789012\" IPPROTOCOL=\"TCP\" CIDRIP=\"10.0.0.0/16\" FROMPORT=\"22\" ToPORT=\"23\"";
-            tasks.Run(Line("create_security_group", "SECURITYGROUP=\"" + name + "\" SECURITYGROUPDESC=\"web\""),
+            tasks.Run(Line("create_security_group", "SECURITYGROUP=\"" + name + "\" SECURITYGROUPDESC=\"{web}\""),
                 Line("authorize_security_group", rule),
                 Line("list_security_groups", "SECURITYGROUP=\"" + name + "\" RESULTDATASET=\"authorized\""),
                 Line("revoke_security_group", rule),
                 Line("list_security_groups", "SECURITYGROUP=\"" + name + "\" RESULTDATASET=\"revoked\""),
                 Line("delete_security_group", "SECURITYGROUP=\"" + name + "\""));
             Assert.Equal(new[] { "22-23(tcp)10.0.0.0/16" }, Column("authorized", "IpPermission"));
-            Assert.Equal(new[] { "web" }, Column("authorized", "GroupDescription"));
+            Assert.Equal(new[] { "{web}" }, Column("authorized", "GroupDescription"));
             Assert.Equal(new[] { "" }, Column("revoked", "IpPermission"));
         }
 

@@ -86,7 +86,7 @@ namespace BelveNex.Plugins.Amazon.Tests
         {
             tasks.Run(
                 Session(),
-                Step("create_security_group", "SECURITYGROUP=\"rdsWeb\" GROUPDESC=\"web servers\" RESULTDATASET=\"created\""),
+                Step("create_security_group", "SECURITYGROUP=\"rdsWeb\" GROUPDESC=\"web servers {eu}\" RESULTDATASET=\"created\""),
                 Step("authorize_security_group", "SECURITYGROUP=\"rdsWeb\" CIDRIP=\"10.0.0.0/24\""),
                 Step("authorize_security_group", "SECURITYGROUP=\"rdsWeb\" CIDRIP=\"10.1.0.0/24\" RESULTDATASET=\"authorized\""),
                 Step("revoke_security_group", "SECURITYGROUP=\"rdsWeb\" CIDRIP=\"10.0.0.0/24\" RESULTDATASET=\"revoked\""),
@@ -94,7 +94,7 @@ namespace BelveNex.Plugins.Amazon.Tests
             BelveNexException again = tasks.Fail(Step("revoke_security_group", "SECURITYGROUP=\"rdsWeb\" CIDRIP=\"10.0.0.0/24\""));
             tasks.Run(Step("delete_security_group", "SECURITYGROUP=\"rdsWeb\""));
 
-            Assert.Equal("web servers", Value("created", "DBSecurityGroupDescription"));
+            Assert.Equal("web servers {eu}", Value("created", "DBSecurityGroupDescription"));
             Assert.Equal("10.0.0.0/24 (authorized),10.1.0.0/24 (authorized)", Value("authorized", "IPRange"));
             Assert.Equal("10.1.0.0/24 (authorized)", Value("revoked", "IPRange"));
             Assert.Equal("10.1.0.0/24 (authorized)", Value("listed", "IPRange"));

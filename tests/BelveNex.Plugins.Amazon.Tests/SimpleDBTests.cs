@@ -83,7 +83,7 @@ namespace BelveNex.Plugins.Amazon.Tests
             tasks.Run(Put("i1", "<ATTRIBUTE NAME=\"color\" VALUE=\"red\" /><ATTRIBUTE NAME=\"n\" VALUE=\"1\" />"),
                 Put("i2", "<ATTRIBUTE NAME=\"color\" VALUE=\"blue\" /><ATTRIBUTE NAME=\"n\" VALUE=\"2\" />"),
                 Put("i3", "<ATTRIBUTE NAME=\"color\" VALUE=\"rose\" /><ATTRIBUTE NAME=\"n\" VALUE=\"3\" />"),
-                Query("select color from " + domain + " where color like 'r%' and n != '9' order by n desc"));
+                Query("select color from " + domain + " where color like 'r%' and n != '{9}' order by n desc"));
             Assert.Equal(new[] { "i3:color=rose", "i1:color=red" }, Rows("items").Select(r => r[0] + ":" + r[1]));
 
             tasks.Run(Query("select count(*) from `" + domain + "` where color is not null or n = '7'"));
@@ -113,9 +113,9 @@ namespace BelveNex.Plugins.Amazon.Tests
         }
 
         [Theory]
-        [InlineData("put_attributes", "ATTRNAME=\"a\" ATTRVALUE=\"9\"", "Conditional check failed")]
+        [InlineData("put_attributes", "ATTRNAME=\"a\" ATTRVALUE=\"{9}\"", "Conditional check failed")]
         [InlineData("put_attributes", "ATTRNAME=\"a\" ATTREXISTS=\"no\"", "Conditional check failed")]
-        [InlineData("delete_attributes", "ATTRNAME=\"zz\" ATTRVALUE=\"1\"", "does not exist")]
+        [InlineData("delete_attributes", "ATTRNAME=\"zz\" ATTRVALUE=\"{1}\"", "does not exist")]
         public void AConditionThatFailsLeavesTheItem(string activity, string condition, string message)
         {
             Open();

@@ -24,9 +24,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             AllocateAddressBinder binder = (AllocateAddressBinder)args.Binder;
             string resultVariable = binder.ResultVariable;
 
-            // The already formatted text is passed to AppendFormat as its format string, so braces
-            // in the variable name would be read as placeholders.
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AllocateAddress, resultVariable));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AllocateAddress, resultVariable);
 
             // Session mode names the shared session; every other mode names the access key
             // instead.

@@ -25,9 +25,9 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             string device = binder.Device;
 
             // Volume fills {0} and instance {1} of the resource text.
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AttachVolume, volume, instanceId));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AttachVolume, volume, instanceId);
             // The device clause is always added, even when the device is empty.
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2Device, device));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2Device, device);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

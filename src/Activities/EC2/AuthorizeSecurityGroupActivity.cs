@@ -25,21 +25,21 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // ports; otherwise the source group and its owner are shown.
             if (binder.CIDRIPPermission)
             {
-                args.Builder.AppendFormat(string.Format(R.
-                    ActivitySDEC2AuthorizeSecurityGroup, securitygroup));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CIDR, binder.CIDRIP));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2IPProtocol, binder.IPProtocolType.ToString()));
+                args.Builder.AppendFormat(R.
+                    ActivitySDEC2AuthorizeSecurityGroup, securitygroup);
+                args.Builder.AppendFormat(R.ActivitySDEC2CIDR, binder.CIDRIP);
+                args.Builder.AppendFormat(R.ActivitySDEC2IPProtocol, binder.IPProtocolType.ToString());
                 // The port range resource takes two placeholders, {0} for FromPort and {1} for
                 // ToPort, e.g. 22 and 22 for a single port.
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2PortRange, binder.FromPort, binder.ToPort));
+                args.Builder.AppendFormat(R.ActivitySDEC2PortRange, binder.FromPort, binder.ToPort);
             }
             else
             {
                 // In group-pair mode CIDR, protocol and ports are never shown.
-                args.Builder.AppendFormat(string.Format
-                    (R.ActivitySDEC2AuthorizeSecurityGroupPairPermission, securitygroup));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SourceSecurityGroup, binder.SourceSecurityGroup));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SourceSecurityGroupOwner, binder.SourceOwnerID));
+                args.Builder.AppendFormat
+                    (R.ActivitySDEC2AuthorizeSecurityGroupPairPermission, securitygroup);
+                args.Builder.AppendFormat(R.ActivitySDEC2SourceSecurityGroup, binder.SourceSecurityGroup);
+                args.Builder.AppendFormat(R.ActivitySDEC2SourceSecurityGroupOwner, binder.SourceOwnerID);
             }
             // Both permission modes end with the same credential text.
             if (binder.Mode == Provider.Session_Based)

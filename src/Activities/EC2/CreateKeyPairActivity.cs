@@ -25,7 +25,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             string filepath = binder.FilePath;
             // This resource takes two placeholders: {0} for the key name and {1} for the file
             // path.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CreateKeyPair, keyname, filepath));
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateKeyPair, keyname, filepath);
             // The overwrite note appears only when overwriting is enabled; otherwise nothing is
             // said about an existing file.
             if (binder.IsOverwrite)

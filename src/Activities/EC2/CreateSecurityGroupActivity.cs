@@ -23,8 +23,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             string groupname = Binder.GroupName;
             string groupdescription = Binder.GroupDescription;
             // Name and description are both always shown, even when the description is empty.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CreateSecurityGroup, groupname));
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2GroupDescription, groupdescription));
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateSecurityGroup, groupname);
+            args.Builder.AppendFormat(R.ActivitySDEC2GroupDescription, groupdescription);
             // Session mode names the session; every other mode names the access key.
             if (Binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);

@@ -25,11 +25,11 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var Binder = (CreateSnapShotBinder)args.Binder;
             string volume = Binder.VolumeID;
             // The source volume always leads; description and dataset follow only when set.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CreateSnapshot, volume));
-            if (!String.IsNullOrEmpty(Binder.Description)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SnapShotDescription, Binder.Description));
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateSnapshot, volume);
+            if (!String.IsNullOrEmpty(Binder.Description)) args.Builder.AppendFormat(R.ActivitySDEC2SnapShotDescription, Binder.Description);
             // The dataset wording is shared with the instance steps; only the resource key is
             // reused.
-            if (!String.IsNullOrEmpty(Binder.Dataset)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, Binder.Dataset));
+            if (!String.IsNullOrEmpty(Binder.Dataset)) args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, Binder.Dataset);
             // Credential text always closes the description.
             if (Binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);

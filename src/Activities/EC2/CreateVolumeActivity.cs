@@ -26,12 +26,12 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var binder = (CreateVolumeBinder)args.Binder;
             string size = binder.VolumeSize;
             // The size always leads the description; every other part below is optional.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CreateVolume, size));
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateVolume, size);
             // Zone, snapshot and dataset are each appended only when non-empty, so unset fields
             // leave no empty labels in the text.
-            if (!String.IsNullOrEmpty(binder.AvailabilityZone)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2AvailabilityZone, binder.AvailabilityZone));
-            if (!String.IsNullOrEmpty(binder.SnapShotID)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SanpShotID, binder.SnapShotID));
-            if (!String.IsNullOrEmpty(binder.Dataset)) args.Builder.AppendFormat(string.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+            if (!String.IsNullOrEmpty(binder.AvailabilityZone)) args.Builder.AppendFormat(R.ActivitySDEC2AvailabilityZone, binder.AvailabilityZone);
+            if (!String.IsNullOrEmpty(binder.SnapShotID)) args.Builder.AppendFormat(R.ActivitySDEC2SanpShotID, binder.SnapShotID);
+            if (!String.IsNullOrEmpty(binder.Dataset)) args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset);
             // The credential text always comes last, after all the optional parts.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

@@ -22,7 +22,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var binder = (DeleteKeyPairBinder)args.Binder;
             string keyname = binder.KeypairName;
             // The key name is shown as given; there are no optional parts.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2DeleteKeyPair, keyname));
+            args.Builder.AppendFormat(R.ActivitySDEC2DeleteKeyPair, keyname);
             // Session mode names the session; every other mode names the access key.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

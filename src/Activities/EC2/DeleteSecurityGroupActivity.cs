@@ -22,7 +22,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var binder = (DeleteSecurityGroupBinder)args.Binder;
             string groupname = binder.GroupName;
             // Only the group name is shown; there are no optional parts.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2DeleteSecurityGroup, groupname));
+            args.Builder.AppendFormat(R.ActivitySDEC2DeleteSecurityGroup, groupname);
             // The credential text follows the group name.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

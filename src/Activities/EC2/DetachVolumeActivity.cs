@@ -22,15 +22,15 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             DetachVolumeBinder binder = (DetachVolumeBinder)args.Binder;
             string volumeId = binder.VolumeID;
 
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DetachVolume, volumeId));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DetachVolume, volumeId);
 
             // The instance clause reuses the database instance-identifier text, so rewording that
             // resource changes this summary too.
             if (!string.IsNullOrEmpty(binder.InstanceID))
-                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDRDSInstanceIdentifier, binder.InstanceID));
+                args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDRDSInstanceIdentifier, binder.InstanceID);
             // Device is shown only when non-empty.
             if (!string.IsNullOrEmpty(binder.Device))
-                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2Device, binder.Device));
+                args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2Device, binder.Device);
             // The force clause has no placeholders and is added only when forcing is on.
             if (binder.IsForce)
                 args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ForceInstanceStop));

@@ -24,7 +24,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             string publicIP = binder.PublicIP;
 
             // Only the IP is shown; the instance is not part of this summary.
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DisassociateAddress, publicIP));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DisassociateAddress, publicIP);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -40,33 +40,33 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // Only the exact string "1" selects the singular wording; "01", " 1" or an empty count
             // use the plural text with the raw value, e.g. "3" gives a text naming 3 instances.
             if (number == "1")
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2LaunchOneInstance, binder.ImageID));
+                args.Builder.AppendFormat(R.ActivitySDEC2LaunchOneInstance, binder.ImageID);
             else
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2LaunchInstance, binder.NumberInstance, binder.ImageID));
+                args.Builder.AppendFormat(R.ActivitySDEC2LaunchInstance, binder.NumberInstance, binder.ImageID);
 
             // This uses an RDS-named resource for the instance type; the type, security group and
             // key pair clauses are always appended, even when empty.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDRDSInstanceType, binder.InstanceType));
+            args.Builder.AppendFormat(R.ActivitySDRDSInstanceType, binder.InstanceType);
 
-            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2SecurityGroup, binder.SecurityGroup));
+            args.Builder.AppendFormat(R.ActivitySDEC2SecurityGroup, binder.SecurityGroup);
 
-            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2KeyPair, binder.KeyPairName));
+            args.Builder.AppendFormat(R.ActivitySDEC2KeyPair, binder.KeyPairName);
 
             // The kernel, RAM disk and user data clauses are each shown only when non-empty, in
             // that fixed order.
             if (!String.IsNullOrEmpty(binder.KernalID))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2KernalID, binder.KernalID));
+                args.Builder.AppendFormat(R.ActivitySDEC2KernalID, binder.KernalID);
             }
 
             if (!String.IsNullOrEmpty(binder.RAMDiskID))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2RamDiskID, binder.RAMDiskID));
+                args.Builder.AppendFormat(R.ActivitySDEC2RamDiskID, binder.RAMDiskID);
             }
 
             if (!String.IsNullOrEmpty(binder.UserData))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2UserData, binder.UserData));
+                args.Builder.AppendFormat(R.ActivitySDEC2UserData, binder.UserData);
             }
 
             // Monitoring is a flag with no value, so its text is formatted without arguments.
@@ -77,7 +77,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset);
             }
 
             // Exactly one connection phrase is appended last.

@@ -25,13 +25,13 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             ListAddressBinder binder = (ListAddressBinder)args.Binder;
             string dataset = binder.Dataset;
 
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ListAddresses, dataset));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ListAddresses, dataset);
 
             // Null or empty public IP means no filter, so the filter clause is left out rather
             // than printed blank.
             if (!string.IsNullOrEmpty(binder.PublicIP))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ElasticIP, binder.PublicIP));
+                args.Builder.AppendFormat(R.ActivitySDEC2ElasticIP, binder.PublicIP);
             }
 
             // Session mode names the shared session; any other mode names the access key.

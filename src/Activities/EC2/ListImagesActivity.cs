@@ -35,23 +35,23 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             string dataset = binder.Dataset;
 
             // The dataset goes into the opening clause even if empty.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ListImages, dataset));
+            args.Builder.AppendFormat(R.ActivitySDEC2ListImages, dataset);
 
             // The image ID, executable-by and owner filters are independent; any mix of them may
             // be shown.
             if (!String.IsNullOrEmpty(binder.ImageID))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ImageID, binder.ImageID));
+                args.Builder.AppendFormat(R.ActivitySDEC2ImageID, binder.ImageID);
             }
 
             if (!String.IsNullOrEmpty(binder.ExecutableBy))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ImageCanBeExecutedBy, binder.ExecutableBy));
+                args.Builder.AppendFormat(R.ActivitySDEC2ImageCanBeExecutedBy, binder.ExecutableBy);
             }
 
             if (!String.IsNullOrEmpty(binder.Owner))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ImageOwner, binder.Owner));
+                args.Builder.AppendFormat(R.ActivitySDEC2ImageOwner, binder.Owner);
             }
 
             // Session mode names the session; other modes name the access key.

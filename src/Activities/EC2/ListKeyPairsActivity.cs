@@ -23,7 +23,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var Binder = (ListKeyPairsBinder)args.Binder;
             string dataset = Binder.Dataset;
             // The dataset is shown even when empty.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ListKeyPairs, dataset));
+            args.Builder.AppendFormat(R.ActivitySDEC2ListKeyPairs, dataset);
             // The credential text follows the dataset.
             if(Binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);

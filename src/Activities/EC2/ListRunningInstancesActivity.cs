@@ -26,13 +26,13 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // other binder throws InvalidCastException here.
             var Binder = (ListRunningInstancesBinder)args.Binder;
             string dataset = Binder.Dataset;
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ListRunningInstances, dataset));
+            args.Builder.AppendFormat(R.ActivitySDEC2ListRunningInstances, dataset);
 
             // The instance filter is optional, so the text mentions it only when one is set; an
             // empty ID means all running instances.
             if (!String.IsNullOrEmpty(Binder.InstanceID))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDRDSInstanceIdentifier, Binder.InstanceID));
+                args.Builder.AppendFormat(R.ActivitySDRDSInstanceIdentifier, Binder.InstanceID);
             }
             // Exactly one credential source is described: the session name in session mode,
             // otherwise the access key.

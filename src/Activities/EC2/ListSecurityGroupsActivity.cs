@@ -23,13 +23,13 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         {
             var Binder = (ListSecurityGroupsBinder)args.Binder;
             string dataset = Binder.Dataset;
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ListSecurityGroups, dataset));
+            args.Builder.AppendFormat(R.ActivitySDEC2ListSecurityGroups, dataset);
 
             // The group name filter is optional; without it the text reads as listing all groups.
             if (!String.IsNullOrEmpty(Binder.GroupName))
             {
                 // The wording reuses the RDS security group resource string.
-                args.Builder.AppendFormat(string.Format(R.ActivitySDRDSSecurityGroup, Binder.GroupName));
+                args.Builder.AppendFormat(R.ActivitySDRDSSecurityGroup, Binder.GroupName);
             }
             // The credential text always comes last.
             if (Binder.Mode == Provider.Session_Based)

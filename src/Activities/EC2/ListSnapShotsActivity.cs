@@ -24,21 +24,21 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var Binder = (ListSnapShotsBinder)args.Binder;
             string dataset = Binder.Dataset;
             // The dataset that receives the list always opens the text.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ListSnapShots, dataset));
+            args.Builder.AppendFormat(R.ActivitySDEC2ListSnapShots, dataset);
 
             // Each filter is appended only when non-empty, in ID, owner, restorable-by order, so
             // unset filters are left out.
             if (!String.IsNullOrEmpty(Binder.SnapShotID))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SanpShotID, Binder.SnapShotID));
+                args.Builder.AppendFormat(R.ActivitySDEC2SanpShotID, Binder.SnapShotID);
             }
             if (!String.IsNullOrEmpty(Binder.Owner))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SnapShotOwner, Binder.Owner));
+                args.Builder.AppendFormat(R.ActivitySDEC2SnapShotOwner, Binder.Owner);
             }
             if (!String.IsNullOrEmpty(Binder.RestorableBy))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2RestoreableBy, Binder.RestorableBy));
+                args.Builder.AppendFormat(R.ActivitySDEC2RestoreableBy, Binder.RestorableBy);
             }
             // The credential text follows the filters and always comes last.
             if (Binder.Mode == Provider.Session_Based)

@@ -26,12 +26,12 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var Binder = (ListVolumesBinder)args.Binder;
             string dataset = Binder.Dataset;
             // The result dataset always opens the text, even when empty.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDEC2ListVolumes, dataset));
+            args.Builder.AppendFormat(R.ActivitySDEC2ListVolumes, dataset);
 
             // Without a volume ID the step lists all volumes, so no filter text is added.
             if (!String.IsNullOrEmpty(Binder.VolumeID))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2VolumeID, Binder.VolumeID));
+                args.Builder.AppendFormat(R.ActivitySDEC2VolumeID, Binder.VolumeID);
             }
             if (Binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);

@@ -33,9 +33,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             string instanceId = binder.InstanceID;
  
-            // A brace in the instance ID would disturb the second formatting pass done by
-            // AppendFormat.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2RebootInstance, instanceId));
+            args.Builder.AppendFormat(R.ActivitySDEC2RebootInstance, instanceId);
 
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

@@ -24,9 +24,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             ReleaseAddressBinder binder = (ReleaseAddressBinder)args.Binder;
             string publicIP = binder.PublicIP;
 
-            // The public IP goes into the format first; braces in it would then be parsed a second
-            // time by AppendFormat.
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ReleaseAddress, publicIP));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ReleaseAddress, publicIP);
 
             // Exactly one credential clause is added, chosen by the binder's mode.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -24,19 +24,19 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // CIDR mode and source-group mode are exclusive, matching the authorize step's layout.
             if (binder.CIDRIPPermission)
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2RevokeSecurityGroup, securitygroup));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2CIDR, binder.CIDRIP));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2IPProtocol, binder.IPProtocolType.ToString()));
+                args.Builder.AppendFormat(R.ActivitySDEC2RevokeSecurityGroup, securitygroup);
+                args.Builder.AppendFormat(R.ActivitySDEC2CIDR, binder.CIDRIP);
+                args.Builder.AppendFormat(R.ActivitySDEC2IPProtocol, binder.IPProtocolType.ToString());
                 // FromPort fills {0} and ToPort fills {1} in the port range text.
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2PortRange, binder.FromPort, binder.ToPort));
+                args.Builder.AppendFormat(R.ActivitySDEC2PortRange, binder.FromPort, binder.ToPort);
             }
             else
             {
                 // The group-pair wording uses its own resource key, separate from the authorize
                 // step's.
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2AuthorizeRevokeGroupPairPermission, securitygroup));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SourceSecurityGroup, binder.SourceSecurityGroup));
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2SourceSecurityGroupOwner, binder.SourceOwnerID));
+                args.Builder.AppendFormat(R.ActivitySDEC2AuthorizeRevokeGroupPairPermission, securitygroup);
+                args.Builder.AppendFormat(R.ActivitySDEC2SourceSecurityGroup, binder.SourceSecurityGroup);
+                args.Builder.AppendFormat(R.ActivitySDEC2SourceSecurityGroupOwner, binder.SourceOwnerID);
             }
             // The credential text is shared by both modes and always closes the description.
             if (binder.Mode == Provider.Session_Based)

@@ -36,14 +36,12 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             string instanceId = binder.InstanceID;
   
-            // The ID is formatted in before AppendFormat parses the result, so a brace in the ID
-            // would break it.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StartInstance, instanceId));
+            args.Builder.AppendFormat(R.ActivitySDEC2StartInstance, instanceId);
 
             // The dataset clause is omitted when no dataset name is set.
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset);
             }
 
             if (binder.Mode == Provider.Session_Based)

@@ -36,7 +36,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             string instanceId = binder.InstanceID;
 
-            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StopInstance, instanceId));
+            args.Builder.AppendFormat(R.ActivitySDEC2StopInstance, instanceId);
 
             // The force clause takes no value, so it appears only when IsForce is true.
             if (binder.IsForce)
@@ -47,7 +47,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // The dataset clause is shown only for a non-empty name.
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset);
             }
 
             // The connection phrase is always the final clause.

@@ -37,13 +37,11 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             string instanceId = binder.InstanceID;
 
-            // The ID is formatted into the text first, which is then used again as a format
-            // string.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDEC2TerminateInstance, instanceId));
+            args.Builder.AppendFormat(R.ActivitySDEC2TerminateInstance, instanceId);
 
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset);
             }
 
             // Any mode but Session_Based is described by access key.

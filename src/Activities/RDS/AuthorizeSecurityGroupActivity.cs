@@ -31,27 +31,27 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
 
             string name = binder.GroupName;
 
-            args.Builder.AppendFormat(String.Format(R.ActivitySDRDSAuthorizeSecurityGroup, name));
+            args.Builder.AppendFormat(R.ActivitySDRDSAuthorizeSecurityGroup, name);
 
             // The CIDRIP flag picks exactly one source kind: true shows only the CIDR name, false
             // shows only the EC2 group and owner.
             if (binder.CIDRIP)
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSCIDRIP, binder.CIDRIPName));
+                args.Builder.AppendFormat(R.ActivitySDRDSCIDRIP, binder.CIDRIPName);
             }
             else
             {
                 // The EC2 group and owner are always appended together in this branch, even if
                 // either is empty.
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSEC2Group, binder.EC2SecurityName));
+                args.Builder.AppendFormat(R.ActivitySDRDSEC2Group, binder.EC2SecurityName);
 
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSEC2Owner, binder.OwnerID));
+                args.Builder.AppendFormat(R.ActivitySDRDSEC2Owner, binder.OwnerID);
             }
 
             // The dataset clause appears only when a dataset name is set.
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // One connection phrase always ends the text, by session name or access key.

@@ -22,52 +22,49 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             // The remaining values are shown only when they are set.
             var binder = (CreateInstanceBinder)args.Binder;
 
-            // Each string is formatted once by string.Format and then passed to AppendFormat as a
-            // format with no arguments. A value that contains braces can therefore make
-            // AppendFormat throw.
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSCreateInstance, binder.InstanceIdentifier));
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSInstanceType, binder.InstanceType));
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSAvailabilityZone, binder.AvailabilityZone));
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSMasterUser, binder.MasterUserName));
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSPort, binder.Port));
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSCreateInstance, binder.InstanceIdentifier);
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSInstanceType, binder.InstanceType);
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSAvailabilityZone, binder.AvailabilityZone);
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSMasterUser, binder.MasterUserName);
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPort, binder.Port);
             if (!string.IsNullOrEmpty(binder.Engine))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSEngine, binder.Engine));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSEngine, binder.Engine);
             }
 
             if (!string.IsNullOrEmpty(binder.SecurityGroup))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSSecurityGroup, binder.SecurityGroup));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSSecurityGroup, binder.SecurityGroup);
             }
 
             if (!string.IsNullOrEmpty(binder.ParameterGroup))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSParameterGroupName, binder.ParameterGroup));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSParameterGroupName, binder.ParameterGroup);
             }
 
             if (!string.IsNullOrEmpty(binder.DatabaseName))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSDatabaseName, binder.DatabaseName));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSDatabaseName, binder.DatabaseName);
             }
 
             if (!string.IsNullOrEmpty(binder.BackupPeriod))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSBackupRetentionPeriod, binder.BackupPeriod));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSBackupRetentionPeriod, binder.BackupPeriod);
             }
 
             if (!string.IsNullOrEmpty(binder.BackupWindow))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedBackupWindow, binder.BackupWindow));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedBackupWindow, binder.BackupWindow);
             }
 
             if (!string.IsNullOrEmpty(binder.MaintananceWindow))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintananceWindow));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintananceWindow);
             }
 
             if (!string.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // Session-based steps show the session name. All other modes show the access key

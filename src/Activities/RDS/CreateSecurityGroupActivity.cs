@@ -27,19 +27,17 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             CreateSecurityGroupBinder binder = (CreateSecurityGroupBinder)args.Binder;
 
-            // The group name is formatted into the resource before AppendFormat sees it, so braces
-            // in the name would be read as placeholders.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDRDSCreateSecurityGroup, binder.GroupName));
+            args.Builder.AppendFormat(R.ActivitySDRDSCreateSecurityGroup, binder.GroupName);
 
             // The description clause is left out when the description is null or empty.
             if (!String.IsNullOrEmpty(binder.GroupDescription))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSSecurityGroupDescription, binder.GroupDescription));
+                args.Builder.AppendFormat(R.ActivitySDRDSSecurityGroupDescription, binder.GroupDescription);
             }
 
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // Session mode names the session; every other mode names the access key instead.

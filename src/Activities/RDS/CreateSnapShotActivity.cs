@@ -20,10 +20,10 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
 
             // The snapshot ID is the first argument and the instance ID the second, so the
             // resource string's placeholders must follow that order.
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSCreateSnapShot, binder.SnapshotIdentifier, binder.InstanceIdentifier));
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSCreateSnapShot, binder.SnapshotIdentifier, binder.InstanceIdentifier);
             if (!string.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // The session name is shown in session mode, and the access key otherwise.

@@ -18,12 +18,12 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             var binder = (DeleteInstanceBinder)args.Binder;
 
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSDeleteInstance, binder.InstanceIdentifier));
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSDeleteInstance, binder.InstanceIdentifier);
             // The snapshot ID and the skip flag are checked separately, so both lines can appear
             // together.
             if (!string.IsNullOrEmpty(binder.FinalSnapshot))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSFinalSnapShotID, binder.FinalSnapshot));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSFinalSnapShotID, binder.FinalSnapshot);
             }
 
             if (binder.IsSkipFinalSnapshot)
@@ -33,7 +33,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
 
             if (!string.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // The session name is shown for session mode, and the access key for every other mode.

@@ -27,9 +27,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             DeleteSecurityGroupBinder binder = (DeleteSecurityGroupBinder)args.Binder;
 
-            // Formatting happens twice here, so a brace in the group name can break the second
-            // pass.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDRDSDeleteSecurityGroup, binder.GroupName));
+            args.Builder.AppendFormat(R.ActivitySDRDSDeleteSecurityGroup, binder.GroupName);
 
             // Non-session modes all fall to the access-key phrase.
             if (binder.Mode == Provider.Session_Based)

@@ -27,13 +27,11 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             DeleteSnapShotBinder binder = (DeleteSnapShotBinder)args.Binder;
 
-            // The resource text is formatted first and then passed to AppendFormat as a format
-            // string, so a brace in the snapshot name could make that second format fail.
-            args.Builder.AppendFormat(String.Format(R.ActivitySDRDSDeleteSnapShot, binder.SnapshotIdentifier));
+            args.Builder.AppendFormat(R.ActivitySDRDSDeleteSnapShot, binder.SnapshotIdentifier);
 
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // Any mode other than Session_Based is described as access-key based, so exactly one

@@ -20,45 +20,45 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             var binder = (ModifyInstanceBinder)args.Binder;
 
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSModifyInstance, binder.InstanceIdentifier));
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSModifyInstance, binder.InstanceIdentifier);
             // The instance type is always shown, even when it is empty. Size and the later values
             // appear only when they are non-empty.
-            args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSInstanceType, binder.InstanceType));
+            args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSInstanceType, binder.InstanceType);
 
             // The size is held as text here, so it is tested for empty rather than for zero.
             if (!string.IsNullOrEmpty(binder.Size))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSDatabaseSize, binder.Size));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSDatabaseSize, binder.Size);
             }
 
             if (!string.IsNullOrEmpty(binder.SecurityGroup))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSSecurityGroup, binder.SecurityGroup));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSSecurityGroup, binder.SecurityGroup);
             }
 
             if (!string.IsNullOrEmpty(binder.ParameterGroup))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSParameterGroupName, binder.ParameterGroup));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSParameterGroupName, binder.ParameterGroup);
             }
 
             if (!string.IsNullOrEmpty(binder.BackupPeriod))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSBackupRetentionPeriod, binder.BackupPeriod));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSBackupRetentionPeriod, binder.BackupPeriod);
             }
 
             if (!string.IsNullOrEmpty(binder.BackupWindow))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedBackupWindow, binder.BackupWindow));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedBackupWindow, binder.BackupWindow);
             }
 
             if (!string.IsNullOrEmpty(binder.MaintananceWindow))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintananceWindow));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintananceWindow);
             }
 
             if (!string.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // The session name or access key is shown, depending on Mode.

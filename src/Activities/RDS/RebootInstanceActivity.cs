@@ -21,8 +21,6 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDEC2RebootInstance,binder.InstanceIdentifier);
             if (!string.IsNullOrEmpty(binder.Dataset))
             {
-                // Here the format and its arguments go to AppendFormat directly, unlike the double
-                // formatting used in the create and modify activities.
                 args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 

@@ -33,25 +33,25 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
 
             // This uses a resource key without the SD infix, unlike the other lines here; the
             // clauses that follow use the shared SD texts.
-            args.Builder.AppendFormat(String.Format(R.ActivityRDSRevokeSecurityGroup, name));
+            args.Builder.AppendFormat(R.ActivityRDSRevokeSecurityGroup, name);
 
             // As with authorize, the CIDRIP flag makes the CIDR clause and the EC2 group plus
             // owner clauses mutually exclusive.
             if (binder.CIDRIP)
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSCIDRIP, binder.CIDRIPName));
+                args.Builder.AppendFormat(R.ActivitySDRDSCIDRIP, binder.CIDRIPName);
             }
             else
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSEC2Group, binder.EC2SecurityName));
+                args.Builder.AppendFormat(R.ActivitySDRDSEC2Group, binder.EC2SecurityName);
 
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSEC2Owner, binder.OwnerID));
+                args.Builder.AppendFormat(R.ActivitySDRDSEC2Owner, binder.OwnerID);
             }
 
             // The dataset is mentioned only if a non-empty name was supplied.
             if (!String.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDRDSStoreRDSDatabaseInfoIntoDataset, binder.Dataset);
             }
 
             // Non-session modes fall through to the access-key description.

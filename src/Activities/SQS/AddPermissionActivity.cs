@@ -18,8 +18,8 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             AddPermissionBinder binder = (AddPermissionBinder)args.Binder;
 
             // The action name fills the first placeholder and the queue URL the second.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSAddPermission, binder.ActionName, binder.QueueURL));
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSPermissionLabel, binder.Label));
+            args.Builder.AppendFormat(R.ActivitySDSQSAddPermission, binder.ActionName, binder.QueueURL);
+            args.Builder.AppendFormat(R.ActivitySDSQSPermissionLabel, binder.Label);
             // Append is used here, so braces in the account id are not parsed as format items.
             args.Builder.Append(string.Format(R.ActivitySDSQSGivePermissionAccountID, binder.AccountID));
 

@@ -18,8 +18,8 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
 
             // The timeout fills the first placeholder and the handle the second; the queue URL
             // follows on its own.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSChangeMessageVisibility, binder.Timeout, binder.Handle));
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSQueueURL, binder.QueueURL));
+            args.Builder.AppendFormat(R.ActivitySDSQSChangeMessageVisibility, binder.Timeout, binder.Handle);
+            args.Builder.AppendFormat(R.ActivitySDSQSQueueURL, binder.QueueURL);
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

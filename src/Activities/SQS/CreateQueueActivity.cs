@@ -17,12 +17,10 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
         {
             CreateQueueBinder binder = (CreateQueueBinder)args.Binder;
 
-            // The resource text is formatted first, then passed to AppendFormat as the format
-            // itself, so any brace left in the queue name is read as a placeholder.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSCreateQueue, binder.QueueName));
+            args.Builder.AppendFormat(R.ActivitySDSQSCreateQueue, binder.QueueName);
 
             // The result variable is always shown, even when empty.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSStoreQueueBelvenexVariable, binder.ResultVariable));
+            args.Builder.AppendFormat(R.ActivitySDSQSStoreQueueBelvenexVariable, binder.ResultVariable);
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

@@ -18,7 +18,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
 
             // The handle comes first and the queue URL second, matching the resource text's
             // placeholders.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSDeleteMessage, binder.Handle, binder.QueueURL));
+            args.Builder.AppendFormat(R.ActivitySDSQSDeleteMessage, binder.Handle, binder.QueueURL);
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

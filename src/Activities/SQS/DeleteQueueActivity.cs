@@ -16,8 +16,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
         {
             DeleteQueueBinder binder = (DeleteQueueBinder)args.Binder;
 
-            // Braces in the queue URL would be read as format items by the outer AppendFormat.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSDeleteQueue, binder.QueueURL));
+            args.Builder.AppendFormat(R.ActivitySDSQSDeleteQueue, binder.QueueURL);
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

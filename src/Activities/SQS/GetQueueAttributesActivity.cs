@@ -18,8 +18,8 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             GetQueueAttributeBinder binder = (GetQueueAttributeBinder)args.Binder;
 
             // The attributes option is converted with ToString, so it must not be null.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSGetQueueAttributes, binder.QueueURL, 
-                binder.SQSAttributesOptions.ToString(), binder.ResultVariable));
+            args.Builder.AppendFormat(R.ActivitySDSQSGetQueueAttributes, binder.QueueURL, 
+                binder.SQSAttributesOptions.ToString(), binder.ResultVariable);
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

@@ -19,14 +19,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
         {
             ListQueueBinder binder = (ListQueueBinder)args.Binder;
 
-            // The dataset name goes through string.Format and then AppendFormat, so braces in it
-            // are parsed twice.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSListQueues, binder.Dataset));
+            args.Builder.AppendFormat(R.ActivitySDSQSListQueues, binder.Dataset);
 
             // The prefix clause is left out when the prefix is null or empty.
             if (!string.IsNullOrEmpty(binder.Prefix))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSPrefix, binder.Prefix));
+                args.Builder.AppendFormat(R.ActivitySDSQSPrefix, binder.Prefix);
             }
 
             //Add In Session details

@@ -22,28 +22,28 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
 
             // Each clause is appended in order: queue, dataset, count, timeout, attributes, then
             // session or key.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSReceiveMessage, binder.QueueURL));
+            args.Builder.AppendFormat(R.ActivitySDSQSReceiveMessage, binder.QueueURL);
 
             if(!string.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSStoreMessageIntoDataSet, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDSQSStoreMessageIntoDataSet, binder.Dataset);
             }
             
             // MaxNumber is a string, so an empty value means no count is shown rather than zero.
             if(!String.IsNullOrEmpty(binder.MaxNumber))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSReturnMessages, binder.MaxNumber));
+                args.Builder.AppendFormat(R.ActivitySDSQSReturnMessages, binder.MaxNumber);
             }
             
             // An empty timeout leaves the visibility clause out entirely.
             if(!String.IsNullOrEmpty(binder.Timeout))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSSetVisibilityTimeout, binder.Timeout));
+                args.Builder.AppendFormat(R.ActivitySDSQSSetVisibilityTimeout, binder.Timeout);
             }
 
             // The attributes setting is always shown; ToString is called on it, so it must not be
             // null.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSReturnMessageAttributes, binder.MessageAttributes.ToString()));
+            args.Builder.AppendFormat(R.ActivitySDSQSReturnMessageAttributes, binder.MessageAttributes.ToString());
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

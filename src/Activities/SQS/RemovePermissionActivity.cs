@@ -17,7 +17,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             RemovePermissionBinder binder = (RemovePermissionBinder)args.Binder;
 
             // The label fills the first placeholder and the queue URL the second.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSRemovePermission, binder.Label, binder.QueueURL));
+            args.Builder.AppendFormat(R.ActivitySDSQSRemovePermission, binder.Label, binder.QueueURL);
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

@@ -26,7 +26,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             // The dataset clause is only added when a dataset name is given.
             if(!string.IsNullOrEmpty(binder.Dataset))
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDSQSStoreMessageIntoDataSet, binder.Dataset));
+                args.Builder.AppendFormat(R.ActivitySDSQSStoreMessageIntoDataSet, binder.Dataset);
             }
 
             //Add In Session details

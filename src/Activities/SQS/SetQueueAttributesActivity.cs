@@ -18,7 +18,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             SetQueueAttributeBinder binder = (SetQueueAttributeBinder)args.Binder;
 
             // The attribute values are not listed, so the summary stays short whatever is set.
-            args.Builder.AppendFormat(string.Format(R.ActivitySDSQSSetQueueAttributes, binder.QueueURL));
+            args.Builder.AppendFormat(R.ActivitySDSQSSetQueueAttributes, binder.QueueURL);
 
             //Add In Session details
             if (binder.Mode == Provider.Session_Based)

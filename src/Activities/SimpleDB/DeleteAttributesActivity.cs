@@ -27,8 +27,8 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             string attributeName = binder.AttributeName;
             string attributeValue = binder.AttributeValue;
 
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteAttributes, itemName));
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDomainName, domain));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteAttributes, itemName);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDomainName, domain);
             // No attribute name means an unconditional delete, so no condition clause.
             if (!string.IsNullOrEmpty(attributeName))
             {
@@ -36,11 +36,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
                 // one, only when the attribute does not exist.
                 if (!string.IsNullOrEmpty(attributeValue))
                 {
-                    args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBExecuteWhenAttributeExist, attributeName, attributeValue));
+                    args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBExecuteWhenAttributeExist, attributeName, attributeValue);
                 }
                 else
                 {
-                    args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBExecuteWhenAttributeDoesNotExist, attributeName));
+                    args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBExecuteWhenAttributeDoesNotExist, attributeName);
                 }
             }
 

@@ -21,7 +21,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             DeleteDomainBinder binder = (DeleteDomainBinder)args.Binder;
             string name = binder.DomainName;
 
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteDomain, name));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteDomain, name);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

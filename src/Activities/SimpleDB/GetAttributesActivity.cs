@@ -25,7 +25,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             string itemname = binder.ItemName;
             string dataset = binder.Dataset;
 
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetAttributes, itemname, domain, dataset));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetAttributes, itemname, domain, dataset);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -25,7 +25,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             string domain = binder.DomainName;
             string dataset = binder.Dataset;
 
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetDomainMetaData, domain, dataset));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetDomainMetaData, domain, dataset);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

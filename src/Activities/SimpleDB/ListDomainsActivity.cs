@@ -29,17 +29,17 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // list.
             string nextTokenVar = binder.ResultVariable;
 
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBListDomains, dataset));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBListDomains, dataset);
 
             // Empty token means start from the first page, so no token clause is shown.
             if (!string.IsNullOrEmpty(nextToken))
             {
-                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBNextToken, nextToken));
+                args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBNextToken, nextToken);
             }
             // The token variable clause appears only when one is named.
             if (!string.IsNullOrEmpty(nextTokenVar))
             {
-                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateVariableWithNextToken, nextTokenVar));
+                args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateVariableWithNextToken, nextTokenVar);
             }
 
             // Session mode names the session; otherwise the access key is shown.

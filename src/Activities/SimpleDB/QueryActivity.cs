@@ -29,20 +29,18 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
             // ResultVariable holds the name of the variable that receives the next page token.
             string nextTokenVar = binder.ResultVariable;
 
-            // The query text is formatted in and then reparsed by AppendFormat, so braces in a
-            // query can break the summary.
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBQuery, query));
-            args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateDatasetWithQueryResult, dataset));
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBQuery, query);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateDatasetWithQueryResult, dataset);
 
             // No token means the query starts from the first page.
             if (!string.IsNullOrEmpty(nextToken))
             {
-                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBNextToken, nextToken));
+                args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBNextToken, nextToken);
             }
             // The token variable clause appears only when one is named.
             if (!string.IsNullOrEmpty(nextTokenVar))
             {
-                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateVariableWithNextToken, nextTokenVar));
+                args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateVariableWithNextToken, nextTokenVar);
             }
 
             // Session mode names the session; otherwise the access key is shown.
