@@ -189,12 +189,12 @@ namespace BelveNex.Plugins.Amazon.Binders
             base.Load(p, context);
             SessionName = context.Info.Action.GetSessionName(p);
 
-            string accessKey = p.GetString("ACCESSKEY");
-            // Host (custom) mode is chosen when an access key is present, or when the markup is
+            string accessKey = p.GetString("ACCESSKEY", null);
+            // Host (custom) mode is chosen when an access key is present (even empty), or when the markup is
             // something other than one of the bare listed tags. Bare <amawsec2 /> always counts as
             // Host. The other bare tags with no key fall back to session mode, which is what a
             // newly added action gets. Matching is done on lower-cased markup.
-            if(!(string.IsNullOrEmpty(accessKey) && !p.Markup.ToLower().Equals("<amawsrds />") && !p.Markup.ToLower().Equals("<amawsses />")
+            if(!(accessKey == null && !p.Markup.ToLower().Equals("<amawsrds />") && !p.Markup.ToLower().Equals("<amawsses />")
                && !p.Markup.ToLower().Equals("<amawssimpledb />") && !p.Markup.ToLower().Equals("<amawssqs />")
                && !p.Markup.ToLower().Equals("<amawsdynamodb />")) || p.Markup.ToLower().Equals("<amawsec2 />"))
             {
@@ -280,6 +280,7 @@ namespace BelveNex.Plugins.Amazon.Binders
                 // Only the provider and the session name are saved in session mode. Any host
                 // credentials still held in memory are dropped from the saved action.
                 p.Set("PROVIDER", Mode);
+                p.Set("ACCESSKEY", null);
                 context.Info.Action.SetSessionName(p, SessionName);
             }
         }

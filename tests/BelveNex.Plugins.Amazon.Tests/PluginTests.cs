@@ -4,7 +4,10 @@ using System.Linq;
 using System.Reflection;
 using BelveNex.Core;
 using BelveNex.Plugins.Amazon.Actions;
+using BelveNex.Plugins.Amazon.Binders.DynamoDB;
 using BelveNex.Plugins.Amazon.Binders.S3;
+using BelveNex.Plugins.Amazon.Binders.SES;
+using BelveNex.Plugins.Amazon.Binders.SimpleDB;
 using Xunit;
 
 namespace BelveNex.Plugins.Amazon.Tests
@@ -97,6 +100,85 @@ namespace BelveNex.Plugins.Amazon.Tests
             Assert.Equal("b", loaded.BucketName);
             Assert.Equal("d", loaded.Data);
             Assert.Equal(CannedACL.PublicRead, loaded.ACLOptions);
+        }
+
+        /// <summary>Loads the line as a saved step, edits the binder, saves it over the same step and loads it back.</summary>
+        private GenericBinder Resave(string line, Action<GenericBinder> edit, out Aml.Engine.AmlParam step)
+        {
+            ActivityInfo activity;
+            GenericBinder binder = runner.Load(line, out activity);
+            step = new Aml.Engine.AmlParam(line);
+            binder.Load(step, runner.Context);
+            edit(binder);
+            binder.Save(step, runner.Context);
+            GenericBinder loaded = (GenericBinder)Activator.CreateInstance(binder.GetType());
+            loaded.Load(step, runner.Context);
+            return loaded;
+        }
+
+        [Theory]
+        [InlineData("<AMAWSDYNAMODB ACTIVITY=\"create_item\" SESSION=\"S\" TABLE=\"t\"><ATTRIBUTE TYPE=\"String\" NAME=\"a\" VALUE=\"1\" /></AMAWSDYNAMODB>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"copy_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" DESTBUCKET=\"c\"><HEADER NAME=\"h\" VALUE=\"1\" /><METADATA NAME=\"m\" VALUE=\"2\" /></AMAWSS3>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"create_bucket\" SESSION=\"S\" BUCKETNAME=\"b\"><HEADER NAME=\"h\" VALUE=\"1\" /></AMAWSS3>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"delete_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\"><HEADER NAME=\"h\" VALUE=\"1\" /></AMAWSS3>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"get_presigned_url\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\"><HEADER NAME=\"h\" VALUE=\"1\" /></AMAWSS3>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"put_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" DATA=\"d\"><HEADER NAME=\"h\" VALUE=\"1\" /><METADATA NAME=\"m\" VALUE=\"2\" /></AMAWSS3>")]
+        [InlineData("<AMAWSSQS ACTIVITY=\"set_queue_attributes\" SESSION=\"S\" QUEUEURL=\"q\"><ATTRIBUTE NAME=\"VisibilityTimeout\" VALUE=\"5\" /></AMAWSSQS>")]
+        [InlineData("<AMAWSSIMPLEDB ACTIVITY=\"delete_attributes\" SESSION=\"S\" DOMAIN=\"d\" ITEM=\"i\"><ATTRIBUTE NAME=\"a\" /></AMAWSSIMPLEDB>")]
+        [InlineData("<AMAWSSIMPLEDB ACTIVITY=\"put_attributes\" SESSION=\"S\" DOMAIN=\"d\" ITEM=\"i\"><ATTRIBUTE NAME=\"a\" VALUE=\"1\" /></AMAWSSIMPLEDB>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"delete_bucket\" SESSION=\"S\" BUCKETNAME=\"b\"><HEADER NAME=\"h\" VALUE=\"1\" /></AMAWSS3>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"set_acl\" SESSION=\"S\" BUCKETNAME=\"b\" OWNERID=\"o\" DISPLAYNAME=\"n\"><HEADER NAME=\"h\" VALUE=\"1\" /><S3ACLCONSTRUCT USER=\"u\" READ=\"yes\" /></AMAWSS3>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"get_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" FILE=\"f\"><HEADER NAME=\"h\" VALUE=\"1\" /></AMAWSS3>")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"set_bucket_versioning\" SESSION=\"S\" BUCKETNAME=\"b\"><HEADER NAME=\"h\" VALUE=\"1\" /></AMAWSS3>")]
+        public void AStepSavedWithItsListsEmptiedKeepsNoObjects(string line)
+        {
+            Aml.Engine.AmlParam step;
+            Resave(line, binder =>
+            {
+                foreach (PropertyInfo list in binder.GetType().GetProperties().Where(p => typeof(System.Collections.IList).IsAssignableFrom(p.PropertyType)))
+                    ((System.Collections.IList)list.GetValue(binder)).Clear();
+            }, out step);
+            Assert.False(step.Element.HasElements, step.Markup);
+        }
+
+        [Theory]
+        [InlineData("<AMAWSS3 ACTIVITY=\"put_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" DATA=\"d\" ISNEWERTHAN=\"2000-01-01\" ISOLDERTHAN=\"2001-01-01\" />",
+            "<AMAWSS3 ACTIVITY=\"put_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" DATA=\"d\" />")]
+        [InlineData("<AMAWSS3 ACTIVITY=\"delete_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" ISNEWERTHAN=\"2000-01-01\" ISOLDERTHAN=\"2001-01-01\" />",
+            "<AMAWSS3 ACTIVITY=\"delete_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" />")]
+        [InlineData("<AMAWSSES ACTIVITY=\"send_email\" SESSION=\"S\" FROM=\"a@example.com\" TO=\"b@example.com\" BODYFILE=\"/tmp/body.txt\" />",
+            "<AMAWSSES ACTIVITY=\"send_email\" SESSION=\"S\" FROM=\"a@example.com\" TO=\"b@example.com\" BODY=\"hi\" />")]
+        public void ABinderLoadedAgainSavesOnlyTheNewStep(string first, string second)
+        {
+            ActivityInfo activity;
+            GenericBinder reused = runner.Load(first, out activity);
+            Type action;
+            reused.Load(runner.Parse(second, out action), runner.Context);
+            Aml.Engine.AmlParam fromReused = new Aml.Engine.AmlParam("<STEP />"), fromFresh = new Aml.Engine.AmlParam("<STEP />");
+            reused.Save(fromReused, runner.Context);
+            runner.Load(second, out activity).Save(fromFresh, runner.Context);
+            Assert.Equal(fromFresh.Markup, fromReused.Markup);
+        }
+
+        [Fact]
+        public void AStepSavedAgainKeepsItsEditsOnReload()
+        {
+            Aml.Engine.AmlParam step;
+            Assert.Equal("new", ((DescribeTableBinder)Resave("<AMAWSDYNAMODB ACTIVITY=\"describe_table\" SESSION=\"S\" NAME=\"t\" RESULTDATSET=\"old\" />",
+                b => ((DescribeTableBinder)b).ResultDataset = "new", out step)).ResultDataset);
+            Assert.Equal("new", ((ListIdentitiesBinder)Resave("<AMAWSSES ACTIVITY=\"list_identities\" SESSION=\"S\" RESULTDATSET=\"old\" />",
+                b => ((ListIdentitiesBinder)b).ResultDataset = "new", out step)).ResultDataset);
+            Assert.False(((DeleteAttributesBinder)Resave("<AMAWSSIMPLEDB ACTIVITY=\"delete_attributes\" SESSION=\"S\" DOMAIN=\"d\" ITEM=\"i\" ATTRNAME=\"a\" ATTRVALUE=\"1\" />",
+                b => ((DeleteAttributesBinder)b).IsCondition = false, out step)).IsCondition);
+            Assert.False(((PutObjectBinder)Resave("<AMAWSS3 ACTIVITY=\"put_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" DATA=\"d\" ISNEWERTHAN=\"2000-01-01\" />",
+                b => ((PutObjectBinder)b).HasIfNewerThan = false, out step)).HasIfNewerThan);
+
+            GetObjectBinder options = (GetObjectBinder)Resave("<AMAWSS3 ACTIVITY=\"get_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" FILE=\"f\" />", b =>
+            {
+                GetObjectBinder get = (GetObjectBinder)b;
+                get.OverwriteNewer = get.OverwriteReadOnly = get.OverwriteHidden = get.IncludeSubFolders = get.ResetArchiveFlag = true;
+            }, out step);
+            Assert.True(options.OverwriteNewer && options.OverwriteReadOnly && options.OverwriteHidden && options.IncludeSubFolders && options.ResetArchiveFlag);
         }
 
         [Theory]

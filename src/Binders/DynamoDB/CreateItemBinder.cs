@@ -65,12 +65,10 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             base.Save(p, context);
             p.Set(PTable, Table);
 
-            // With no attributes, the existing child objects are left as they are rather than
-            // removed. Emptying the list therefore does not erase attributes that were saved
-            // earlier.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects(ItemAttribute);
             }
         }

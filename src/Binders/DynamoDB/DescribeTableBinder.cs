@@ -74,9 +74,8 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             base.Load(p, context);
             Name = p.GetString(PName);
             ResultDataset = p.GetString(PResultDataset);
-            // The old misspelled key wins over the new one when both exist. Save writes only the
-            // new key and never removes the old one, so an old key still present after a save
-            // keeps overriding.
+            // The old misspelled key wins over the new one when both exist. Save writes the new
+            // key and removes the old one.
             if (p.Has(PResultDatasetOLD) == true)
             {
                 ResultDataset = p.GetString(PResultDatasetOLD);
@@ -90,6 +89,7 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             // Always written under the new key, so steps saved from now on do not depend on the
             // old spelling.
             p.Set(PResultDataset, ResultDataset);
+            p.Set(PResultDatasetOLD, null);
         }
     }
 }

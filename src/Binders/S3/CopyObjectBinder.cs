@@ -208,9 +208,9 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             MatchCase = p.GetBoolean(PMatchCase);
             ExcludeMask = p.GetString(PExcludeMask);
             if (!string.IsNullOrEmpty(ExcludeMask)) ExcludeRegularExpression = p.GetBoolean(PExcludeRegularExpression);
-            if (p.Has(PIfNewerThan)) HasIfNewerThan = true;
+            HasIfNewerThan = p.Has(PIfNewerThan);
             IfNewerThan.DateTimeExpression = p.GetString(PIfNewerThan);
-            if (p.Has(PIfOlderThan)) HasIfOlderThan = true;
+            HasIfOlderThan = p.Has(PIfOlderThan);
             IfOlderThan.DateTimeExpression = p.GetString(PIfOlderThan);
 
             // Both collections are cleared before refilling so repeated loads do not duplicate
@@ -250,21 +250,27 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set(PIfNewerThan, IfNewerThan.DateTimeExpression);
             }
+            else
+            {
+                p.Set(PIfNewerThan, null);
+            }
             if (HasIfOlderThan)
             {
                 p.Set(PIfOlderThan, IfOlderThan.DateTimeExpression);
             }
-            // RemoveObjects wipes every stored object, so it runs once; the metadata branch below
-            // must not call it again after headers were added or they would be lost.
+            else
+            {
+                p.Set(PIfOlderThan, null);
+            }
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects(ItemAttribute);
             }
             if (MetaDataAttribute.Count > 0)
             {
-                // With no headers, the old objects are removed here instead so the metadata list
-                // replaces them. If both lists are empty, previously stored objects are kept.
+                // Metadata follows any headers written above.
                 if (ItemAttribute.Count > 0)
                     p.AddObjects(MetaDataAttribute);
                 else

@@ -85,10 +85,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 p.Set("REGION", Regions);
             }
 
-            // With no headers, objects already on p are kept as they are.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects(ItemAttribute.ToList());
             }
         }

@@ -137,9 +137,9 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (!string.IsNullOrEmpty(ExcludeMask)) ExcludeRegularExpression = p.GetBoolean(PExcludeRegularExpression);
             // Presence of the key, not its value, turns the date filter on; the expression is
             // still read even when absent so the binder always receives a value.
-            if (p.Has(PIfNewerThan)) HasIfNewerThan = true;
+            HasIfNewerThan = p.Has(PIfNewerThan);
             IfNewerThan.DateTimeExpression = p.GetString(PIfNewerThan);
-            if (p.Has(PIfOlderThan)) HasIfOlderThan = true;
+            HasIfOlderThan = p.Has(PIfOlderThan);
             IfOlderThan.DateTimeExpression = p.GetString(PIfOlderThan);
 
             // Cleared first so loading into a reused binder does not append to headers from an
@@ -170,15 +170,22 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set(PIfNewerThan, IfNewerThan.DateTimeExpression);
             }
+            else
+            {
+                p.Set(PIfNewerThan, null);
+            }
             if (HasIfOlderThan)
             {
                 p.Set(PIfOlderThan, IfOlderThan.DateTimeExpression);
             }
-            // Stored objects are replaced only when there are headers; with an empty list, objects
-            // already held by the parameter are left untouched.
+            else
+            {
+                p.Set(PIfOlderThan, null);
+            }
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects(ItemAttribute);
             }
         }

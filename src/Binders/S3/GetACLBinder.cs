@@ -105,10 +105,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             // in Load.
             if (!string.IsNullOrEmpty(KeyName)) p.Set("KEYNAME", KeyName);
 
-            // Existing objects are replaced only when there are headers to write.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects<Constructs.Header>(ItemAttribute);
             }
         }

@@ -319,6 +319,11 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             MatchCase = p.GetBoolean(PMatchCase);
             ValidateChecksum = p.GetBoolean(PValidateChecksum);
             OverwriteIfExist = p.GetBoolean(POverwriteIfExist);
+            OverwriteNewer = p.GetBoolean(POverwriteNewer);
+            OverwriteReadOnly = p.GetBoolean(POverwriteReadOnly);
+            OverwriteHidden = p.GetBoolean(POverwriteHidden);
+            IncludeSubFolders = p.GetBoolean(PIncludeSubFolders);
+            ResetArchiveFlag = p.GetBoolean(PResetArchiveFlag);
             // The at-destination option is read only when overwrite is on, because Save writes it
             // only in that case; otherwise it keeps its previous value.
             if (OverwriteIfExist)
@@ -330,12 +335,11 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             // The regular-expression flag is read only with a non-empty mask, mirroring Save.
             if (!string.IsNullOrEmpty(ExcludeMask)) ExcludeRegularExpression = p.GetBoolean(PExcludeRegularExpression);
 
-            // HasIfNewerThan and HasIfOlderThan are only ever set to true here, never cleared, so
-            // a binder reused across loads can keep a stale true.
-            if (p.Has(PIfNewerThan)) HasIfNewerThan = true;
+            // HasIfNewerThan and HasIfOlderThan come from key presence alone.
+            HasIfNewerThan = p.Has(PIfNewerThan);
             IfNewerThan.DateTimeExpression = p.GetString(PIfNewerThan);
 
-            if (p.Has(PIfOlderThan)) HasIfOlderThan = true;
+            HasIfOlderThan = p.Has(PIfOlderThan);
             IfOlderThan.DateTimeExpression = p.GetString(PIfOlderThan);
 
             ItemAttribute.Clear();
@@ -353,6 +357,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (IsStoreFile)
             {
                 p.Set("FILE", StoreFile);
+                p.Set("RESULTVARIABLE", null);
                 IsStoreVariable = false;
             }
             else
@@ -371,6 +376,11 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 p.Set(POverwriteIfAtDestination, OverwriteIfAtDestination);
             }
 
+            p.Set(POverwriteNewer, OverwriteNewer);
+            p.Set(POverwriteReadOnly, OverwriteReadOnly);
+            p.Set(POverwriteHidden, OverwriteHidden);
+            p.Set(PIncludeSubFolders, IncludeSubFolders);
+            p.Set(PResetArchiveFlag, ResetArchiveFlag);
             p.Set(PMatchCase, MatchCase);
             if (ValidateChecksum)
             { p.Set(PValidateChecksum, ValidateChecksum); }
@@ -385,17 +395,24 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set(PIfNewerThan, IfNewerThan.DateTimeExpression);
             }
+            else
+            {
+                p.Set(PIfNewerThan, null);
+            }
 
             if (HasIfOlderThan)
             {
                 p.Set(PIfOlderThan, IfOlderThan.DateTimeExpression);
             }
+            else
+            {
+                p.Set(PIfOlderThan, null);
+            }
 
-            // Old objects are removed only when there are headers to write, so an empty collection
-            // leaves any existing objects in place.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects<Constructs.Header>(ItemAttribute);
             }
         }

@@ -144,11 +144,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             // optional keys of the other binders.
             p.Set("EXPIRES", Expression);
 
-            // Stored objects are replaced only when at least one header is configured; otherwise
-            // earlier objects stay.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects<Constructs.Header>(ItemAttribute);
             }
         }

@@ -91,11 +91,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (!string.IsNullOrEmpty(MaxKey)) p.Set("MAXKEYS", MaxKey);
             if (!string.IsNullOrEmpty(Delimiter)) p.Set("DELIMITER", Delimiter);
             if (!string.IsNullOrEmpty(ResulatVariable)) p.Set("NEXTMARKER", ResulatVariable);
-            // RemoveObjects runs only when there are headers to write, so an empty list leaves the
-            // stored objects in place.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects(ItemAttribute);
             }
         }

@@ -104,11 +104,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (!string.IsNullOrEmpty(VersionID)) p.Set("VERSIONMARKER", VersionID);
             if (!string.IsNullOrEmpty(ResulatVariableNextMarker)) p.Set("NEXTMARKER", ResulatVariableNextMarker);
             if (!string.IsNullOrEmpty(ResulatVariableVersionID)) p.Set("NEXTVERSIONID", ResulatVariableVersionID);
-            // Stored header objects are replaced only when the list is non-empty; otherwise
-            // existing ones remain.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects(ItemAttribute);
             }
         }

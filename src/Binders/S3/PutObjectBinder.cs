@@ -372,7 +372,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (p.Has("RESULTDATASET")) Dataset = p.GetString("RESULTDATASET");
             if (p.Has("MD5")) MD5Digest = p.GetString("MD5");
             if (p.Has("CONTENTTYPE")) ContentType = p.GetString("CONTENTTYPE");
-            if (p.Has("GenerateMD5")) IsGenerateMD5 = p.GetBoolean("GenerateMD5");
+            IsGenerateMD5 = p.GetBoolean("GenerateMD5");
 
             // Presence of the FILE key selects file mode; otherwise the step is treated as inline
             // data, even when DATA is also absent, in which case Data gets whatever GetString
@@ -400,13 +400,11 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             // which writes it only in that case.
             if (!string.IsNullOrEmpty(ExcludeMask)) ExcludeRegularExpression = p.GetBoolean(PExcludeRegularExpression);
 
-            // The Has flags come from key presence alone, while the expressions are always read,
-            // so a missing key leaves HasIfNewerThan at its previous value rather than resetting
-            // it to false.
-            if (p.Has(PIfNewerThan)) HasIfNewerThan = true;
+            // The Has flags come from key presence alone, while the expressions are always read.
+            HasIfNewerThan = p.Has(PIfNewerThan);
             IfNewerThan.DateTimeExpression = p.GetString(PIfNewerThan);
 
-            if (p.Has(PIfOlderThan)) HasIfOlderThan = true;
+            HasIfOlderThan = p.Has(PIfOlderThan);
             IfOlderThan.DateTimeExpression = p.GetString(PIfOlderThan);
 
             AttributesBinder.AttributeFilter = p.GetString(PAttributeFilter);
@@ -430,10 +428,12 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (IsFile)
             {
                 p.Set("FILE", Files);
+                p.Set("DATA", null);
             }
             else
             {
                 p.Set("DATA", this.Data);
+                p.Set("FILE", null);
                 IsData = true;
             }
 
@@ -450,9 +450,9 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (!string.IsNullOrEmpty(MD5Digest)) p.Set("MD5", MD5Digest);
             if (!string.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
             if (!string.IsNullOrEmpty(ContentType)) p.Set("CONTENTTYPE", ContentType);
-            // The flag is written only when set, as the text "yes"; a false value leaves the key
-            // out, and Load then keeps the property unchanged.
-            if (IsGenerateMD5) p.Set("GenerateMD5", "yes");
+            // The flag is written only when set, as the text "yes"; a false value removes the key,
+            // and Load then reads false.
+            p.Set("GenerateMD5", IsGenerateMD5 ? "yes" : null);
 
             if (IncludeSubFolders)
             {
@@ -473,19 +473,26 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set(PIfNewerThan, IfNewerThan.DateTimeExpression);
             }
+            else
+            {
+                p.Set(PIfNewerThan, null);
+            }
 
             if (HasIfOlderThan)
             {
                 p.Set(PIfOlderThan, IfOlderThan.DateTimeExpression);
             }
+            else
+            {
+                p.Set(PIfOlderThan, null);
+            }
 
             if (!string.IsNullOrWhiteSpace(AttributesBinder.AttributeFilter)) p.Set(PAttributeFilter, AttributesBinder.AttributeFilter);
 
-            // RemoveObjects is called before the headers are added so stale objects from an
-            // earlier save are dropped.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects<Constructs.Header>(ItemAttribute);
             }
 

@@ -255,11 +255,12 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
             SessionName = context.Info.Action.GetSessionName(p);
 
-            // The mode is inferred from the stored data: any ACCESSKEY means direct credentials.
-            var buket= p.GetString("ACCESSKEY");
+            // The mode is inferred from the stored data: an ACCESSKEY, even empty, means direct
+            // credentials.
+            var buket= p.GetString("ACCESSKEY", null);
             // Markup that is exactly "<amawss3 />" in any letter case, meaning a step with no
             // attributes, also loads as a direct connection. Steps saved that way keep that mode.
-            if (!string.IsNullOrEmpty(buket) || p.Markup.ToLower().Equals("<amawss3 />")) //backwards compatibility
+            if (buket != null || p.Markup.ToLower().Equals("<amawss3 />")) //backwards compatibility
             {
                 HostTypeConnection = HostTypeConnection.Host;
                 Mode = Provider.Custom;
@@ -342,6 +343,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 // tells the modes apart by whether ACCESSKEY is present.
                 Mode = Provider.Session_Based;
                 p.Set("PROVIDER", Mode);
+                p.Set("ACCESSKEY", null);
                 context.Info.Action.SetSessionName(p, SessionName);
             }
         }

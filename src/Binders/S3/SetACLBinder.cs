@@ -51,9 +51,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             set
             {
                 this._VersionID = value;
-                // This raises the change notification under another name, so listeners bound to
-                // VersionID are not told it changed.
-                RaisePropertyChanged("ResulatVariable");
+                RaisePropertyChanged("VersionID");
             }
         }
 
@@ -193,11 +191,13 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
             p.Set("BUCKETNAME", this.BucketName);
 
-            // Canned mode writes only ACL, and grant mode writes only owner and display name. Load
-            // relies on which keys exist to pick the mode again.
+            // Canned mode writes only ACL and removes the owner keys, and grant mode writes owner
+            // and display name. Load relies on which keys exist to pick the mode again.
             if (this.IscannedACL)
             {
                 p.Set("ACL", this.ACLOptions);
+                p.Set("OWNERID", null);
+                p.Set("DISPLAYNAME", null);
             }
             else
             {
@@ -211,11 +211,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (!string.IsNullOrEmpty(this.KeyName)) p.Set("KEYNAME", this.KeyName);
             if (!string.IsNullOrEmpty(this.VersionID)) p.Set("VERSION", this.VersionID);
 
-            // RemoveObjects runs only when there are headers, so stored objects from a previous
-            // save stay when both lists are empty.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (this.ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects<Header>(this.ItemAttribute);
             }
 

@@ -140,11 +140,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("ENABLEMFADELETE", MFC);
             p.Set("MFACODES", MFACode);
 
-            // An empty header list leaves any objects already on p untouched. Only a non-empty
-            // list replaces them.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects(ItemAttribute.ToList());
             }
         }

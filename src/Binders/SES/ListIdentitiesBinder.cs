@@ -46,6 +46,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SES
         {
             base.Save(p, context);
             p.Set(ListIdentitiesBinder.PResultDataset, this.ResultDataset);
+            p.Set(ListIdentitiesBinder.PResultDatasetOLD, null);
         }
     }
 }

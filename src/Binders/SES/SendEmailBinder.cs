@@ -255,9 +255,8 @@ public string ResultVariable
             this.Subject = p.GetString(SendEmailBinder.PSubject);
             this.Body = p.GetString(SendEmailBinder.PBody);
             this.BodyFile = p.GetString(SendEmailBinder.PBodyFile);
-            // The body source is inferred from whether a body file is stored. IsBodyFile is only
-            // ever set to true here, so it keeps a true value from before the load.
-            if (!string.IsNullOrEmpty(this.BodyFile)) this.IsBodyFile = true;
+            // The body source is inferred from whether a body file is stored.
+            this.IsBodyFile = !string.IsNullOrEmpty(this.BodyFile);
             this.IsBodyHtml = p.GetBoolean(SendEmailBinder.PIsBodyHtml);
             this.Cc = p.GetString(SendEmailBinder.PCc);
             this.Bcc = p.GetString(SendEmailBinder.PBcc);
@@ -293,6 +292,7 @@ public string ResultVariable
             else
             {
                 p.Set(SendEmailBinder.PBody, this.Body);
+                p.Set(SendEmailBinder.PBodyFile, null);
             }
             p.Set(SendEmailBinder.PIsBodyHtml, this.IsBodyHtml);
             p.Set(SendEmailBinder.PCc, this.Cc, false);

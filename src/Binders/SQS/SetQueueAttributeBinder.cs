@@ -64,13 +64,11 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
 
             p.Set("QUEUEURL", QueueURL);
 
-            // With an empty list the stored child objects are left as they were rather than
-            // removed.
+            // Old child objects are removed before adding, so the stored list matches
+            // Attributes exactly, even when it is empty.
+            p.RemoveObjects();
             if (Attributes.Count > 0)
             {
-                // Old child objects are removed before adding, so the stored list matches
-                // Attributes exactly.
-                p.RemoveObjects();
                 p.AddObjects<BelveNex.Plugins.Amazon.Constructs.Attribute>(Attributes);
             }
         }

@@ -139,8 +139,8 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
                 AttributeName = p.GetString("ATTRNAME");
                 AttributeValue = p.GetString("ATTRVALUE");
             }
-            // Items are added without clearing first, so loading twice into the same binder adds
-            // the list twice.
+            // Cleared first so loading twice into the same binder does not double the list.
+            ItemAttribute.Clear();
             foreach (var attr in p.GetObjects<BelveNex.Plugins.Amazon.Constructs.Attribute>())
                 ItemAttribute.Add(attr);
 
@@ -169,15 +169,18 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
             p.Set("DOMAIN", DomainName);
             p.Set("ITEM", ItemName);
 
-            // With an empty list the stored child objects are left as they were.
+            // Stored objects are removed first, so the saved list replaces them even when empty.
+            p.RemoveObjects();
             if (ItemAttribute.Count > 0)
             {
-                p.RemoveObjects();
                 p.AddObjects<BelveNex.Plugins.Amazon.Constructs.Attribute>(ItemAttribute);
             }
 
-            // With IsCondition off nothing about the condition is written, so Load sees no
-            // ATTRNAME and the condition comes back off.
+            // Earlier condition keys are removed first. With IsCondition off nothing about the
+            // condition is written, so Load sees no ATTRNAME and the condition comes back off.
+            p.Set("ATTRNAME", null);
+            p.Set("ATTRVALUE", null);
+            p.Set("ATTREXISTS", null);
             if (IsCondition)
             {
                 if (IsExist)
