@@ -24,7 +24,7 @@ namespace BelveNex.Plugins.Amazon.Actions
         
 
         [EnumMarkup(Parameter = "AuthenticateRead", LabelResource = "EnumLabelCannedAuthenticateRead", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
-        AuthenticateRead = 4,
+        AuthenticatedRead = 4,
         
 
         [EnumMarkup(Parameter = "BucketOwnerRead", LabelResource = "EnumLabelCannedBucketOwnerRead", ResourceClass = typeof(Resources.Plugins.Amazon.R))]

@@ -30,7 +30,7 @@ namespace BelveNex.Plugins.Amazon.Protocols.RDS
             Steps.Run(AmazonError.RDSFailed, calls);
         }
 
-        /// <summary>The number written in the step, or 0 (not sent) when none is written.</summary>
+        /// <summary>The number written in the step, or 0 when none is written.</summary>
         public static int Optional(string text, Func<int> number)
         {
             return string.IsNullOrEmpty(text) ? 0 : number();

@@ -50,6 +50,7 @@ namespace BelveNex.Plugins.Amazon.Tests
                 Step("create_instance", "INSTANCEID=\"rds-main\" MASTERUSER=\"admin\" MASTERPWD=\"secret123\" ENGINE=\"mysql\" PORT=\"3307\" DATABASE=\"shop\" RESULTDATASET=\"created\""),
                 Step("modify_instance", "INSTANCEID=\"rds-main\" INSTANCETYPE=\"db.m1.large\" STORAGE=\"20\" APPLYFAST=\"yes\" RESULTDATASET=\"modified\""),
                 Step("reboot_instance", "INSTANCEID=\"rds-main\" RESULTDATASET=\"rebooted\""),
+                Step("reboot_instance", "INSTANCEID=\"rds-main\""),
                 Step("list_instances", "INSTANCEID=\"rds-main\" RESULTDATASET=\"listed\""),
                 Step("delete_instance", "INSTANCEID=\"rds-main\" SKIPSNAPSHOTID=\"yes\" RESULTDATASET=\"deleted\""),
                 Step("list_instances", "RESULTDATASET=\"after\""));

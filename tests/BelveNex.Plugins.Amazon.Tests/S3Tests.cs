@@ -124,11 +124,12 @@ namespace BelveNex.Plugins.Amazon.Tests
 
         [Theory]
         [InlineData("ACL=\"PublicRead\"", "", "http://acs.amazonaws.com/groups/global/AllUsers")]
+        [InlineData("ACL=\"AuthenticateRead\"", "", "http://acs.amazonaws.com/groups/global/AuthenticatedUsers")]
         [InlineData("OWNERID=\"75aa57f09aa0c8caeab4f8c24e99d10f8e7faeebf76c078efc7c6caea54ba06a\" DISPLAYNAME=\"webfile\"",
             "<S3ACLCONSTRUCT USER=\"http://acs.amazonaws.com/groups/global/AuthenticatedUsers\" READ=\"yes\" />", "http://acs.amazonaws.com/groups/global/AuthenticatedUsers")]
         public void AnAclIsSetAndRead(string acl, string grants, string reader)
         {
-            string bucket = Bucket("acl-" + (grants == "" ? "canned" : "list"));
+            string bucket = Bucket("acl-" + Math.Abs(acl.GetHashCode()));
             tasks.Run(Step("put_object", bucket + " KEYNAME=\"k\" DATA=\"v\""),
                 Step("set_acl", bucket + " KEYNAME=\"k\" " + acl, grants),
                 Step("get_acl", bucket + " KEYNAME=\"k\" RESULTDATASET=\"acl\""));

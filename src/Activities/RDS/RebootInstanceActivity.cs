@@ -34,7 +34,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
             RDSSteps.Run(() =>
             {
                 RDSClient client = RDSSteps.GetClient(binder, args.Context);
-                RDSSteps.SetDataset(args.Context, binder.RDataset, client.RebootDBInstance(binder.RInstanceIdentifier));
+                RDSSteps.SetDataset(args.Context, binder.Dataset, client.RebootDBInstance(binder.RInstanceIdentifier));
             });
         }
     }
