@@ -200,6 +200,8 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
                 p.Set("CIDRIP", CIDRIP);
                 p.Set("FROMPORT", FromPort);
                 p.Set("ToPORT", ToPort);
+                p.Set("SOURCEGROUP", null);
+                p.Set("SOURCEOWNERID", null);
             }
             else
             {
@@ -207,6 +209,10 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
                 PairPermission = true;
                 p.Set("SOURCEGROUP", SourceSecurityGroup);
                 p.Set("SOURCEOWNERID", SourceOwnerID);                    
+                p.Set("IPPROTOCOL", null);
+                p.Set("CIDRIP", null);
+                p.Set("FROMPORT", null);
+                p.Set("ToPORT", null);
             }
         }
         #endregion
