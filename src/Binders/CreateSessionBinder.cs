@@ -224,22 +224,15 @@ namespace BelveNex.Plugins.Amazon.Binders
                 p.Set("USERAGENT", UserAgent);
             // Optional values are written only when non-empty, so blanks stay out of the stored
             // step.
-            if (!String.IsNullOrEmpty(MaxErrorRetry))
-                p.Set("MAXERRORRETRY", MaxErrorRetry);
-            if (!String.IsNullOrEmpty(ServiceUrl))
-                p.Set("SERVICEURL", ServiceUrl);
-            if (!String.IsNullOrEmpty(ProxyHost))
-                p.Set("PROXYHOST", ProxyHost);
-            if (!String.IsNullOrEmpty(ProxyPort))
-                p.Set("PROXYPORT", ProxyPort);
-            if (!String.IsNullOrEmpty(ProxyUsername))
-                p.Set("PROXYUSER", ProxyUsername);
+            p.Set("MAXERRORRETRY", MaxErrorRetry, false);
+            p.Set("SERVICEURL", ServiceUrl, false);
+            p.Set("PROXYHOST", ProxyHost, false);
+            p.Set("PROXYPORT", ProxyPort, false);
+            p.Set("PROXYUSER", ProxyUsername, false);
             if (!String.IsNullOrEmpty(ProxyPassword))
                 p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
-            if (!String.IsNullOrEmpty(SignatureMethod))
-                p.Set("SIGNMETHOD", SignatureMethod);
-            if (!String.IsNullOrEmpty(SignatureVersion))
-                p.Set("SIGNVERSION", SignatureVersion);
+            p.Set("SIGNMETHOD", SignatureMethod, false);
+            p.Set("SIGNVERSION", SignatureVersion, false);
         }
 
         

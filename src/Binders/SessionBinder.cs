@@ -265,14 +265,14 @@ namespace BelveNex.Plugins.Amazon.Binders
                 // which are only written when non-empty.
                 p.Set("SECRETKEY", context.Encrypt(SecretKey));
                 if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent, StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent);
-                if (!string.IsNullOrEmpty(MaxErrorRetry)) p.Set("MAXERRORRETRY", MaxErrorRetry);
-                if (!string.IsNullOrEmpty(ServiceUrl)) p.Set("SERVICEURL", ServiceUrl);
-                if (!string.IsNullOrEmpty(ProxyHost)) p.Set("PROXYHOST", ProxyHost);
-                if (!string.IsNullOrEmpty(ProxyPort)) p.Set("PROXYPORT", ProxyPort);
-                if (!string.IsNullOrEmpty(ProxyUsername)) p.Set("PROXYUSER", ProxyUsername);
+                p.Set("MAXERRORRETRY", MaxErrorRetry, false);
+                p.Set("SERVICEURL", ServiceUrl, false);
+                p.Set("PROXYHOST", ProxyHost, false);
+                p.Set("PROXYPORT", ProxyPort, false);
+                p.Set("PROXYUSER", ProxyUsername, false);
                 if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
-                if (!string.IsNullOrEmpty(SignatureMethod)) p.Set("SIGNMETHOD", SignatureMethod);
-                if (!string.IsNullOrEmpty(SignatureVersion)) p.Set("SIGNVERSION", SignatureVersion);
+                p.Set("SIGNMETHOD", SignatureMethod, false);
+                p.Set("SIGNVERSION", SignatureVersion, false);
             }
             else
             {

@@ -172,6 +172,8 @@ namespace BelveNex.Plugins.Amazon.Tests
                 b => ((DeleteAttributesBinder)b).IsCondition = false, out step)).IsCondition);
             Assert.True(((Binders.EC2.AuthorizeSecurityGroupBinder)Resave("<AMAWSEC2 ACTIVITY=\"authorize_security_group\" SESSION=\"S\" SECURITYGROUP=\"g\" SOURCEGROUP=\"h\" />",
                 b => ((Binders.EC2.AuthorizeSecurityGroupBinder)b).CIDRIPPermission = true, out step)).CIDRIPPermission);
+            Assert.Empty(((DeleteObjectBinder)Resave("<AMAWSS3 ACTIVITY=\"delete_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" VERSION=\"v1\" />",
+                b => ((DeleteObjectBinder)b).VersionID = "", out step)).VersionID ?? "");
             Assert.False(((PutObjectBinder)Resave("<AMAWSS3 ACTIVITY=\"put_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" DATA=\"d\" ISNEWERTHAN=\"2000-01-01\" />",
                 b => ((PutObjectBinder)b).HasIfNewerThan = false, out step)).HasIfNewerThan);
 

@@ -41,8 +41,8 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
 
       p.Set("VOLUMEID", VolumeID);
       // Empty description and dataset are dropped from the saved step.
-      if (!String.IsNullOrEmpty(Description)) p.Set("SNAPSHOTDESC", Description);
-      if (!String.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
+      p.Set("SNAPSHOTDESC", Description, false);
+      p.Set("RESULTDATASET", Dataset, false);
     }
   }
 }

@@ -63,8 +63,8 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       p.Set("SIZE", VolumeSize);
       // Zone is always written, so the "No Preference" default is persisted after the first save.
       p.Set("ZONE", AvailabilityZone);
-      if (!String.IsNullOrEmpty(SnapShotID)) p.Set("SNAPSHOTID", SnapShotID);
-      if (!String.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
+      p.Set("SNAPSHOTID", SnapShotID, false);
+      p.Set("RESULTDATASET", Dataset, false);
     }
   }
 }

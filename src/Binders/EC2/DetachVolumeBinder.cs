@@ -47,8 +47,8 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       base.Save(p, context);
 
       p.Set("VOLUMEID", VolumeID);
-      if (!String.IsNullOrEmpty(InstanceID)) p.Set("INSTANCEID", InstanceID);
-      if (!String.IsNullOrEmpty(Device)) p.Set("DEVICE", Device);
+      p.Set("INSTANCEID", InstanceID, false);
+      p.Set("DEVICE", Device, false);
       // Only true is stored, as "yes"; false is expressed by leaving the key out, which Load reads
       // back as no change.
       if (IsForce) p.Set("FORCE", "yes");

@@ -340,17 +340,17 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
             p.Set("TOTALINSTANCES", NumberInstance);
             // Empty optional values are omitted rather than saved blank, matching the Has checks
             // in Load.
-            if (!string.IsNullOrEmpty(KernalID)) p.Set("KernalID", KernalID);
-            if (!string.IsNullOrEmpty(RAMDiskID)) p.Set("RAMDISKID", RAMDiskID);
-            if (!string.IsNullOrEmpty(UserData)) p.Set("USERDATA", UserData);
-            if (!string.IsNullOrEmpty(SubnetID)) p.Set("SUBNETID", SubnetID);
+            p.Set("KernalID", KernalID, false);
+            p.Set("RAMDISKID", RAMDiskID, false);
+            p.Set("USERDATA", UserData, false);
+            p.Set("SUBNETID", SubnetID, false);
             // Monitoring is written only when on. When off, the key is absent and Load leaves
             // IsEnable false.
             if (IsEnable)
             {
                 p.Set("MONITORING", "yes");
             }
-            if (!string.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
         #endregion
     

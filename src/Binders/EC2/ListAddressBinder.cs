@@ -35,7 +35,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
 
       p.Set("RESULTDATASET", Dataset);
       // Empty addresses are not saved, leaving the filter absent on reload.
-      if (!String.IsNullOrEmpty(PublicIP)) p.Set("PUBLICIP", PublicIP);
+      p.Set("PUBLICIP", PublicIP, false);
     }
   }
 }

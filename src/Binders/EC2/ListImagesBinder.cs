@@ -40,9 +40,9 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
 
       p.Set("RESULTDATASET", Dataset);
       // Each filter is saved only when non-empty, so clearing one in the editor removes its key.
-      if(!String.IsNullOrEmpty(ImageID)) p.Set("IMAGEID",ImageID);
-      if(!String.IsNullOrEmpty(ExecutableBy)) p.Set("EXECUTEBY",ExecutableBy);
-      if(!String.IsNullOrEmpty(Owner)) p.Set("OWNER",Owner);
+      p.Set("IMAGEID", ImageID, false);
+      p.Set("EXECUTEBY", ExecutableBy, false);
+      p.Set("OWNER", Owner, false);
     }
   }
 }

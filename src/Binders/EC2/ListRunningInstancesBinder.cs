@@ -35,7 +35,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
 
       p.Set("RESULTDATASET", Dataset);
       // Written only when non-empty, keeping the saved step free of an empty filter.
-      if (!String.IsNullOrEmpty(InstanceID)) p.Set("INSTANCEID", InstanceID);
+      p.Set("INSTANCEID", InstanceID, false);
     }
   }
 }

@@ -37,7 +37,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
 
       p.Set("RESULTDATASET", Dataset);
       // Skipped when empty so a blank name never becomes a stored filter.
-      if (!String.IsNullOrEmpty(GroupName)) p.Set("SECURITYGROUP", GroupName);
+      p.Set("SECURITYGROUP", GroupName, false);
     }
   }
 }

@@ -58,8 +58,8 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       // Owner is always written, unlike the optional filters below, which are written only when
       // non-empty.
       p.Set("OWNER", Owner);
-      if (!String.IsNullOrEmpty(SnapShotID)) p.Set("SNAPSHOTID", SnapShotID);
-      if (!String.IsNullOrEmpty(RestorableBy)) p.Set("RESTOREABLEBY", RestorableBy);
+      p.Set("SNAPSHOTID", SnapShotID, false);
+      p.Set("RESTOREABLEBY", RestorableBy, false);
     }
   }
 }

@@ -35,7 +35,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       p.Set("RESULTDATASET", Dataset);
       // An empty filter is not written, which keeps the key absent and means no narrowing on
       // reload.
-      if (!String.IsNullOrEmpty(VolumeID)) p.Set("VOLUMEID", VolumeID);
+      p.Set("VOLUMEID", VolumeID, false);
     }
   }
 }

@@ -65,7 +65,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
         {
             base.Save(p, context);
             p.Set("INSTANCEID", InstanceID);
-            if (!string.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
             // Force is saved as "yes" only when on. When off, the key is left out, and Load reads
             // that as false.
             if (IsForce)

@@ -59,7 +59,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
         {
             base.Save(p, context);
             p.Set("INSTANCEID", InstanceID);
-            if (!string.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
         #endregion
     }

@@ -272,13 +272,13 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             p.Set("ENGINE", Engine);
             // Optional values are saved only when non-empty, and Load reads each only when its key
             // exists.
-            if (!(string.IsNullOrEmpty(SecurityGroup))) p.Set("SECURITYGROUP", SecurityGroup);
-            if (!(string.IsNullOrEmpty(ParameterGroup))) p.Set("PARAMGROUP", ParameterGroup);
-            if (!(string.IsNullOrEmpty(DatabaseName))) p.Set("DATABASE", DatabaseName);
-            if (!(string.IsNullOrEmpty(BackupPeriod))) p.Set("BACKUPPERIOD", BackupPeriod);
-            if (!(string.IsNullOrEmpty(BackupWindow))) p.Set("BACKUPWINDOW", BackupWindow);
-            if (!(string.IsNullOrEmpty(MaintananceWindow))) p.Set("MAINTENANCEWINDOW", MaintananceWindow);
-            if (!(string.IsNullOrEmpty(Dataset))) p.Set("RESULTDATASET", Dataset);
+            p.Set("SECURITYGROUP", SecurityGroup, false);
+            p.Set("PARAMGROUP", ParameterGroup, false);
+            p.Set("DATABASE", DatabaseName, false);
+            p.Set("BACKUPPERIOD", BackupPeriod, false);
+            p.Set("BACKUPWINDOW", BackupWindow, false);
+            p.Set("MAINTENANCEWINDOW", MaintananceWindow, false);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

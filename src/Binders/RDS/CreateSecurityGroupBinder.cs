@@ -74,7 +74,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             base.Save(p, context);
             p.Set("SECURITYGROUP", GroupName);
             p.Set("GROUPDESC", GroupDescription);
-            if (!(string.IsNullOrEmpty(Dataset))) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

@@ -76,9 +76,9 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             base.Save(p, context);
             p.Set("INSTANCEID", InstanceIdentifier);
             // The name and the skip flag are saved separately; nothing here stops both being set.
-            if (!(string.IsNullOrEmpty(FinalSnapshot))) p.Set("SNAPSHOTID", FinalSnapshot);
+            p.Set("SNAPSHOTID", FinalSnapshot, false);
             if (IsSkipFinalSnapshot) { p.Set("SKIPSNAPSHOTID", "yes"); }
-            if (!(string.IsNullOrEmpty(Dataset))) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

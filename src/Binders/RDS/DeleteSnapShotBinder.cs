@@ -51,7 +51,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
         {
             base.Save(p, context);
             p.Set("SNAPSHOTID", SnapshotIdentifier);
-            if (!(string.IsNullOrEmpty(Dataset))) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

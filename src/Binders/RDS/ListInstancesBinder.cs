@@ -87,10 +87,10 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
         {
             base.Save(p, context);
             // An empty identifier is left out, and Load then leaves InstanceIdentifier unset.
-            if (!(string.IsNullOrEmpty(InstanceIdentifier))) p.Set("INSTANCEID", InstanceIdentifier);
+            p.Set("INSTANCEID", InstanceIdentifier, false);
             p.Set("RESULTDATASET", Dataset);
-            if (!(string.IsNullOrEmpty(Marker))) p.Set("MARKER", Marker);
-            if (!(string.IsNullOrEmpty(Records))) p.Set("MAXRECORDS", Records);
+            p.Set("MARKER", Marker, false);
+            p.Set("MAXRECORDS", Records, false);
         }
     }
 }

@@ -83,9 +83,9 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             base.Save(p, context);
             // Always written, even when empty, because RDataset requires it at run time.
             p.Set("RESULTDATASET", Dataset);
-            if (!(string.IsNullOrEmpty(GroupName))) p.Set("SECURITYGROUP", GroupName);
-            if (!(string.IsNullOrEmpty(Marker))) p.Set("MARKER", Marker);
-            if (!(string.IsNullOrEmpty(Records))) p.Set("MAXRECORDS", Records);
+            p.Set("SECURITYGROUP", GroupName, false);
+            p.Set("MARKER", Marker, false);
+            p.Set("MAXRECORDS", Records, false);
         }
     }
 }

@@ -94,12 +94,12 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
         {
             base.Save(p, context);
             p.Set("RESULTDATASET", Dataset);
-            if (!(string.IsNullOrEmpty(SnapshotIdentifier))) p.Set("SNAPSHOTID", SnapshotIdentifier);
-            if (!(string.IsNullOrEmpty(InstanceIdentifier))) p.Set("INSTANCEID", InstanceIdentifier);
+            p.Set("SNAPSHOTID", SnapshotIdentifier, false);
+            p.Set("INSTANCEID", InstanceIdentifier, false);
             // Marker is the paging position taken from an earlier listing; it is kept only when
             // non-empty.
-            if (!(string.IsNullOrEmpty(Marker))) p.Set("MARKER", Marker);
-            if (!(string.IsNullOrEmpty(Records))) p.Set("MAXRECORDS", Records);
+            p.Set("MARKER", Marker, false);
+            p.Set("MAXRECORDS", Records, false);
         }
     }
 }

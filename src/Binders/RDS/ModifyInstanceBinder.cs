@@ -181,18 +181,18 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
         {
             base.Save(p, context);
             p.Set("INSTANCEID", InstanceIdentifier);
-            if (!(string.IsNullOrEmpty(InstanceType))) p.Set("INSTANCETYPE", InstanceType);
-            if (!(string.IsNullOrEmpty(Size))) p.Set("STORAGE", Size);
+            p.Set("INSTANCETYPE", InstanceType, false);
+            p.Set("STORAGE", Size, false);
             // Encrypted before saving so the plain password never reaches the stored step; an
             // empty password writes nothing.
             if (!(string.IsNullOrEmpty(MasterPassword))) p.Set("MASTERPWD", context.Encrypt(MasterPassword));
-            if (!(string.IsNullOrEmpty(BackupPeriod))) p.Set("BACKUPPERIOD", BackupPeriod);
-            if (!(string.IsNullOrEmpty(SecurityGroup))) p.Set("SECURITYGROUP", SecurityGroup);
-            if (!(string.IsNullOrEmpty(ParameterGroup))) p.Set("PARAMGROUP", ParameterGroup);
-            if (!(string.IsNullOrEmpty(BackupWindow))) p.Set("BACKUPWINDOW", BackupWindow);
-            if (!(string.IsNullOrEmpty(MaintananceWindow))) p.Set("MAINTENANCEWINDOW", MaintananceWindow);
+            p.Set("BACKUPPERIOD", BackupPeriod, false);
+            p.Set("SECURITYGROUP", SecurityGroup, false);
+            p.Set("PARAMGROUP", ParameterGroup, false);
+            p.Set("BACKUPWINDOW", BackupWindow, false);
+            p.Set("MAINTENANCEWINDOW", MaintananceWindow, false);
             if (IsApply) p.Set("APPLYFAST", "yes");
-            if (!(string.IsNullOrEmpty(Dataset))) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

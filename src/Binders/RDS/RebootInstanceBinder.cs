@@ -61,7 +61,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
         {
             base.Save(p, context);
             p.Set("INSTANCEID", InstanceIdentifier);
-            if (!(string.IsNullOrEmpty(Dataset))) p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

@@ -232,19 +232,21 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("BUCKETNAME", BucketName);
             p.Set("KEYNAME", KeyName);
             p.Set("DESTBUCKET", DestinationBucket);
-            if (!string.IsNullOrEmpty(DestinationKey))
-                p.Set("DESTKEY", DestinationKey);
+            p.Set("DESTKEY", DestinationKey, false);
             p.Set("TIMEOUT", Timeout);
             p.Set("ACL", ACLOptions);
             p.Set("DIRECTIVE", MetaDataOptions);
-            if (!string.IsNullOrEmpty(SourceVersionID)) p.Set("SOURCEVERSION", SourceVersionID);
-            if (!string.IsNullOrEmpty(Dataset))
-                p.Set("RESULTDATASET", Dataset);
+            p.Set("SOURCEVERSION", SourceVersionID, false);
+            p.Set("RESULTDATASET", Dataset, false);
             p.Set(PMatchCase, MatchCase);
             if (!string.IsNullOrEmpty(ExcludeMask))
             {
                 p.Set(PExcludeMask, ExcludeMask);
                 p.Set(PExcludeRegularExpression, ExcludeRegularExpression);
+            }
+            else
+            {
+                p.Set(PExcludeMask, null);
             }
             if (HasIfNewerThan)
             {

@@ -281,12 +281,12 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent,StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent);
             // Empty optional fields are not written, so Load gets null for them, or the default
             // where one is given.
-            if (!string.IsNullOrEmpty(MaxErrorRetry)) p.Set("MAXERRORRETRY", MaxErrorRetry);
-            if (!string.IsNullOrEmpty(ServiceUrl)) p.Set("SERVICEURL", ServiceUrl);
+            p.Set("MAXERRORRETRY", MaxErrorRetry, false);
+            p.Set("SERVICEURL", ServiceUrl, false);
 
-            if (!string.IsNullOrEmpty(ProxyHost)) p.Set("PROXYHOST", ProxyHost);
-            if (!string.IsNullOrEmpty(ProxyPort)) p.Set("PROXYPORT", ProxyPort);
-            if (!string.IsNullOrEmpty(ProxyUsername)) p.Set("PROXYUSER", ProxyUsername);
+            p.Set("PROXYHOST", ProxyHost, false);
+            p.Set("PROXYPORT", ProxyPort, false);
+            p.Set("PROXYUSER", ProxyUsername, false);
             // The proxy password is always saved encrypted, even if it was loaded as plain text.
             if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
         }

@@ -155,14 +155,17 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             base.Save(p, context);
             p.Set("BUCKETNAME", BucketName);
             p.Set("KEYNAME", KeyName);
-            if (!string.IsNullOrEmpty(VersionID))
-                p.Set("VERSION", VersionID);
-            if (!string.IsNullOrEmpty(MFACode)) p.Set("MFACODES", MFACode);
+            p.Set("VERSION", VersionID, false);
+            p.Set("MFACODES", MFACode, false);
             p.Set(PMatchCase, MatchCase);
             if (!string.IsNullOrEmpty(ExcludeMask))
             {
                 p.Set(PExcludeMask, ExcludeMask);
                 p.Set(PExcludeRegularExpression, ExcludeRegularExpression);
+            }
+            else
+            {
+                p.Set(PExcludeMask, null);
             }
             // The date expression is written only when its filter is on, so Load sees the key only
             // in that case and turns the flag back on.

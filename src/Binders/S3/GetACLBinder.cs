@@ -100,10 +100,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             base.Save(p, context);
             p.Set("BUCKETNAME", BucketName);
             p.Set("RESULTDATASET", Dataset);
-            if (!string.IsNullOrEmpty(VersionID)) p.Set("VERSION", VersionID);
+            p.Set("VERSION", VersionID, false);
             // Key name and version are written only when non-empty, matching the presence checks
             // in Load.
-            if (!string.IsNullOrEmpty(KeyName)) p.Set("KEYNAME", KeyName);
+            p.Set("KEYNAME", KeyName, false);
 
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();

@@ -365,8 +365,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 p.Set("RESULTVARIABLE", ResultVariable);
                 IsStoreFile = false;
             }
-            if (!string.IsNullOrEmpty(VersionID)) p.Set("VERSION", VersionID);
-            if (!string.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
+            p.Set("VERSION", VersionID, false);
+            p.Set("RESULTDATASET", Dataset, false);
 
             // Both overwrite keys are written together and only when overwrite is on; a false
             // value leaves both out.
@@ -389,6 +389,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set(PExcludeMask, ExcludeMask);
                 p.Set(PExcludeRegularExpression, ExcludeRegularExpression);
+            }
+            else
+            {
+                p.Set(PExcludeMask, null);
             }
 
             if (HasIfNewerThan)

@@ -86,11 +86,11 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             base.Save(p, context);
             p.Set("BUCKETNAME", BucketName);
             p.Set("RESULTDATASET", Dataset);
-            if (!string.IsNullOrEmpty(Prefix)) p.Set("PREFIX", Prefix);
-            if (!string.IsNullOrEmpty(Marker)) p.Set("MARKER", Marker);
-            if (!string.IsNullOrEmpty(MaxKey)) p.Set("MAXKEYS", MaxKey);
-            if (!string.IsNullOrEmpty(Delimiter)) p.Set("DELIMITER", Delimiter);
-            if (!string.IsNullOrEmpty(ResulatVariable)) p.Set("NEXTMARKER", ResulatVariable);
+            p.Set("PREFIX", Prefix, false);
+            p.Set("MARKER", Marker, false);
+            p.Set("MAXKEYS", MaxKey, false);
+            p.Set("DELIMITER", Delimiter, false);
+            p.Set("NEXTMARKER", ResulatVariable, false);
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();
             if (ItemAttribute.Count > 0)

@@ -448,8 +448,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("KEYNAME", KeyName);
             p.Set("TIMEOUT", Timeout);
             if (!string.IsNullOrEmpty(MD5Digest)) p.Set("MD5", MD5Digest);
-            if (!string.IsNullOrEmpty(Dataset)) p.Set("RESULTDATASET", Dataset);
-            if (!string.IsNullOrEmpty(ContentType)) p.Set("CONTENTTYPE", ContentType);
+            p.Set("RESULTDATASET", Dataset, false);
+            p.Set("CONTENTTYPE", ContentType, false);
             // The flag is written only when set, as the text "yes"; a false value removes the key,
             // and Load then reads false.
             p.Set("GenerateMD5", IsGenerateMD5 ? "yes" : null);
@@ -467,6 +467,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set(PExcludeMask, ExcludeMask);
                 p.Set(PExcludeRegularExpression, ExcludeRegularExpression);
+            }
+            else
+            {
+                p.Set(PExcludeMask, null);
             }
 
             if (HasIfNewerThan)

@@ -328,12 +328,12 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                     p.Set("PROTOCOL", URLProtocol);
                 }
                 if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent, StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent);
-                if (!string.IsNullOrEmpty(MaxErrorRetry)) p.Set("MAXERRORRETRY", MaxErrorRetry);
-                if (!string.IsNullOrEmpty(ServiceUrl)) p.Set("SERVICEURL", ServiceUrl);
+                p.Set("MAXERRORRETRY", MaxErrorRetry, false);
+                p.Set("SERVICEURL", ServiceUrl, false);
 
-                if (!string.IsNullOrEmpty(ProxyHost)) p.Set("PROXYHOST", ProxyHost);
-                if (!string.IsNullOrEmpty(ProxyPort)) p.Set("PROXYPORT", ProxyPort);
-                if (!string.IsNullOrEmpty(ProxyUsername)) p.Set("PROXYUSER", ProxyUsername);
+                p.Set("PROXYHOST", ProxyHost, false);
+                p.Set("PROXYPORT", ProxyPort, false);
+                p.Set("PROXYUSER", ProxyUsername, false);
                 // The proxy password is saved encrypted only when it is non-empty.
                 if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
             }

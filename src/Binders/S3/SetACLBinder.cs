@@ -208,8 +208,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 this.IsAccessControlList = true;
             }
 
-            if (!string.IsNullOrEmpty(this.KeyName)) p.Set("KEYNAME", this.KeyName);
-            if (!string.IsNullOrEmpty(this.VersionID)) p.Set("VERSION", this.VersionID);
+            p.Set("KEYNAME", this.KeyName, false);
+            p.Set("VERSION", this.VersionID, false);
 
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();

@@ -62,7 +62,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SES
             p.Set("RESULTDATASET", this.ResultDataset);
 
             // An empty statistics dataset is left out.
-            if (!string.IsNullOrEmpty(this.StatisticsDataset)) p.Set("STATISTICSDATASET", this.StatisticsDataset);
+            p.Set("STATISTICSDATASET", this.StatisticsDataset, false);
         }
     }
 }

@@ -93,8 +93,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
 
             p.Set("QUEUE", QueueName);
             // An empty timeout is not stored, so the next load falls back to "30".
-            if (!String.IsNullOrEmpty(TimeOut))
-                p.Set("TIMEOUT", TimeOut);
+            p.Set("TIMEOUT", TimeOut, false);
             p.Set("RESULTVARIABLE", ResultVariable);
         }
     }

@@ -58,8 +58,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
             base.Save(p, context);
 
             // An empty prefix is not stored, so absence means no prefix filter.
-            if (!String.IsNullOrEmpty(Prefix))
-                p.Set("PREFIX", Prefix);
+            p.Set("PREFIX", Prefix, false);
             p.Set("RESULTDATASET", Dataset);
         }
     }

@@ -121,13 +121,10 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
 
             p.Set("QUEUEURL", QueueURL);
             // Empty values are left out of the stored step, matching the Has checks in Load.
-            if (!String.IsNullOrEmpty(MaxNumber))
-                p.Set("MAXMSG", MaxNumber);
-            if (!String.IsNullOrEmpty(Timeout))
-                p.Set("TIMEOUT", Timeout);
+            p.Set("MAXMSG", MaxNumber, false);
+            p.Set("TIMEOUT", Timeout, false);
             p.Set("ATTR", MessageAttributes, false);
-            if (!String.IsNullOrEmpty(Dataset))
-                p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

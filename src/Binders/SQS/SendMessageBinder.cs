@@ -85,8 +85,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
             p.Set("QUEUEURL", QueueURL);
             p.Set("DATA", MessageData);
             // Only a non-empty dataset name is stored, so the step can run without one.
-            if (!String.IsNullOrEmpty(Dataset))
-                p.Set("RESULTDATASET", Dataset);
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

@@ -119,7 +119,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
             p.Set("ITEM", this.ItemName);
             p.Set("RESULTDATASET", this.Dataset);
             // An empty attribute list is not written at all.
-            if (!string.IsNullOrEmpty(this.Attributes)) p.Set("ATTR", this.Attributes);
+            p.Set("ATTR", this.Attributes, false);
             if (this.IsRead) p.Set("CONSISTENTREAD", "yes");
         }
 

@@ -83,9 +83,9 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
 
             p.Set("RESULTDATASET", this.Dataset);
             // An empty MaxNo is not written, so the next load falls back to "100" again.
-            if (!string.IsNullOrEmpty(this.MaxNo)) p.Set("MAXDOMAIN", this.MaxNo);
-            if (!string.IsNullOrEmpty(this.NextToken)) p.Set("NEXTTOKEN", this.NextToken);
-            if (!string.IsNullOrEmpty(this.ResultVariable)) p.Set("RESULTVARIABLE", this.ResultVariable);
+            p.Set("MAXDOMAIN", this.MaxNo, false);
+            p.Set("NEXTTOKEN", this.NextToken, false);
+            p.Set("RESULTVARIABLE", this.ResultVariable, false);
         }
     }
 }

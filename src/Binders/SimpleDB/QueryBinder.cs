@@ -107,8 +107,8 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
             p.Set("RESULTDATASET", this.Dataset);
             // Empty token and variable are left out of the saved step, so reloading takes the Has
             // branch and keeps them unset.
-            if (!string.IsNullOrEmpty(this.NextToken)) p.Set("NEXTTOKEN", this.NextToken);
-            if (!string.IsNullOrEmpty(this.ResultVariable)) p.Set("RESULTVARIABLE", this.ResultVariable);
+            p.Set("NEXTTOKEN", this.NextToken, false);
+            p.Set("RESULTVARIABLE", this.ResultVariable, false);
             // Only true is written. On reload a missing CONSISTENTREAD reads as false, so the flag
             // still round-trips.
             if (this.IsRead) p.Set("CONSISTENTREAD", "yes");
