@@ -222,6 +222,8 @@ namespace BelveNex.Plugins.Amazon.Binders
             // when the key is missing.
             if (!String.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(CreateSessionBinder.Default_UserAgent, StringComparison.InvariantCultureIgnoreCase))
                 p.Set("USERAGENT", UserAgent);
+            else
+                p.Set("USERAGENT", null);
             // Optional values are written only when non-empty, so blanks stay out of the stored
             // step.
             p.Set("MAXERRORRETRY", MaxErrorRetry, false);
@@ -231,6 +233,8 @@ namespace BelveNex.Plugins.Amazon.Binders
             p.Set("PROXYUSER", ProxyUsername, false);
             if (!String.IsNullOrEmpty(ProxyPassword))
                 p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
+            else
+                p.Set("PROXYPWD", null);
             p.Set("SIGNMETHOD", SignatureMethod, false);
             p.Set("SIGNVERSION", SignatureVersion, false);
         }

@@ -264,13 +264,13 @@ namespace BelveNex.Plugins.Amazon.Binders
                 // The secret key is written even when empty, unlike the optional settings below,
                 // which are only written when non-empty.
                 p.Set("SECRETKEY", context.Encrypt(SecretKey));
-                if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent, StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent);
+                if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent, StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent); else p.Set("USERAGENT", null);
                 p.Set("MAXERRORRETRY", MaxErrorRetry, false);
                 p.Set("SERVICEURL", ServiceUrl, false);
                 p.Set("PROXYHOST", ProxyHost, false);
                 p.Set("PROXYPORT", ProxyPort, false);
                 p.Set("PROXYUSER", ProxyUsername, false);
-                if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
+                if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword)); else p.Set("PROXYPWD", null);
                 p.Set("SIGNMETHOD", SignatureMethod, false);
                 p.Set("SIGNVERSION", SignatureVersion, false);
             }

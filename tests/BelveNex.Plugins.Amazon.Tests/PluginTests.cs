@@ -174,6 +174,8 @@ namespace BelveNex.Plugins.Amazon.Tests
                 b => ((Binders.EC2.AuthorizeSecurityGroupBinder)b).CIDRIPPermission = true, out step)).CIDRIPPermission);
             Assert.Empty(((DeleteObjectBinder)Resave("<AMAWSS3 ACTIVITY=\"delete_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" VERSION=\"v1\" />",
                 b => ((DeleteObjectBinder)b).VersionID = "", out step)).VersionID ?? "");
+            Assert.False(((Binders.RDS.DeleteInstanceBinder)Resave("<AMAWSRDS ACTIVITY=\"delete_instance\" SESSION=\"S\" INSTANCEID=\"db\" SKIPSNAPSHOTID=\"yes\" />",
+                b => ((Binders.RDS.DeleteInstanceBinder)b).IsSkipFinalSnapshot = false, out step)).IsSkipFinalSnapshot);
             Assert.False(((PutObjectBinder)Resave("<AMAWSS3 ACTIVITY=\"put_object\" SESSION=\"S\" BUCKETNAME=\"b\" KEYNAME=\"k\" DATA=\"d\" ISNEWERTHAN=\"2000-01-01\" />",
                 b => ((PutObjectBinder)b).HasIfNewerThan = false, out step)).HasIfNewerThan);
 

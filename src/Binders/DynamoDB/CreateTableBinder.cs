@@ -168,6 +168,10 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             {
                 p.Set(PHashType, HashType);
             }
+            else
+            {
+                p.Set(PHashType, null);
+            }
 
             // The same range rule as the item binders: the range type is written only when a range
             // name exists and is not String.
@@ -178,6 +182,15 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
                 {
                     p.Set(PRangeType, RangeType);
                 }
+                else
+                {
+                    p.Set(PRangeType, null);
+                }
+            }
+            else
+            {
+                p.Set(PRange, null);
+                p.Set(PRangeType, null);
             }
 
             // Only positive values other than the default are stored. For example 10 is written as
@@ -186,10 +199,18 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             {
                 p.Set(PRead, Read.ToString());
             }
+            else
+            {
+                p.Set(PRead, null);
+            }
 
             if (Write > 0 && Write != Default_CapacityUnits)
             {
                 p.Set(PWrite, Write.ToString());
+            }
+            else
+            {
+                p.Set(PWrite, null);
             }
         }
     }

@@ -140,6 +140,10 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             {
                 p.Set(PHashType, HashType);
             }
+            else
+            {
+                p.Set(PHashType, null);
+            }
 
             // The range type is stored only together with a range name. A RANGETYPE without RANGE
             // is never written, so Load then gets the String default.
@@ -150,6 +154,15 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
                 {
                     p.Set(PRangeType, RangeType);
                 }
+                else
+                {
+                    p.Set(PRangeType, null);
+                }
+            }
+            else
+            {
+                p.Set(PRange, null);
+                p.Set(PRangeType, null);
             }
         }
     }

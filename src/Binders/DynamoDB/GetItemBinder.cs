@@ -81,12 +81,15 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB {
       p.Set(PTable, Table);
       p.Set(PHash, Hash);
       // A String type is never stored, so an absent key means String.
-      if (HashType != Actions.KeyAttributeType.String) p.Set(PHashType, HashType);
+      if (HashType != Actions.KeyAttributeType.String) p.Set(PHashType, HashType); else p.Set(PHashType, null);
       // Range type is saved only alongside a non-blank range; without a range it reverts to String
       // on reload.
       if (!String.IsNullOrWhiteSpace(Range)) {
         p.Set(PRange, Range);
-        if (RangeType != Actions.KeyAttributeType.String) p.Set(PRangeType, RangeType);
+        if (RangeType != Actions.KeyAttributeType.String) p.Set(PRangeType, RangeType); else p.Set(PRangeType, null);
+      } else {
+        p.Set(PRange, null);
+        p.Set(PRangeType, null);
       }
       p.Set(PResultDataset, ResultDataset);
     }

@@ -89,13 +89,17 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB {
       p.Set(PTable, Table);
       p.Set(PHash, Hash);
       // Defaults are not stored, so String and Equal round-trip as absent keys.
-      if (HashType != Actions.KeyAttributeType.String) p.Set(PHashType, HashType);
+      if (HashType != Actions.KeyAttributeType.String) p.Set(PHashType, HashType); else p.Set(PHashType, null);
       // Operator and range type are saved only with a non-blank range; with no range they are
       // dropped, and on reload they revert to Equal and String.
       if (!String.IsNullOrWhiteSpace(Range)) {
-        if (Operator != Actions.RangeOperator.Equal) p.Set(POperator, Operator);
+        if (Operator != Actions.RangeOperator.Equal) p.Set(POperator, Operator); else p.Set(POperator, null);
         p.Set(PRange, Range);
-        if (RangeType != Actions.KeyAttributeType.String) p.Set(PRangeType, RangeType);
+        if (RangeType != Actions.KeyAttributeType.String) p.Set(PRangeType, RangeType); else p.Set(PRangeType, null);
+      } else {
+        p.Set(POperator, null);
+        p.Set(PRange, null);
+        p.Set(PRangeType, null);
       }
       p.Set(PResultDataset, ResultDataset);
     }

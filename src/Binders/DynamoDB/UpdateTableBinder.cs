@@ -91,10 +91,18 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             {
                 p.Set(PRead, Read.ToString());
             }
+            else
+            {
+                p.Set(PRead, null);
+            }
 
             if (Write > 0 && Write != Default_CapacityUnits)
             {
                 p.Set(PWrite, Write.ToString());
+            }
+            else
+            {
+                p.Set(PWrite, null);
             }
         }
     }

@@ -49,7 +49,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       p.Set("KEYPAIR", KeypairName);
       p.Set("FILE", FilePath);
       // Only true is stored, as "yes"; false is saved by omitting the key.
-      if (IsOverwrite) p.Set("OVERWRITEFILE", "yes");
+      if (IsOverwrite) p.Set("OVERWRITEFILE", "yes"); else p.Set("OVERWRITEFILE", null);
     }
   }
 }

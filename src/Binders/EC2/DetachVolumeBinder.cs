@@ -51,7 +51,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       p.Set("DEVICE", Device, false);
       // Only true is stored, as "yes"; false is expressed by leaving the key out, which Load reads
       // back as no change.
-      if (IsForce) p.Set("FORCE", "yes");
+      if (IsForce) p.Set("FORCE", "yes"); else p.Set("FORCE", null);
     }
   }
 }

@@ -350,6 +350,10 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
             {
                 p.Set("MONITORING", "yes");
             }
+            else
+            {
+                p.Set("MONITORING", null);
+            }
             p.Set("RESULTDATASET", Dataset, false);
         }
         #endregion

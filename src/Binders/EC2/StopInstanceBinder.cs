@@ -72,6 +72,10 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
             {
                 p.Set("FORCE", "yes");
             }
+            else
+            {
+                p.Set("FORCE", null);
+            }
         }
         #endregion
     }

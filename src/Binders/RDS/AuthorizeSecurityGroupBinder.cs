@@ -223,6 +223,10 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             {
                 p.Set("RESULTDATASET", Dataset);
             }
+            else
+            {
+                p.Set("RESULTDATASET", null);
+            }
         }
 
     }

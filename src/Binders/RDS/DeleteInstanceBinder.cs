@@ -77,7 +77,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             p.Set("INSTANCEID", InstanceIdentifier);
             // The name and the skip flag are saved separately; nothing here stops both being set.
             p.Set("SNAPSHOTID", FinalSnapshot, false);
-            if (IsSkipFinalSnapshot) { p.Set("SKIPSNAPSHOTID", "yes"); }
+            if (IsSkipFinalSnapshot) { p.Set("SKIPSNAPSHOTID", "yes"); } else { p.Set("SKIPSNAPSHOTID", null); }
             p.Set("RESULTDATASET", Dataset, false);
         }
     }

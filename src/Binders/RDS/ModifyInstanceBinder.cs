@@ -185,13 +185,13 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             p.Set("STORAGE", Size, false);
             // Encrypted before saving so the plain password never reaches the stored step; an
             // empty password writes nothing.
-            if (!(string.IsNullOrEmpty(MasterPassword))) p.Set("MASTERPWD", context.Encrypt(MasterPassword));
+            if (!(string.IsNullOrEmpty(MasterPassword))) p.Set("MASTERPWD", context.Encrypt(MasterPassword)); else p.Set("MASTERPWD", null);
             p.Set("BACKUPPERIOD", BackupPeriod, false);
             p.Set("SECURITYGROUP", SecurityGroup, false);
             p.Set("PARAMGROUP", ParameterGroup, false);
             p.Set("BACKUPWINDOW", BackupWindow, false);
             p.Set("MAINTENANCEWINDOW", MaintananceWindow, false);
-            if (IsApply) p.Set("APPLYFAST", "yes");
+            if (IsApply) p.Set("APPLYFAST", "yes"); else p.Set("APPLYFAST", null);
             p.Set("RESULTDATASET", Dataset, false);
         }
     }

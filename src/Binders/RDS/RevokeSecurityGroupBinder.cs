@@ -165,6 +165,10 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             {
                 p.Set("RESULTDATASET", Dataset);
             }
+            else
+            {
+                p.Set("RESULTDATASET", null);
+            }
         }
     }
 }

@@ -84,6 +84,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set("REGION", Regions);
             }
+            else
+            {
+                p.Set("REGION", null);
+            }
 
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();

@@ -278,7 +278,11 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set("PROTOCOL", URLProtocol);
             }
-            if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent,StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent);
+            else
+            {
+                p.Set("PROTOCOL", null);
+            }
+            if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent,StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent); else p.Set("USERAGENT", null);
             // Empty optional fields are not written, so Load gets null for them, or the default
             // where one is given.
             p.Set("MAXERRORRETRY", MaxErrorRetry, false);
@@ -288,7 +292,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("PROXYPORT", ProxyPort, false);
             p.Set("PROXYUSER", ProxyUsername, false);
             // The proxy password is always saved encrypted, even if it was loaded as plain text.
-            if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
+            if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword)); else p.Set("PROXYPWD", null);
         }
 
     }

@@ -369,11 +369,16 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("RESULTDATASET", Dataset, false);
 
             // Both overwrite keys are written together and only when overwrite is on; a false
-            // value leaves both out.
+            // value removes both.
             if (OverwriteIfExist)
             {
                 p.Set(POverwriteIfExist, OverwriteIfExist);
                 p.Set(POverwriteIfAtDestination, OverwriteIfAtDestination);
+            }
+            else
+            {
+                p.Set(POverwriteIfExist, null);
+                p.Set(POverwriteIfAtDestination, null);
             }
 
             p.Set(POverwriteNewer, OverwriteNewer);
@@ -384,6 +389,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set(PMatchCase, MatchCase);
             if (ValidateChecksum)
             { p.Set(PValidateChecksum, ValidateChecksum); }
+            else
+            { p.Set(PValidateChecksum, null); }
 
             if (!string.IsNullOrEmpty(ExcludeMask))
             {

@@ -442,12 +442,16 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             // restores the same defaults when the keys are absent.
             if (AWSStorageClass != AWSStorageClass.Standard)
             { p.Set("STORAGECLASS", AWSStorageClass); }
+            else
+            { p.Set("STORAGECLASS", null); }
             if (AWSServerSideEncryption != AWSServerSideEncryption.None)
             { p.Set("ENCRYPTIONTYPE", AWSServerSideEncryption); }
+            else
+            { p.Set("ENCRYPTIONTYPE", null); }
             p.Set("BUCKETNAME", BucketName);
             p.Set("KEYNAME", KeyName);
             p.Set("TIMEOUT", Timeout);
-            if (!string.IsNullOrEmpty(MD5Digest)) p.Set("MD5", MD5Digest);
+            p.Set("MD5", MD5Digest, false);
             p.Set("RESULTDATASET", Dataset, false);
             p.Set("CONTENTTYPE", ContentType, false);
             // The flag is written only when set, as the text "yes"; a false value removes the key,
@@ -458,11 +462,17 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.Set(PIncludeSubFolders, IncludeSubFolders);
             }
+            else
+            {
+                p.Set(PIncludeSubFolders, null);
+            }
 
             p.Set(PMatchCase, MatchCase);
             p.Set(PResetArchiveFlag, ResetArchiveFlag);
             if (ValidateChecksum)
             { p.Set(PValidateChecksum, ValidateChecksum); }
+            else
+            { p.Set(PValidateChecksum, null); }
             if (!string.IsNullOrEmpty(ExcludeMask))
             {
                 p.Set(PExcludeMask, ExcludeMask);
@@ -491,7 +501,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 p.Set(PIfOlderThan, null);
             }
 
-            if (!string.IsNullOrWhiteSpace(AttributesBinder.AttributeFilter)) p.Set(PAttributeFilter, AttributesBinder.AttributeFilter);
+            if (!string.IsNullOrWhiteSpace(AttributesBinder.AttributeFilter)) p.Set(PAttributeFilter, AttributesBinder.AttributeFilter); else p.Set(PAttributeFilter, null);
 
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();

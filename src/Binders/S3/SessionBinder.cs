@@ -327,7 +327,11 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 {
                     p.Set("PROTOCOL", URLProtocol);
                 }
-                if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent, StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent);
+                else
+                {
+                    p.Set("PROTOCOL", null);
+                }
+                if (!string.IsNullOrEmpty(UserAgent) && !UserAgent.Equals(Default_UserAgent, StringComparison.InvariantCultureIgnoreCase)) p.Set("USERAGENT", UserAgent); else p.Set("USERAGENT", null);
                 p.Set("MAXERRORRETRY", MaxErrorRetry, false);
                 p.Set("SERVICEURL", ServiceUrl, false);
 
@@ -335,7 +339,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 p.Set("PROXYPORT", ProxyPort, false);
                 p.Set("PROXYUSER", ProxyUsername, false);
                 // The proxy password is saved encrypted only when it is non-empty.
-                if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword));
+                if (!string.IsNullOrEmpty(ProxyPassword)) p.Set("PROXYPWD", context.Encrypt(ProxyPassword)); else p.Set("PROXYPWD", null);
             }
             else
             {

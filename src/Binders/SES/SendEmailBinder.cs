@@ -304,12 +304,16 @@ public string ResultVariable
             {
                 p.Set(SendEmailBinder.PXMailer, this.XMailer);
             }
+            else
+            {
+                p.Set(SendEmailBinder.PXMailer, null);
+            }
 
             p.Set(SendEmailBinder.PAttachments, this.Attachments, false);
 
             // Normal is the load default for both, so writing it would only add redundant keys.
-            if (this.Importance != Importance.Normal) p.Set(SendEmailBinder.PImportance, this.Importance);
-            if (this.Sensitivity != Sensitivity.Normal) p.Set(SendEmailBinder.PSensitivity, this.Sensitivity);
+            if (this.Importance != Importance.Normal) p.Set(SendEmailBinder.PImportance, this.Importance); else p.Set(SendEmailBinder.PImportance, null);
+            if (this.Sensitivity != Sensitivity.Normal) p.Set(SendEmailBinder.PSensitivity, this.Sensitivity); else p.Set(SendEmailBinder.PSensitivity, null);
             p.Set(SendEmailBinder.PIsReadReceiptRequested, this.IsReadReceiptRequested);
 
             p.Set(SendEmailBinder.PCustomHeaders, this.CustomHeaders, false);

@@ -120,7 +120,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
             p.Set("RESULTDATASET", this.Dataset);
             // An empty attribute list is not written at all.
             p.Set("ATTR", this.Attributes, false);
-            if (this.IsRead) p.Set("CONSISTENTREAD", "yes");
+            if (this.IsRead) p.Set("CONSISTENTREAD", "yes"); else p.Set("CONSISTENTREAD", null);
         }
 
 

@@ -111,7 +111,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
             p.Set("RESULTVARIABLE", this.ResultVariable, false);
             // Only true is written. On reload a missing CONSISTENTREAD reads as false, so the flag
             // still round-trips.
-            if (this.IsRead) p.Set("CONSISTENTREAD", "yes");
+            if (this.IsRead) p.Set("CONSISTENTREAD", "yes"); else p.Set("CONSISTENTREAD", null);
         }
     }
 }
