@@ -90,6 +90,11 @@ namespace BelveNex.Plugins.Amazon.Binders.SES
                 p.Set(VerifyIdentityBinder.PIdentityType, this.IdentityType);
                 p.Set(VerifyIdentityBinder.PResultVariable, this.ResultVariable);
             }
+            else
+            {
+                p.Set(VerifyIdentityBinder.PIdentityType, null);
+                p.Set(VerifyIdentityBinder.PResultVariable, null);
+            }
 
         }
     }
