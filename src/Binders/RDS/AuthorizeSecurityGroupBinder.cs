@@ -219,14 +219,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
                 p.Set("EC2OWNERID", OwnerID);
             }
             // An empty dataset is not written, so Load will not find the key.
-            if (!string.IsNullOrEmpty(Dataset))
-            {
-                p.Set("RESULTDATASET", Dataset);
-            }
-            else
-            {
-                p.Set("RESULTDATASET", null);
-            }
+            p.Set("RESULTDATASET", Dataset, false);
         }
 
     }

@@ -161,14 +161,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
                 p.Set("EC2OWNERID", OwnerID);
             }
             // An empty dataset name writes no key, and Load then leaves Dataset unset.
-            if (!(string.IsNullOrEmpty(Dataset)))
-            {
-                p.Set("RESULTDATASET", Dataset);
-            }
-            else
-            {
-                p.Set("RESULTDATASET", null);
-            }
+            p.Set("RESULTDATASET", Dataset, false);
         }
     }
 }

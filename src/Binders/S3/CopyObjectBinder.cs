@@ -270,16 +270,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 p.AddObjects(ItemAttribute);
             }
+            // Metadata follows any headers written above.
             if (MetaDataAttribute.Count > 0)
             {
-                // Metadata follows any headers written above.
-                if (ItemAttribute.Count > 0)
-                    p.AddObjects(MetaDataAttribute);
-                else
-                {
-                    p.RemoveObjects();
-                    p.AddObjects(MetaDataAttribute);
-                }
+                p.AddObjects(MetaDataAttribute);
             }
         }
         #endregion

@@ -510,21 +510,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 p.AddObjects<Constructs.Header>(ItemAttribute);
             }
 
-            // When headers were already written, the metadata is appended to them; clearing again
-            // here would discard the headers just added.
+            // The metadata is appended to any headers written above.
             if (MetaDataAttribute.Count > 0)
             {
-                if (ItemAttribute.Count > 0)
-                {
-                    p.AddObjects<Constructs.MetaData>(MetaDataAttribute);
-                }
-                else
-                {
-                    // With no headers, this is the first write of objects in this save, so the old
-                    // ones are removed first.
-                    p.RemoveObjects();
-                    p.AddObjects<Constructs.MetaData>(MetaDataAttribute);
-                }
+                p.AddObjects<Constructs.MetaData>(MetaDataAttribute);
             }
         }
     }

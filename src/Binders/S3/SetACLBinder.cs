@@ -220,20 +220,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
             if (this.IsAccessControlList == true)
             {
+                // Grants are appended after any headers written above.
                 if (this.ACLListAttribute.Count > 0)
                 {
-                    // When headers were already written, grants are appended after them. Clearing
-                    // again here would delete those headers.
-                    if (this.ItemAttribute.Count > 0)
-                    {
-                        p.AddObjects<S3ACLConstruct>(this.ACLListAttribute);
-
-                    }
-                    else
-                    {
-                        p.RemoveObjects();
-                        p.AddObjects<S3ACLConstruct>(this.ACLListAttribute);
-                    }
+                    p.AddObjects<S3ACLConstruct>(this.ACLListAttribute);
                 }
             }
         }
