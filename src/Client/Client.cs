@@ -355,7 +355,7 @@ namespace BelveNex.Plugins.Amazon.Client
             }
             if ((attributes != null) && (attributes.Count > 0))
             {
-                List<ReplaceableAttribute> latrRetAttribute = new List<ReplaceableAttribute>();
+                List<ReplaceableAttribute> replaceableAttributes = new List<ReplaceableAttribute>();
                 foreach (Attribute item in attributes)
                 {
                     ReplaceableAttribute replaceableAttribute = new ReplaceableAttribute();
@@ -364,9 +364,9 @@ namespace BelveNex.Plugins.Amazon.Client
                     // Replace true overwrites the existing values of that name; false adds another
                     // value beside them.
                     replaceableAttribute.Replace = item.Replace;
-                    latrRetAttribute.Add(replaceableAttribute);
+                    replaceableAttributes.Add(replaceableAttribute);
                 }
-                request.Attribute = latrRetAttribute;
+                request.Attribute = replaceableAttributes;
             }
             PutAttributesResponse response = simpleDBClient.PutAttributes(request);
         }

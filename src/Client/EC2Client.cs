@@ -281,8 +281,7 @@ namespace BelveNex.Plugins.Amazon.Client
             {
                 if (resp.CreateVolumeResult.IsSetVolume())
                 {
-                    EC2VolumeConstruct vol = GetEC2Volume(resp.CreateVolumeResult.Volume);
-                    return vol;
+                    return GetEC2Volume(resp.CreateVolumeResult.Volume);
                 }
             }
 
@@ -318,7 +317,7 @@ namespace BelveNex.Plugins.Amazon.Client
         /// <summary>
         /// This method detaches the volume from the instance it is attached to
         /// </summary>
-        public void DettachVolume(string volumeId, string instanceID, string device, bool force)
+        public void DetachVolume(string volumeId, string instanceID, string device, bool force)
         {
             global::Amazon.EC2.Model.DetachVolumeRequest req = new global::Amazon.EC2.Model.DetachVolumeRequest();
             req.VolumeId = volumeId;
@@ -416,8 +415,7 @@ namespace BelveNex.Plugins.Amazon.Client
             // Null is returned when the response carries no result.
             if (resp.IsSetCreateSnapshotResult())
             {
-                EC2SnapshotConstruct snapShot = GetEC2Snapshot(resp.CreateSnapshotResult.Snapshot);
-                return snapShot;
+                return GetEC2Snapshot(resp.CreateSnapshotResult.Snapshot);
             }
             else
                 return null;
@@ -582,8 +580,7 @@ namespace BelveNex.Plugins.Amazon.Client
                         {
                             foreach (global::Amazon.EC2.Model.IpPermission ipPermission in securityGrp.IpPermission)
                             {
-                                string ipPerms = string.Empty;
-                                ipPerms = string.Format("{0}-{1}({2}){3}", ipPermission.FromPort, ipPermission.ToPort, ipPermission.IpProtocol, string.Join(",", ipPermission.IpRange.ToArray()));
+                                string ipPerms = string.Format("{0}-{1}({2}){3}", ipPermission.FromPort, ipPermission.ToPort, ipPermission.IpProtocol, string.Join(",", ipPermission.IpRange.ToArray()));
                                 string userPair = string.Empty;
                                 foreach (global::Amazon.EC2.Model.UserIdGroupPair pair in ipPermission.UserIdGroupPair)
                                 {

@@ -75,8 +75,8 @@ namespace BelveNex.Plugins.Amazon.Client
 				createRequest.PreferredMaintenanceWindow = dbInstanceRequest.PreferredMaintenanceWindow;
 
 			CreateDBInstanceResponse createResponse = rdsClient.CreateDBInstance(createRequest);
-			RDSDBInstanceConstruct newRDSDBInstaceConstruct = GetRDSDBInstace(createResponse.CreateDBInstanceResult.DBInstance);
-			rdsDbInstanceList.Add(newRDSDBInstaceConstruct);
+			RDSDBInstanceConstruct newRDSDBInstanceConstruct = GetRDSDBInstance(createResponse.CreateDBInstanceResult.DBInstance);
+			rdsDbInstanceList.Add(newRDSDBInstanceConstruct);
 			return rdsDbInstanceList;
 		}
 		/// <summary>
@@ -115,8 +115,8 @@ namespace BelveNex.Plugins.Amazon.Client
 				modifyRequest.PreferredMaintenanceWindow = dbInstanceRequest.PreferredMaintenanceWindow;
 			
 			ModifyDBInstanceResponse modifyResponse = rdsClient.ModifyDBInstance(modifyRequest);
-			RDSDBInstanceConstruct newRDSDBInstaceConstruct = GetRDSDBInstace(modifyResponse.ModifyDBInstanceResult.DBInstance);
-			rdsDbInstanceList.Add(newRDSDBInstaceConstruct);
+			RDSDBInstanceConstruct newRDSDBInstanceConstruct = GetRDSDBInstance(modifyResponse.ModifyDBInstanceResult.DBInstance);
+			rdsDbInstanceList.Add(newRDSDBInstanceConstruct);
 			return rdsDbInstanceList;
 		}
 		/// <summary>
@@ -134,18 +134,18 @@ namespace BelveNex.Plugins.Amazon.Client
 			if(!skipFinalSnapshot)
 				deleteRequest.FinalDBSnapshotIdentifier = finalDBSnapshotIdentifier;
 			DeleteDBInstanceResponse deleteResponse = rdsClient.DeleteDBInstance(deleteRequest);
-			RDSDBInstanceConstruct newRDSDBInstaceConstruct = GetRDSDBInstace(deleteResponse.DeleteDBInstanceResult.DBInstance);
-			rdsDbInstanceList.Add(newRDSDBInstaceConstruct);
+			RDSDBInstanceConstruct newRDSDBInstanceConstruct = GetRDSDBInstance(deleteResponse.DeleteDBInstanceResult.DBInstance);
+			rdsDbInstanceList.Add(newRDSDBInstanceConstruct);
 			return rdsDbInstanceList;
 		}
 		public List<RDSDBInstanceConstruct> RebootDBInstance(string dBInstanceIdentifier)
 		{
 			List<RDSDBInstanceConstruct> rdsDbInstanceList = new List<RDSDBInstanceConstruct>();
-			RebootDBInstanceRequest deleteRequest = new RebootDBInstanceRequest();
-			deleteRequest.DBInstanceIdentifier = dBInstanceIdentifier;
-			RebootDBInstanceResponse deleteResponse = rdsClient.RebootDBInstance(deleteRequest);
-			RDSDBInstanceConstruct newRDSDBInstaceConstruct = GetRDSDBInstace(deleteResponse.RebootDBInstanceResult.DBInstance);
-			rdsDbInstanceList.Add(newRDSDBInstaceConstruct);
+			RebootDBInstanceRequest rebootRequest = new RebootDBInstanceRequest();
+			rebootRequest.DBInstanceIdentifier = dBInstanceIdentifier;
+			RebootDBInstanceResponse rebootResponse = rdsClient.RebootDBInstance(rebootRequest);
+			RDSDBInstanceConstruct newRDSDBInstanceConstruct = GetRDSDBInstance(rebootResponse.RebootDBInstanceResult.DBInstance);
+			rdsDbInstanceList.Add(newRDSDBInstanceConstruct);
 			return rdsDbInstanceList;
 		}
 		/// <summary>
@@ -165,10 +165,10 @@ namespace BelveNex.Plugins.Amazon.Client
 			DescribeDBInstancesResponse describeResponse = rdsClient.DescribeDBInstances(describeRequest);
 			// Only the page returned by this one call is converted; the response's next marker is
 			// not read here.
-			foreach (DBInstance dbInstace in describeResponse.DescribeDBInstancesResult.DBInstances)
+			foreach (DBInstance dbInstance in describeResponse.DescribeDBInstancesResult.DBInstances)
 			{
-				RDSDBInstanceConstruct newRDSDBInstaceConstruct = GetRDSDBInstace(dbInstace);
-				rdsDbInstanceList.Add(newRDSDBInstaceConstruct);
+				RDSDBInstanceConstruct newRDSDBInstanceConstruct = GetRDSDBInstance(dbInstance);
+				rdsDbInstanceList.Add(newRDSDBInstanceConstruct);
 			}
 			return rdsDbInstanceList;
 		}
@@ -210,9 +210,9 @@ namespace BelveNex.Plugins.Amazon.Client
 			if (maxRecords > 0)
 				describeRequest.MaxRecords = maxRecords;
 			DescribeDBSnapshotsResponse describeResponse = rdsClient.DescribeDBSnapshots(describeRequest);
-			foreach (DBSnapshot dbInstace in describeResponse.DescribeDBSnapshotsResult.DBSnapshots)
+			foreach (DBSnapshot dbSnapshot in describeResponse.DescribeDBSnapshotsResult.DBSnapshots)
 			{
-				RDSDBSnapshotConstruct newDBSnapshotConstruct = GetRDSDBSnapshot(dbInstace);
+				RDSDBSnapshotConstruct newDBSnapshotConstruct = GetRDSDBSnapshot(dbSnapshot);
 				dbSnapshotList.Add(newDBSnapshotConstruct);
 			}
 			return dbSnapshotList;
@@ -331,67 +331,67 @@ namespace BelveNex.Plugins.Amazon.Client
 		/// Flattens a service DBInstance into the construct, joining nested group lists into
 		/// comma-separated text.
 		/// </summary>
-		private static RDSDBInstanceConstruct GetRDSDBInstace(DBInstance dbInstace)
+		private static RDSDBInstanceConstruct GetRDSDBInstance(DBInstance dbInstance)
 		{
-			RDSDBInstanceConstruct newRDSDBInstaceConstruct = new RDSDBInstanceConstruct();
-			newRDSDBInstaceConstruct.AllocatedStorage = dbInstace.AllocatedStorage;
-			newRDSDBInstaceConstruct.AvailabilityZone = dbInstace.AvailabilityZone;
-			newRDSDBInstaceConstruct.BackupRetentionPeriod = dbInstace.BackupRetentionPeriod;
-			newRDSDBInstaceConstruct.DBInstanceClass = dbInstace.DBInstanceClass;
-			newRDSDBInstaceConstruct.DBInstanceIdentifier = dbInstace.DBInstanceIdentifier;
-			newRDSDBInstaceConstruct.DBInstanceStatus = dbInstace.DBInstanceStatus;
-			newRDSDBInstaceConstruct.DBName = dbInstace.DBName;
-			foreach (DBParameterGroupStatus paramGroupStatus in dbInstace.DBParameterGroups)
+			RDSDBInstanceConstruct newRDSDBInstanceConstruct = new RDSDBInstanceConstruct();
+			newRDSDBInstanceConstruct.AllocatedStorage = dbInstance.AllocatedStorage;
+			newRDSDBInstanceConstruct.AvailabilityZone = dbInstance.AvailabilityZone;
+			newRDSDBInstanceConstruct.BackupRetentionPeriod = dbInstance.BackupRetentionPeriod;
+			newRDSDBInstanceConstruct.DBInstanceClass = dbInstance.DBInstanceClass;
+			newRDSDBInstanceConstruct.DBInstanceIdentifier = dbInstance.DBInstanceIdentifier;
+			newRDSDBInstanceConstruct.DBInstanceStatus = dbInstance.DBInstanceStatus;
+			newRDSDBInstanceConstruct.DBName = dbInstance.DBName;
+			foreach (DBParameterGroupStatus paramGroupStatus in dbInstance.DBParameterGroups)
 			{
 				// Builds a comma-separated list in response order: groups "default" and "custom"
 				// give "default,custom". No groups leaves the field at its initial value.
-				if (!string.IsNullOrEmpty(newRDSDBInstaceConstruct.DBParameterGroup))
-					newRDSDBInstaceConstruct.DBParameterGroup = newRDSDBInstaceConstruct.DBParameterGroup + "," + paramGroupStatus.DBParameterGroupName;
+				if (!string.IsNullOrEmpty(newRDSDBInstanceConstruct.DBParameterGroup))
+					newRDSDBInstanceConstruct.DBParameterGroup = newRDSDBInstanceConstruct.DBParameterGroup + "," + paramGroupStatus.DBParameterGroupName;
 				else
-					newRDSDBInstaceConstruct.DBParameterGroup += paramGroupStatus.DBParameterGroupName;
+					newRDSDBInstanceConstruct.DBParameterGroup += paramGroupStatus.DBParameterGroupName;
 			}
-			foreach (DBSecurityGroupMembership securityGroup in dbInstace.DBSecurityGroups)
+			foreach (DBSecurityGroupMembership securityGroup in dbInstance.DBSecurityGroups)
 			{
 				// Same joining as parameter groups: memberships "web" and "db" give "web,db".
-				if (!string.IsNullOrEmpty(newRDSDBInstaceConstruct.DBSecurityGroup))
-					newRDSDBInstaceConstruct.DBSecurityGroup = newRDSDBInstaceConstruct.DBSecurityGroup + "," + securityGroup.DBSecurityGroupName;
+				if (!string.IsNullOrEmpty(newRDSDBInstanceConstruct.DBSecurityGroup))
+					newRDSDBInstanceConstruct.DBSecurityGroup = newRDSDBInstanceConstruct.DBSecurityGroup + "," + securityGroup.DBSecurityGroupName;
 				else
-					newRDSDBInstaceConstruct.DBSecurityGroup += securityGroup.DBSecurityGroupName;
+					newRDSDBInstanceConstruct.DBSecurityGroup += securityGroup.DBSecurityGroupName;
 			}
 			// The endpoint can be absent, for example while an instance is still being created, so
 			// address and port are set only when it exists.
-			if (dbInstace.Endpoint != null)
+			if (dbInstance.Endpoint != null)
 			{
-				newRDSDBInstaceConstruct.EndPointAddress = dbInstace.Endpoint.Address;
-				newRDSDBInstaceConstruct.EndPointPort = dbInstace.Endpoint.Port;
+				newRDSDBInstanceConstruct.EndPointAddress = dbInstance.Endpoint.Address;
+				newRDSDBInstanceConstruct.EndPointPort = dbInstance.Endpoint.Port;
 			}
-			newRDSDBInstaceConstruct.Engine = dbInstace.Engine;
+			newRDSDBInstanceConstruct.Engine = dbInstance.Engine;
 			// Times are converted with the current culture's format, so the text differs between
 			// machines with different regional settings.
-			newRDSDBInstaceConstruct.InstanceCreateTime = dbInstace.InstanceCreateTime.ToString();
-			newRDSDBInstaceConstruct.LatestRestorableTime = dbInstace.LatestRestorableTime.ToString();
-			newRDSDBInstaceConstruct.MasterUsername = dbInstace.MasterUsername;
-			newRDSDBInstaceConstruct.PreferredBackupWindow = dbInstace.PreferredBackupWindow;
-			newRDSDBInstaceConstruct.PreferredMaintenanceWindow = dbInstace.PreferredMaintenanceWindow;
-			return newRDSDBInstaceConstruct;
+			newRDSDBInstanceConstruct.InstanceCreateTime = dbInstance.InstanceCreateTime.ToString();
+			newRDSDBInstanceConstruct.LatestRestorableTime = dbInstance.LatestRestorableTime.ToString();
+			newRDSDBInstanceConstruct.MasterUsername = dbInstance.MasterUsername;
+			newRDSDBInstanceConstruct.PreferredBackupWindow = dbInstance.PreferredBackupWindow;
+			newRDSDBInstanceConstruct.PreferredMaintenanceWindow = dbInstance.PreferredMaintenanceWindow;
+			return newRDSDBInstanceConstruct;
 		}
 		/// <summary>
 		/// Numbers and times are turned into strings here because the snapshot construct stores
 		/// them as text.
 		/// </summary>
-		private static RDSDBSnapshotConstruct GetRDSDBSnapshot(DBSnapshot dbInstace)
+		private static RDSDBSnapshotConstruct GetRDSDBSnapshot(DBSnapshot dbSnapshot)
 		{
 			RDSDBSnapshotConstruct dbSnapshotConstruct = new RDSDBSnapshotConstruct();
-			dbSnapshotConstruct.AllocatedStorage = dbInstace.AllocatedStorage.ToString();
-			dbSnapshotConstruct.AvailabilityZone = dbInstace.AvailabilityZone;
-			dbSnapshotConstruct.DBInstanceIdentifier = dbInstace.DBInstanceIdentifier;
-			dbSnapshotConstruct.DBSnapshotIdentifier = dbInstace.DBSnapshotIdentifier;
-			dbSnapshotConstruct.Engine = dbInstace.Engine;
-			dbSnapshotConstruct.InstanceCreateTime = dbInstace.InstanceCreateTime.ToString();
-			dbSnapshotConstruct.MasterUsername = dbInstace.MasterUsername;
-			dbSnapshotConstruct.Port = dbInstace.Port.ToString();
-			dbSnapshotConstruct.SnapshotCreateTime = dbInstace.SnapshotCreateTime.ToString();
-			dbSnapshotConstruct.Status = dbInstace.Status;
+			dbSnapshotConstruct.AllocatedStorage = dbSnapshot.AllocatedStorage.ToString();
+			dbSnapshotConstruct.AvailabilityZone = dbSnapshot.AvailabilityZone;
+			dbSnapshotConstruct.DBInstanceIdentifier = dbSnapshot.DBInstanceIdentifier;
+			dbSnapshotConstruct.DBSnapshotIdentifier = dbSnapshot.DBSnapshotIdentifier;
+			dbSnapshotConstruct.Engine = dbSnapshot.Engine;
+			dbSnapshotConstruct.InstanceCreateTime = dbSnapshot.InstanceCreateTime.ToString();
+			dbSnapshotConstruct.MasterUsername = dbSnapshot.MasterUsername;
+			dbSnapshotConstruct.Port = dbSnapshot.Port.ToString();
+			dbSnapshotConstruct.SnapshotCreateTime = dbSnapshot.SnapshotCreateTime.ToString();
+			dbSnapshotConstruct.Status = dbSnapshot.Status;
 			return dbSnapshotConstruct;
 		}
 		/// <summary>

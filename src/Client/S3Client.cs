@@ -434,8 +434,7 @@ namespace BelveNex.Plugins.Amazon.Client
 			{
 				request.AddHeaders(Headers);
 			}
-			string url = s3Client.GetPreSignedURL(request);
-			return url;
+			return s3Client.GetPreSignedURL(request);
 		}
 
 		/// <summary>
@@ -554,11 +553,11 @@ namespace BelveNex.Plugins.Amazon.Client
                     global::Amazon.S3.Model.S3Grantee grantee = new global::Amazon.S3.Model.S3Grantee();
 					if (aclItem.User.Equals(allUsersGroup))
 					{
-						grantee.URI = "http://acs.amazonaws.com/groups/global/AllUsers";
+						grantee.URI = allUsersGroup;
 					}
 					else if (aclItem.User.Equals(authenticatedUsersGroup))
 					{
-						grantee.URI = "http://acs.amazonaws.com/groups/global/AuthenticatedUsers";
+						grantee.URI = authenticatedUsersGroup;
 					}
 					else if (aclItem.User.StartsWith("http://"))
 					{

@@ -104,9 +104,7 @@ namespace BelveNex.Plugins.Amazon.Client
             // choice is made, so the caller's binder is changed as well.
             if (binder.IsBodyFile)
             {
-                var body = GetFileContents(binder.BodyFile);
-
-                binder.Body = body;
+                binder.Body = GetFileContents(binder.BodyFile);
             }
 
             if (binder.IsBodyHtml)
@@ -316,8 +314,7 @@ namespace BelveNex.Plugins.Amazon.Client
                     sLine = sr.ReadToEnd();
                 }
             }
-            sLine = RemoveCharacters(sLine);
-            return sLine;
+            return RemoveCharacters(sLine);
         }
 
         /// <summary>
@@ -349,8 +346,7 @@ namespace BelveNex.Plugins.Amazon.Client
                 }
             }
 
-            fileContent = content.ToString();
-            return fileContent;
+            return content.ToString();
         }
 
     }

@@ -11,7 +11,7 @@ namespace BelveNex.Plugins.Amazon.Client
     /// </summary>
     public class SNSClient
     {
-        global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceClient sesClient;
+        global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceClient snsClient;
 
         /// <summary>
         /// This must run before any other method, because every call goes through the client field
@@ -19,10 +19,10 @@ namespace BelveNex.Plugins.Amazon.Client
         /// </summary>
         public void ConnectToAmazon(SNSConfigConstruct config)
         {
-            global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig amazonConfig = SNSClient.GetSESConfiguration(config);
+            global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig amazonConfig = SNSClient.GetSNSConfiguration(config);
             // Credentials are passed explicitly, so this client does not fall back to the SDK's
             // ambient credential chain.
-            this.sesClient = new global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceClient(config.AccessKeyID, config.SecretAccessKeyID, amazonConfig);
+            this.snsClient = new global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceClient(config.AccessKeyID, config.SecretAccessKeyID, amazonConfig);
         }
 
         public string CreateTopic(string topicName)
@@ -31,7 +31,7 @@ namespace BelveNex.Plugins.Amazon.Client
             {
                 Name = topicName
             };
-            global::Amazon.SimpleNotificationService.Model.CreateTopicResponse response = sesClient.CreateTopic(request);
+            global::Amazon.SimpleNotificationService.Model.CreateTopicResponse response = snsClient.CreateTopic(request);
             // An empty ARN in the result is treated the same as a missing result, and both return
             // string.Empty.
             if (response != null && response.CreateTopicResult != null)
@@ -47,7 +47,7 @@ namespace BelveNex.Plugins.Amazon.Client
             {
                 TopicArn = topicArn
             };
-            global::Amazon.SimpleNotificationService.Model.DeleteTopicResponse response = sesClient.DeleteTopic(request);
+            global::Amazon.SimpleNotificationService.Model.DeleteTopicResponse response = snsClient.DeleteTopic(request);
         }
 
         public DataSet ListTopics()
@@ -62,7 +62,7 @@ namespace BelveNex.Plugins.Amazon.Client
                 // The token from the previous page must be sent back unchanged, or the service
                 // restarts from the first page.
                 request.NextToken = nextToken;
-                global::Amazon.SimpleNotificationService.Model.ListTopicsResponse response = sesClient.ListTopics(request);
+                global::Amazon.SimpleNotificationService.Model.ListTopicsResponse response = snsClient.ListTopics(request);
                 if (response != null && response.ListTopicsResult != null)
                 {
                     foreach (global::Amazon.SimpleNotificationService.Model.Topic topic in response.ListTopicsResult.Topics)
@@ -82,7 +82,7 @@ namespace BelveNex.Plugins.Amazon.Client
             request.Endpoint = endPoint;
             request.Protocol = protocol;
             request.TopicArn = topicArn;
-            global::Amazon.SimpleNotificationService.Model.SubscribeResponse response = sesClient.Subscribe(request);
+            global::Amazon.SimpleNotificationService.Model.SubscribeResponse response = snsClient.Subscribe(request);
             if (response != null && response.SubscribeResult != null)
             {
                 // An empty subscription ARN comes back as string.Empty, matching the other
@@ -92,13 +92,13 @@ namespace BelveNex.Plugins.Amazon.Client
             return string.Empty;
         }
 
-        public void Unsubscribe(string sbscriptionArn)
+        public void Unsubscribe(string subscriptionArn)
         {
             global::Amazon.SimpleNotificationService.Model.UnsubscribeRequest request = new global::Amazon.SimpleNotificationService.Model.UnsubscribeRequest
             {
-                SubscriptionArn = sbscriptionArn
+                SubscriptionArn = subscriptionArn
             };
-            global::Amazon.SimpleNotificationService.Model.UnsubscribeResponse response = sesClient.Unsubscribe(request);
+            global::Amazon.SimpleNotificationService.Model.UnsubscribeResponse response = snsClient.Unsubscribe(request);
         }
 
         public void ListSubscriptions()
@@ -110,7 +110,7 @@ namespace BelveNex.Plugins.Amazon.Client
                 // Paging here follows the same rule as topic listing: start from a null token and
                 // stop when no token comes back.
                 request.NextToken = nextToken;
-                global::Amazon.SimpleNotificationService.Model.ListSubscriptionsResponse response = sesClient.ListSubscriptions(request);
+                global::Amazon.SimpleNotificationService.Model.ListSubscriptionsResponse response = snsClient.ListSubscriptions(request);
                 if (response != null && response.ListSubscriptionsResult != null)
                 {
                     foreach (global::Amazon.SimpleNotificationService.Model.Subscription subscription in response.ListSubscriptionsResult.Subscriptions)
@@ -133,7 +133,7 @@ namespace BelveNex.Plugins.Amazon.Client
                 // The topic ARN is sent on every page request, not only the first, since each
                 // request is handled on its own.
                 request.NextToken = nextToken;
-                global::Amazon.SimpleNotificationService.Model.ListSubscriptionsByTopicResponse response = sesClient.ListSubscriptionsByTopic(request);
+                global::Amazon.SimpleNotificationService.Model.ListSubscriptionsByTopicResponse response = snsClient.ListSubscriptionsByTopic(request);
                 if (response != null && response.ListSubscriptionsByTopicResult != null)
                 {
                     foreach (global::Amazon.SimpleNotificationService.Model.Subscription subscription in response.ListSubscriptionsByTopicResult.Subscriptions)
@@ -150,7 +150,7 @@ namespace BelveNex.Plugins.Amazon.Client
         {
             global::Amazon.SimpleNotificationService.Model.GetSubscriptionAttributesRequest request = new global::Amazon.SimpleNotificationService.Model.GetSubscriptionAttributesRequest();
             request.SubscriptionArn = subscriptionArn;
-            global::Amazon.SimpleNotificationService.Model.GetSubscriptionAttributesResponse response = sesClient.GetSubscriptionAttributes(request);
+            global::Amazon.SimpleNotificationService.Model.GetSubscriptionAttributesResponse response = snsClient.GetSubscriptionAttributes(request);
             if (response != null && response.GetSubscriptionAttributesResult != null)
             {
                 foreach (global::Amazon.SimpleNotificationService.Model.SubscriptionAttribute attribute in response.GetSubscriptionAttributesResult.Attributes)
@@ -164,7 +164,7 @@ namespace BelveNex.Plugins.Amazon.Client
         {
             global::Amazon.SimpleNotificationService.Model.GetTopicAttributesRequest request = new global::Amazon.SimpleNotificationService.Model.GetTopicAttributesRequest();
             request.TopicArn = topicArn;
-            global::Amazon.SimpleNotificationService.Model.GetTopicAttributesResponse response = sesClient.GetTopicAttributes(request);
+            global::Amazon.SimpleNotificationService.Model.GetTopicAttributesResponse response = snsClient.GetTopicAttributes(request);
             if (response != null && response.GetTopicAttributesResult != null)
             {
                 foreach (global::Amazon.SimpleNotificationService.Model.TopicAttribute attribute in response.GetTopicAttributesResult.Attributes)
@@ -182,10 +182,10 @@ namespace BelveNex.Plugins.Amazon.Client
             request.AttributeName = attributeName;
             request.AttributeValue = attributeValue;
             request.TopicArn = topicArn;
-            global::Amazon.SimpleNotificationService.Model.SetTopicAttributesResponse response = sesClient.SetTopicAttributes(request);
+            global::Amazon.SimpleNotificationService.Model.SetTopicAttributesResponse response = snsClient.SetTopicAttributes(request);
         }
 
-        public string Publish(string topicArn, string subject, string message, bool isJason)
+        public string Publish(string topicArn, string subject, string message, bool isJson)
         {
             global::Amazon.SimpleNotificationService.Model.PublishRequest request = new global::Amazon.SimpleNotificationService.Model.PublishRequest();
             request.TopicArn = topicArn;
@@ -194,8 +194,8 @@ namespace BelveNex.Plugins.Amazon.Client
             // With MessageStructure "json", the service expects the message to be a JSON object
             // whose keys are per-protocol bodies, including a "default" entry; when the flag is
             // false the message is sent as plain text.
-            if (isJason) request.MessageStructure = "json";
-            global::Amazon.SimpleNotificationService.Model.PublishResponse response = sesClient.Publish(request);
+            if (isJson) request.MessageStructure = "json";
+            global::Amazon.SimpleNotificationService.Model.PublishResponse response = snsClient.Publish(request);
             if (response != null && response.PublishResult != null)
             {
                 // A missing or empty message id is reported as string.Empty rather than null, so
@@ -209,26 +209,26 @@ namespace BelveNex.Plugins.Amazon.Client
         /// This builds the SDK config from the plugin's string-typed settings; numeric fields
         /// arrive as text and are parsed here.
         /// </summary>
-        private static global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig GetSESConfiguration(SNSConfigConstruct config)
+        private static global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig GetSNSConfiguration(SNSConfigConstruct config)
         {
-            global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig amazonSESConfig = new global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig();
+            global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig amazonSNSConfig = new global::Amazon.SimpleNotificationService.AmazonSimpleNotificationServiceConfig();
             // Each setting is copied only when non-empty, so blank fields keep the SDK's own
             // defaults instead of overwriting them with empty strings.
-            if (!string.IsNullOrEmpty(config.ServiceURL)) amazonSESConfig.ServiceURL = config.ServiceURL;
-            if (!string.IsNullOrEmpty(config.UserAgent)) amazonSESConfig.UserAgent = config.UserAgent;
-            if (!string.IsNullOrEmpty(config.ProxyHost)) amazonSESConfig.ProxyHost = config.ProxyHost;
+            if (!string.IsNullOrEmpty(config.ServiceURL)) amazonSNSConfig.ServiceURL = config.ServiceURL;
+            if (!string.IsNullOrEmpty(config.UserAgent)) amazonSNSConfig.UserAgent = config.UserAgent;
+            if (!string.IsNullOrEmpty(config.ProxyHost)) amazonSNSConfig.ProxyHost = config.ProxyHost;
             // Convert.ToInt32 throws FormatException for non-numeric text and OverflowException
             // for values outside the Int32 range, so a bad port setting fails at connect time,
             // before any client is built.
-            if (!string.IsNullOrEmpty(config.ProxyPort)) amazonSESConfig.ProxyPort = Convert.ToInt32(config.ProxyPort);
-            if (!string.IsNullOrEmpty(config.ProxyUsername)) amazonSESConfig.ProxyUsername = config.ProxyUsername;
-            if (!string.IsNullOrEmpty(config.ProxyPassword)) amazonSESConfig.ProxyPassword = config.ProxyPassword;
+            if (!string.IsNullOrEmpty(config.ProxyPort)) amazonSNSConfig.ProxyPort = Convert.ToInt32(config.ProxyPort);
+            if (!string.IsNullOrEmpty(config.ProxyUsername)) amazonSNSConfig.ProxyUsername = config.ProxyUsername;
+            if (!string.IsNullOrEmpty(config.ProxyPassword)) amazonSNSConfig.ProxyPassword = config.ProxyPassword;
             // This uses the same conversion rule as the proxy port, so non-numeric or out-of-range
             // retry counts throw here.
-            if (!string.IsNullOrEmpty(config.MaxErrorRetry)) amazonSESConfig.MaxErrorRetry = Convert.ToInt32(config.MaxErrorRetry);
-            if (!string.IsNullOrEmpty(config.SignatureMethod)) amazonSESConfig.SignatureMethod = config.SignatureMethod;
-            if (!string.IsNullOrEmpty(config.SignatureVersion)) amazonSESConfig.SignatureVersion = config.SignatureVersion;
-            return amazonSESConfig;
+            if (!string.IsNullOrEmpty(config.MaxErrorRetry)) amazonSNSConfig.MaxErrorRetry = Convert.ToInt32(config.MaxErrorRetry);
+            if (!string.IsNullOrEmpty(config.SignatureMethod)) amazonSNSConfig.SignatureMethod = config.SignatureMethod;
+            if (!string.IsNullOrEmpty(config.SignatureVersion)) amazonSNSConfig.SignatureVersion = config.SignatureVersion;
+            return amazonSNSConfig;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace BelveNex.Plugins.Amazon.Data
     #region NameValueData
 
     /// <summary>
-    /// Name and value pair. It has no SerializableClass attribute, unlike Attribute below.
+    /// Name and value pair.
     /// </summary>
     public class NameValueData
     {

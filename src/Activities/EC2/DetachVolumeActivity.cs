@@ -46,7 +46,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             EC2Steps.Run(() =>
             {
                 EC2Client client = EC2Steps.GetClient(binder, args.Context);
-                client.DettachVolume(binder.RVolumeID, binder.InstanceID, binder.Device, binder.IsForce);
+                client.DetachVolume(binder.RVolumeID, binder.InstanceID, binder.Device, binder.IsForce);
             });
         }
     }

@@ -4,9 +4,9 @@ using BelveNex.Plugins.Amazon.Actions;
 
 namespace BelveNex.Plugins.Amazon.Constructs.S3
 {
-    #region S3_ Constructs
+    #region S3 Constructs
 
-    #region S3_ACLConstruct
+    #region S3ACLConstruct
 
     /// <summary>
     /// One ACL grant per user. The flags show which permissions are granted.

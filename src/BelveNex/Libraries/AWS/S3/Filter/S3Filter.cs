@@ -137,7 +137,7 @@ namespace BelveNex.Libraries.AWS.S3.Filter
                             reg = new Regex(Wildcard.WildcardToRegex(maskItem), RegexOptions.IgnoreCase);
 
                         // Once one part matches, test stays false for the rest of the loop.
-                        test &= (reg.IsMatch(strToCheck) != true);
+                        test &= !reg.IsMatch(strToCheck);
                     }
 
                     return test;
@@ -153,7 +153,7 @@ namespace BelveNex.Libraries.AWS.S3.Filter
             else
                 r = new Regex(mask, RegexOptions.IgnoreCase);
 
-            return (r.IsMatch(strToCheck) != true);
+            return !r.IsMatch(strToCheck);
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace BelveNex.Libraries.AWS.S3.Filter
 
 				//if result = 0 the dates/times are the same
 				//if result = 1 then keydate is newer than _olderDt
-				//if reult = -1 then keydate is older than _olderDt
+				//if result = -1 then keydate is older than _olderDt
 
 				//check for less than
 
@@ -251,7 +251,7 @@ namespace BelveNex.Libraries.AWS.S3.Filter
 
 				//if result = 0 the dates/times are the same
 				//if result = 1 then keydate is newer than _newerDt
-				//if reult = -1 then keydate is older than _newerDt
+				//if result = -1 then keydate is older than _newerDt
 
 				//check for greater than
 
