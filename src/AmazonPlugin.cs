@@ -2,7 +2,7 @@ using BelveNex.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Protocols;
 using BelveNex.Plugins.Amazon.Protocols.RDS;
 using BelveNex.Plugins.Amazon.Protocols.EC2;
-using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols.S3;
 using BelveNex.Plugins.Amazon.Protocols.DynamoDB;
 using BelveNex.Plugins.Amazon.Protocols.SimpleDB;
 using BelveNex.Resources.Plugins.Amazon;

@@ -24,7 +24,7 @@ namespace BelveNex.Plugins.Amazon.Actions
         public const string ParamEC2Session = "EC2Session";
         public const string ParamSession = "SESSION";
         public const string ParamAccessKey = "ACCESSKEY";
-        public const string ParamSecetKey = "SECRETKEY";
+        public const string ParamSecretKey = "SECRETKEY";
         public const string ParamServiceURL = "SERVICEURL";
         public const string ParamProxyHost = "PROXYHOST";
         public const string ParamUserAgent = "USERAGENT";
@@ -87,8 +87,8 @@ namespace BelveNex.Plugins.Amazon.Actions
         public const string ParamParamGroup = "PARAMGROUP";
         public const string ParamDatabaseName = "DATABASE";
         public const string ParamBackupRetentionPeriod = "BACKUPPERIOD";
-        public const string ParamPreferedBackupWindow = "BACKUPWINDOW";
-        public const string ParamPreferedMaintenanceWindow = "MAINTENANCEWINDOW";
+        public const string ParamPreferredBackupWindow = "BACKUPWINDOW";
+        public const string ParamPreferredMaintenanceWindow = "MAINTENANCEWINDOW";
         public const string ParamFinalSnapShotId = "SNAPSHOTID";
         public const string ParamSkipFinalSnapshot = "SKIPSNAPSHOTID";
         public const string ParamApplyImmediately = "APPLYFAST";
@@ -351,7 +351,6 @@ namespace BelveNex.Plugins.Amazon.Actions
         public override string UpgradeAML(string strTagline, int MajorVersion, int MinorVersion, int ReleaseVersion)
         {
             string strResult = string.Empty;
-            string strContinueTask = string.Empty;
 
             // The checks test the untouched strTagline but apply each replacement to strResult.
             // That way, every attribute rename builds on the activity rename above it.
@@ -453,7 +452,6 @@ namespace BelveNex.Plugins.Amazon.Actions
         {
             // Each step builds on the previous one. A line with no match comes back unchanged.
             string strResult = strTagline;
-            string strContinueTask = string.Empty;
 
             // The yes/no conversion runs before the delete_attributes check, so a converted
             // REPLACE already counts as present there.

@@ -21,10 +21,6 @@ namespace BelveNex.Plugins.Amazon.Actions
         [EnumMarkup(Parameter = "us-east-1c", LabelResource = "ActivityEC2Useast1c", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
         Useast1c = 3,
 
-        /// <summary>
-        /// This entry's label resource name ends in an extra "P", unlike the others; it must match
-        /// the resource key exactly.
-        /// </summary>
         [EnumMarkup(Parameter = "us-east-1d", LabelResource = "ActivityEC2Useast1dP", ResourceClass = typeof(Resources.Plugins.Amazon.R))]
         Useast1d = 4,
 

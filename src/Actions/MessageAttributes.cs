@@ -4,8 +4,7 @@ using BelveNex.Utilities.UI;
 namespace BelveNex.Plugins.Amazon.Actions
 {
     /// <summary>
-    /// All at 0 asks for every attribute, and the other values pick a single one; the label
-    /// resource names carry a "Test" suffix that must match the resource keys.
+    /// All at 0 asks for every attribute, and the other values pick a single one.
     /// </summary>
     public enum MessageAttributes
     {

@@ -10,7 +10,7 @@ using BelveNex.Plugins.Amazon.Constructs;
 using BelveNex.Plugins.Amazon.Constructs.S3;
 using BelveNex.Plugins.Types;
 
-namespace BelveNex.Plugins.Amazon.Protocols.S3_
+namespace BelveNex.Plugins.Amazon.Protocols.S3
 {
     /// <summary>
     /// What the S3 steps share: the client for a step, the error mapping and the datasets. The S3

@@ -22,9 +22,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             AllocateAddressBinder binder = (AllocateAddressBinder)args.Binder;
-            string resultVariable = binder.ResultVariable;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AllocateAddress, resultVariable);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AllocateAddress, binder.ResultVariable);
 
             // Session mode names the shared session; every other mode names the access key
             // instead.

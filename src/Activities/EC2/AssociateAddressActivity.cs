@@ -20,12 +20,10 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             AssociateAddressBinder binder = (AssociateAddressBinder)args.Binder;
-            string publicIP = binder.PublicIP;
-            string instanceId = binder.InstanceID;
 
             // The resource text takes the IP as {0} and the instance id as {1}; swapping the
             // arguments swaps them in the summary.
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AssociateAddress, publicIP, instanceId);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AssociateAddress, binder.PublicIP, binder.InstanceID);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -20,14 +20,11 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             AttachVolumeBinder binder = (AttachVolumeBinder)args.Binder;
-            string volume = binder.VolumeID;
-            string instanceId = binder.InstanceID;
-            string device = binder.Device;
 
             // Volume fills {0} and instance {1} of the resource text.
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AttachVolume, volume, instanceId);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2AttachVolume, binder.VolumeID, binder.InstanceID);
             // The device clause is always added, even when the device is empty.
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2Device, device);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2Device, binder.Device);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -21,16 +21,14 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             var binder = (CreateKeyBinder)args.Binder;
-            string keyname = binder.KeypairName;
-            string filepath = binder.FilePath;
             // This resource takes two placeholders: {0} for the key name and {1} for the file
             // path.
-            args.Builder.AppendFormat(R.ActivitySDEC2CreateKeyPair, keyname, filepath);
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateKeyPair, binder.KeypairName, binder.FilePath);
             // The overwrite note appears only when overwriting is enabled; otherwise nothing is
             // said about an existing file.
             if (binder.IsOverwrite)
             {
-                args.Builder.AppendFormat(string.Format(R.ActivitySDEC2OverWriteFile));
+                args.Builder.AppendFormat(R.ActivitySDEC2OverWriteFile);
             }
             // The credential text always comes last.
             if (binder.Mode == Provider.Session_Based)

@@ -19,17 +19,15 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
     {
         public override void DescribeStep(DescribeStepArgs args)
         {
-            var Binder = (CreateSecurityGroupBinder)args.Binder;
-            string groupname = Binder.GroupName;
-            string groupdescription = Binder.GroupDescription;
+            var binder = (CreateSecurityGroupBinder)args.Binder;
             // Name and description are both always shown, even when the description is empty.
-            args.Builder.AppendFormat(R.ActivitySDEC2CreateSecurityGroup, groupname);
-            args.Builder.AppendFormat(R.ActivitySDEC2GroupDescription, groupdescription);
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateSecurityGroup, binder.GroupName);
+            args.Builder.AppendFormat(R.ActivitySDEC2GroupDescription, binder.GroupDescription);
             // Session mode names the session; every other mode names the access key.
-            if (Binder.Mode == Provider.Session_Based)
-                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
-                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         }
 
         public override void Execute(ExecuteStepArgs args)

@@ -22,19 +22,16 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
     {
         public override void DescribeStep(DescribeStepArgs args)
         {
-            var Binder = (CreateSnapShotBinder)args.Binder;
-            string volume = Binder.VolumeID;
+            var binder = (CreateSnapShotBinder)args.Binder;
             // The source volume always leads; description and dataset follow only when set.
-            args.Builder.AppendFormat(R.ActivitySDEC2CreateSnapshot, volume);
-            if (!String.IsNullOrEmpty(Binder.Description)) args.Builder.AppendFormat(R.ActivitySDEC2SnapShotDescription, Binder.Description);
-            // The dataset wording is shared with the instance steps; only the resource key is
-            // reused.
-            if (!String.IsNullOrEmpty(Binder.Dataset)) args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, Binder.Dataset);
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateSnapshot, binder.VolumeID);
+            if (!String.IsNullOrEmpty(binder.Description)) args.Builder.AppendFormat(R.ActivitySDEC2SnapShotDescription, binder.Description);
+            if (!String.IsNullOrEmpty(binder.Dataset)) args.Builder.AppendFormat(R.ActivitySDEC2StoreEC2InstanceIntoDataset, binder.Dataset);
             // Credential text always closes the description.
-            if (Binder.Mode == Provider.Session_Based)
-                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
-                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         }
 
         public override void Execute(ExecuteStepArgs args)

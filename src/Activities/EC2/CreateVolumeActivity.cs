@@ -24,9 +24,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             var binder = (CreateVolumeBinder)args.Binder;
-            string size = binder.VolumeSize;
             // The size always leads the description; every other part below is optional.
-            args.Builder.AppendFormat(R.ActivitySDEC2CreateVolume, size);
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateVolume, binder.VolumeSize);
             // Zone, snapshot and dataset are each appended only when non-empty, so unset fields
             // leave no empty labels in the text.
             if (!String.IsNullOrEmpty(binder.AvailabilityZone)) args.Builder.AppendFormat(R.ActivitySDEC2AvailabilityZone, binder.AvailabilityZone);

@@ -20,9 +20,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             var binder = (DeleteKeyPairBinder)args.Binder;
-            string keyname = binder.KeypairName;
             // The key name is shown as given; there are no optional parts.
-            args.Builder.AppendFormat(R.ActivitySDEC2DeleteKeyPair, keyname);
+            args.Builder.AppendFormat(R.ActivitySDEC2DeleteKeyPair, binder.KeypairName);
             // Session mode names the session; every other mode names the access key.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

@@ -20,9 +20,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             var binder = (DeleteSecurityGroupBinder)args.Binder;
-            string groupname = binder.GroupName;
             // Only the group name is shown; there are no optional parts.
-            args.Builder.AppendFormat(R.ActivitySDEC2DeleteSecurityGroup, groupname);
+            args.Builder.AppendFormat(R.ActivitySDEC2DeleteSecurityGroup, binder.GroupName);
             // The credential text follows the group name.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

@@ -20,9 +20,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             var binder = (DeleteSnapShotBinder)args.Binder;
-            string snapshot = binder.SnapShotID;
             // The snapshot ID is shown as given, with nothing optional to add.
-            args.Builder.AppendFormat(R.ActivitySDEC2DeleteSnapshot, snapshot);
+            args.Builder.AppendFormat(R.ActivitySDEC2DeleteSnapshot, binder.SnapShotID);
             // Session mode names the session; every other mode names the access key.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

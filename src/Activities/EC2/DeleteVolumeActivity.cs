@@ -20,9 +20,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             var binder = (DeleteVolumeBinder)args.Binder;
-            string volume = binder.VolumeID;
             // The volume ID is shown even when empty, since this step has no optional parts.
-            args.Builder.AppendFormat(R.ActivitySDEC2DeleteVolume, volume);
+            args.Builder.AppendFormat(R.ActivitySDEC2DeleteVolume, binder.VolumeID);
             // Session mode shows the session name; any other mode shows the access key.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

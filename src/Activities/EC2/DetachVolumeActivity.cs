@@ -20,9 +20,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             DetachVolumeBinder binder = (DetachVolumeBinder)args.Binder;
-            string volumeId = binder.VolumeID;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DetachVolume, volumeId);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DetachVolume, binder.VolumeID);
 
             // The instance clause reuses the database instance-identifier text, so rewording that
             // resource changes this summary too.
@@ -33,7 +32,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
                 args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2Device, binder.Device);
             // The force clause has no placeholders and is added only when forcing is on.
             if (binder.IsForce)
-                args.Builder.AppendFormat(string.Format(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ForceInstanceStop));
+                args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ForceInstanceStop);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -8,8 +8,7 @@ using BelveNex.Plugins.Amazon.Protocols.EC2;
 namespace BelveNex.Plugins.Amazon.Activities.EC2
 {
     /// <summary>
-    /// Registers the step that unbinds an elastic address; the binder's type name keeps its own
-    /// spelling.
+    /// Registers the step that unbinds an elastic address.
     /// </summary>
     [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelEC2DisassociateAddress", TitleResource = "ActivityTitleEC2DisassociateAddress", CategoryResource = "EC2CategoryAddress", KeywordsResource = "KeywordsEC2DisassociateAddress", HelpId = 100316)]
     [Activity(Id = "disassociate_address", BinderType = typeof(DiassociateAddressBinder), BelongsTo = typeof(EC2Action))]
@@ -21,10 +20,9 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             DiassociateAddressBinder binder = (DiassociateAddressBinder)args.Binder;
-            string publicIP = binder.PublicIP;
 
             // Only the IP is shown; the instance is not part of this summary.
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DisassociateAddress, publicIP);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2DisassociateAddress, binder.PublicIP);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -35,17 +35,14 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             LaunchInstanceBinder binder = (LaunchInstanceBinder)args.Binder;
 
-            string number = binder.NumberInstance;
-
             // Only the exact string "1" selects the singular wording; "01", " 1" or an empty count
             // use the plural text with the raw value, e.g. "3" gives a text naming 3 instances.
-            if (number == "1")
+            if (binder.NumberInstance == "1")
                 args.Builder.AppendFormat(R.ActivitySDEC2LaunchOneInstance, binder.ImageID);
             else
                 args.Builder.AppendFormat(R.ActivitySDEC2LaunchInstance, binder.NumberInstance, binder.ImageID);
 
-            // This uses an RDS-named resource for the instance type; the type, security group and
-            // key pair clauses are always appended, even when empty.
+            // The type, security group and key pair clauses are always appended, even when empty.
             args.Builder.AppendFormat(R.ActivitySDRDSInstanceType, binder.InstanceType);
 
             args.Builder.AppendFormat(R.ActivitySDEC2SecurityGroup, binder.SecurityGroup);
@@ -72,7 +69,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             // Monitoring is a flag with no value, so its text is formatted without arguments.
             if (binder.IsEnable)
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2EnableCloudWatchMonitoring));
+                args.Builder.AppendFormat(R.ActivitySDEC2EnableCloudWatchMonitoring);
             }
 
             if (!String.IsNullOrEmpty(binder.Dataset))

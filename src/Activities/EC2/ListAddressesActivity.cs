@@ -23,9 +23,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             ListAddressBinder binder = (ListAddressBinder)args.Binder;
-            string dataset = binder.Dataset;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ListAddresses, dataset);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ListAddresses, binder.Dataset);
 
             // Null or empty public IP means no filter, so the filter clause is left out rather
             // than printed blank.

@@ -32,10 +32,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             ListImagesBinder binder = (ListImagesBinder)args.Binder;
 
-            string dataset = binder.Dataset;
-
             // The dataset goes into the opening clause even if empty.
-            args.Builder.AppendFormat(R.ActivitySDEC2ListImages, dataset);
+            args.Builder.AppendFormat(R.ActivitySDEC2ListImages, binder.Dataset);
 
             // The image ID, executable-by and owner filters are independent; any mix of them may
             // be shown.

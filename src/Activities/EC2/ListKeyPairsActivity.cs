@@ -20,15 +20,14 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
     {
         public override void DescribeStep(DescribeStepArgs args)
         {
-            var Binder = (ListKeyPairsBinder)args.Binder;
-            string dataset = Binder.Dataset;
+            var binder = (ListKeyPairsBinder)args.Binder;
             // The dataset is shown even when empty.
-            args.Builder.AppendFormat(R.ActivitySDEC2ListKeyPairs, dataset);
+            args.Builder.AppendFormat(R.ActivitySDEC2ListKeyPairs, binder.Dataset);
             // The credential text follows the dataset.
-            if(Binder.Mode == Provider.Session_Based)
-                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            if(binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
-                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         }
 
         public override void Execute(ExecuteStepArgs args)

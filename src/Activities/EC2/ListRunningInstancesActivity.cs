@@ -24,22 +24,21 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         {
             // The cast assumes the designer always passes the binder named in BinderType; any
             // other binder throws InvalidCastException here.
-            var Binder = (ListRunningInstancesBinder)args.Binder;
-            string dataset = Binder.Dataset;
-            args.Builder.AppendFormat(R.ActivitySDEC2ListRunningInstances, dataset);
+            var binder = (ListRunningInstancesBinder)args.Binder;
+            args.Builder.AppendFormat(R.ActivitySDEC2ListRunningInstances, binder.Dataset);
 
             // The instance filter is optional, so the text mentions it only when one is set; an
             // empty ID means all running instances.
-            if (!String.IsNullOrEmpty(Binder.InstanceID))
+            if (!String.IsNullOrEmpty(binder.InstanceID))
             {
-                args.Builder.AppendFormat(R.ActivitySDRDSInstanceIdentifier, Binder.InstanceID);
+                args.Builder.AppendFormat(R.ActivitySDRDSInstanceIdentifier, binder.InstanceID);
             }
             // Exactly one credential source is described: the session name in session mode,
             // otherwise the access key.
-            if (Binder.Mode == Provider.Session_Based)
-                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
-                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         }
 
         public override void Execute(ExecuteStepArgs args)

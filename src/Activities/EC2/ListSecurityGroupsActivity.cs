@@ -21,21 +21,19 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
     {
         public override void DescribeStep(DescribeStepArgs args)
         {
-            var Binder = (ListSecurityGroupsBinder)args.Binder;
-            string dataset = Binder.Dataset;
-            args.Builder.AppendFormat(R.ActivitySDEC2ListSecurityGroups, dataset);
+            var binder = (ListSecurityGroupsBinder)args.Binder;
+            args.Builder.AppendFormat(R.ActivitySDEC2ListSecurityGroups, binder.Dataset);
 
             // The group name filter is optional; without it the text reads as listing all groups.
-            if (!String.IsNullOrEmpty(Binder.GroupName))
+            if (!String.IsNullOrEmpty(binder.GroupName))
             {
-                // The wording reuses the RDS security group resource string.
-                args.Builder.AppendFormat(R.ActivitySDRDSSecurityGroup, Binder.GroupName);
+                args.Builder.AppendFormat(R.ActivitySDRDSSecurityGroup, binder.GroupName);
             }
             // The credential text always comes last.
-            if (Binder.Mode == Provider.Session_Based)
-                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
-                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         }
 
         public override void Execute(ExecuteStepArgs args)

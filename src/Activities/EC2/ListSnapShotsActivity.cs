@@ -21,30 +21,29 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
     {
         public override void DescribeStep(DescribeStepArgs args)
         {
-            var Binder = (ListSnapShotsBinder)args.Binder;
-            string dataset = Binder.Dataset;
+            var binder = (ListSnapShotsBinder)args.Binder;
             // The dataset that receives the list always opens the text.
-            args.Builder.AppendFormat(R.ActivitySDEC2ListSnapShots, dataset);
+            args.Builder.AppendFormat(R.ActivitySDEC2ListSnapShots, binder.Dataset);
 
             // Each filter is appended only when non-empty, in ID, owner, restorable-by order, so
             // unset filters are left out.
-            if (!String.IsNullOrEmpty(Binder.SnapShotID))
+            if (!String.IsNullOrEmpty(binder.SnapShotID))
             {
-                args.Builder.AppendFormat(R.ActivitySDEC2SanpShotID, Binder.SnapShotID);
+                args.Builder.AppendFormat(R.ActivitySDEC2SanpShotID, binder.SnapShotID);
             }
-            if (!String.IsNullOrEmpty(Binder.Owner))
+            if (!String.IsNullOrEmpty(binder.Owner))
             {
-                args.Builder.AppendFormat(R.ActivitySDEC2SnapShotOwner, Binder.Owner);
+                args.Builder.AppendFormat(R.ActivitySDEC2SnapShotOwner, binder.Owner);
             }
-            if (!String.IsNullOrEmpty(Binder.RestorableBy))
+            if (!String.IsNullOrEmpty(binder.RestorableBy))
             {
-                args.Builder.AppendFormat(R.ActivitySDEC2RestoreableBy, Binder.RestorableBy);
+                args.Builder.AppendFormat(R.ActivitySDEC2RestoreableBy, binder.RestorableBy);
             }
             // The credential text follows the filters and always comes last.
-            if (Binder.Mode == Provider.Session_Based)
-                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
-                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         }
 
         public override void Execute(ExecuteStepArgs args)

@@ -23,20 +23,19 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
     {
         public override void DescribeStep(DescribeStepArgs args)
         {
-            var Binder = (ListVolumesBinder)args.Binder;
-            string dataset = Binder.Dataset;
+            var binder = (ListVolumesBinder)args.Binder;
             // The result dataset always opens the text, even when empty.
-            args.Builder.AppendFormat(R.ActivitySDEC2ListVolumes, dataset);
+            args.Builder.AppendFormat(R.ActivitySDEC2ListVolumes, binder.Dataset);
 
             // Without a volume ID the step lists all volumes, so no filter text is added.
-            if (!String.IsNullOrEmpty(Binder.VolumeID))
+            if (!String.IsNullOrEmpty(binder.VolumeID))
             {
-                args.Builder.AppendFormat(R.ActivitySDEC2VolumeID, Binder.VolumeID);
+                args.Builder.AppendFormat(R.ActivitySDEC2VolumeID, binder.VolumeID);
             }
-            if (Binder.Mode == Provider.Session_Based)
-                args.Builder.AppendFormat(R.ActivitySDSession, Binder.SessionName);
+            if (binder.Mode == Provider.Session_Based)
+                args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
             else
-                args.Builder.AppendFormat(R.ActivitySDAccessKey, Binder.AccessKey);
+                args.Builder.AppendFormat(R.ActivitySDAccessKey, binder.AccessKey);
         }
 
         public override void Execute(ExecuteStepArgs args)

@@ -31,9 +31,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
   
             RebootInstanceBinder binder = (RebootInstanceBinder)args.Binder;
 
-            string instanceId = binder.InstanceID;
  
-            args.Builder.AppendFormat(R.ActivitySDEC2RebootInstance, instanceId);
+            args.Builder.AppendFormat(R.ActivitySDEC2RebootInstance, binder.InstanceID);
 
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);

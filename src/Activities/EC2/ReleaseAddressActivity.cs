@@ -22,9 +22,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         public override void DescribeStep(DescribeStepArgs args)
         {
             ReleaseAddressBinder binder = (ReleaseAddressBinder)args.Binder;
-            string publicIP = binder.PublicIP;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ReleaseAddress, publicIP);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDEC2ReleaseAddress, binder.PublicIP);
 
             // Exactly one credential clause is added, chosen by the binder's mode.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -34,9 +34,8 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
 
             StartInstanceBinder binder = (StartInstanceBinder)args.Binder;
 
-            string instanceId = binder.InstanceID;
   
-            args.Builder.AppendFormat(R.ActivitySDEC2StartInstance, instanceId);
+            args.Builder.AppendFormat(R.ActivitySDEC2StartInstance, binder.InstanceID);
 
             // The dataset clause is omitted when no dataset name is set.
             if (!String.IsNullOrEmpty(binder.Dataset))

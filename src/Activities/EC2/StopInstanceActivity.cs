@@ -34,14 +34,12 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
   
             StopInstanceBinder binder = (StopInstanceBinder)args.Binder;
 
-            string instanceId = binder.InstanceID;
-
-            args.Builder.AppendFormat(R.ActivitySDEC2StopInstance, instanceId);
+            args.Builder.AppendFormat(R.ActivitySDEC2StopInstance, binder.InstanceID);
 
             // The force clause takes no value, so it appears only when IsForce is true.
             if (binder.IsForce)
             {
-                args.Builder.AppendFormat(String.Format(R.ActivitySDEC2ForceInstanceStop));
+                args.Builder.AppendFormat(R.ActivitySDEC2ForceInstanceStop);
             }
 
             // The dataset clause is shown only for a non-empty name.

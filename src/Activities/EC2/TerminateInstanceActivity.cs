@@ -35,9 +35,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
   
             TerminateInstanceBinder binder = (TerminateInstanceBinder)args.Binder;
 
-            string instanceId = binder.InstanceID;
-
-            args.Builder.AppendFormat(R.ActivitySDEC2TerminateInstance, instanceId);
+            args.Builder.AppendFormat(R.ActivitySDEC2TerminateInstance, binder.InstanceID);
 
             if (!String.IsNullOrEmpty(binder.Dataset))
             {

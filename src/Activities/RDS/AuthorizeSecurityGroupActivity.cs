@@ -29,9 +29,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             AuthorizeSecurityGroupBinder binder = (AuthorizeSecurityGroupBinder)args.Binder;
 
-            string name = binder.GroupName;
-
-            args.Builder.AppendFormat(R.ActivitySDRDSAuthorizeSecurityGroup, name);
+            args.Builder.AppendFormat(R.ActivitySDRDSAuthorizeSecurityGroup, binder.GroupName);
 
             // The CIDRIP flag picks exactly one source kind: true shows only the CIDR name, false
             // shows only the EC2 group and owner.

@@ -28,7 +28,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
 
             if (binder.IsSkipFinalSnapshot)
             {
-                args.Builder.AppendFormat(string.Format(Resources.Plugins.Amazon.R.ActivitySDRDSSkipFinalSnapShot));
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSSkipFinalSnapShot);
             }
 
             if (!string.IsNullOrEmpty(binder.Dataset))

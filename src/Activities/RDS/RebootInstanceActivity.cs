@@ -17,7 +17,6 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         public override void DescribeStep(DescribeStepArgs args)
         {
             var binder = (RebootInstanceBinder)args.Binder;
-            // This uses the EC2 reboot string, not an RDS-specific one.
             args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDEC2RebootInstance,binder.InstanceIdentifier);
             if (!string.IsNullOrEmpty(binder.Dataset))
             {

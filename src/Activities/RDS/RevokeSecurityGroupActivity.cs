@@ -29,11 +29,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
         {
             RevokeSecurityGroupBinder binder = (RevokeSecurityGroupBinder)args.Binder;
 
-            string name = binder.GroupName;
-
-            // This uses a resource key without the SD infix, unlike the other lines here; the
-            // clauses that follow use the shared SD texts.
-            args.Builder.AppendFormat(R.ActivityRDSRevokeSecurityGroup, name);
+            args.Builder.AppendFormat(R.ActivityRDSRevokeSecurityGroup, binder.GroupName);
 
             // As with authorize, the CIDRIP flag makes the CIDR clause and the EC2 group plus
             // owner clauses mutually exclusive.

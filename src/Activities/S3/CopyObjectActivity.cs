@@ -6,7 +6,7 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.S3;
 using BelveNex.Plugins.Amazon.Protocols;
-using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols.S3;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -46,13 +46,13 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
 
             // Any nonzero metadata option is reported as overwriting the existing object; the
             // value itself is not shown.
-            if (binder.MetaDataOptions != 0)
+            if (binder.MetaDataOptions != MetaDataDirective.Copy)
             {
                 args.Builder.AppendFormat(R.ActivitySDS3OverwriteExistingObject);
             }
 
             // The canned ACL appears only when it differs from Private.
-            if (!(binder.ACLOptions == CannedACL.Private))
+            if (binder.ACLOptions != CannedACL.Private)
             {
                 args.Builder.AppendFormat(R.ActivitySDS3SetObjectAccessControlList, binder.ACLOptions.ToString());
             }

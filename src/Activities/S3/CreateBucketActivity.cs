@@ -1,7 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
-using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols.S3;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -15,7 +15,6 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
         public override void DescribeStep(DescribeStepArgs args)
         {
             CreateBucketBinder binder = (CreateBucketBinder)args.Binder;
-            // The region is converted with ToString, so it must not be null.
             args.Builder.AppendFormat(R.ActivitySDS3CreateBucket, binder.BucketName, binder.Regions.ToString());
 
             //Add In Session details

@@ -1,6 +1,6 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Resources.Plugins.Amazon;
-using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols.S3;
 using BelveNex.Plugins.Amazon.Protocols;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
@@ -16,7 +16,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
         {
             Binders.S3.CreateSessionBinder binder = (Binders.S3.CreateSessionBinder)args.Binder;
             // Same create-session text as SQS, with the S3 action title put in its place.
-            args.Builder.AppendFormat(R.ActivitySDCreateSession, (R.ActionTitleS3), binder.SessionName, binder.AccessKey);
+            args.Builder.AppendFormat(R.ActivitySDCreateSession, R.ActionTitleS3, binder.SessionName, binder.AccessKey);
 
             // Any protocol other than HTTP is reported as using HTTPS.
             if(binder.URLProtocol != URLProtocol.HTTP)

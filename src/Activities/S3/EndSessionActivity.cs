@@ -16,7 +16,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
         {
             Binders.S3.EndSessionBinder binder = (Binders.S3.EndSessionBinder)args.Binder;
             // Reuses the shared end-session text, filled with the S3 title.
-            args.Builder.AppendFormat(R.ActivitySDEndSession, (R.ActionTitleS3), binder.SessionName);
+            args.Builder.AppendFormat(R.ActivitySDEndSession, R.ActionTitleS3, binder.SessionName);
         } // end method DescribeStep
 
         public override void Execute(ExecuteStepArgs args)

@@ -6,7 +6,7 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.S3;
 using BelveNex.Plugins.Amazon.Protocols;
-using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols.S3;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {

@@ -1,7 +1,7 @@
 using BelveNex.Plugins.Amazon.Actions;
 using BelveNex.Plugins.Amazon.Binders.S3;
 using BelveNex.Resources.Plugins.Amazon;
-using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols.S3;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -34,13 +34,13 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             }
 
             // Any nonzero protocol option is reported as HTTPS.
-            if (binder.ProtocolOptions != 0)
+            if (binder.ProtocolOptions != URLProtocol.HTTP)
             {
                 args.Builder.AppendFormat(R.ActivitySDS3UseHTTPsForURL);
             }
 
             // GET is the default verb and is omitted; other verbs are named.
-            if (!(binder.HTTPOptions == HTTPVerbs.Get))
+            if (binder.HTTPOptions != HTTPVerbs.Get)
             {
                 args.Builder.AppendFormat(R.ActivitySDS3HttpVerb, binder.HTTPOptions.ToString());
             }

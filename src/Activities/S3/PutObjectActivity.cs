@@ -8,7 +8,7 @@ using BelveNex.Resources.Plugins.Amazon;
 using BelveNex.Plugins.Amazon.Client;
 using BelveNex.Plugins.Amazon.Constructs.S3;
 using BelveNex.Plugins.Amazon.Protocols;
-using BelveNex.Plugins.Amazon.Protocols.S3_;
+using BelveNex.Plugins.Amazon.Protocols.S3;
 
 namespace BelveNex.Plugins.Amazon.Activities.S3
 {
@@ -52,19 +52,19 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
 
             // Private is treated as the default and left out of the summary; any other canned ACL
             // is named.
-            if (!(binder.ACLOptions == CannedACL.Private))
+            if (binder.ACLOptions != CannedACL.Private)
             {
                 args.Builder.AppendFormat(R.ActivitySDS3SetObjectAccessControlList, binder.ACLOptions.ToString());
             }
 
             if (!string.IsNullOrEmpty(binder.MD5Digest))
             {
-                args.Builder.AppendFormat(R.ActivitySDS3MD5Digest, binder.MD5Digest.ToString());
+                args.Builder.AppendFormat(R.ActivitySDS3MD5Digest, binder.MD5Digest);
             }
 
             if (!string.IsNullOrEmpty(binder.ContentType))
             {
-                args.Builder.AppendFormat(R.ActivitySDS3ContentType, binder.ContentType.ToString());
+                args.Builder.AppendFormat(R.ActivitySDS3ContentType, binder.ContentType);
             }
 
             // Generating the digest is listed separately from a supplied MD5Digest, so both lines

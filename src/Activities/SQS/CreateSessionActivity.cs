@@ -18,7 +18,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             Binders.CreateSessionBinder binder = (Binders.CreateSessionBinder)args.Binder;
             // Unlike other steps, this always names the access key, since a new session is built
             // from it.
-            args.Builder.AppendFormat(R.ActivitySDCreateSession, (R.ActionTitleSQS), binder.SessionName, binder.AccessKey);
+            args.Builder.AppendFormat(R.ActivitySDCreateSession, R.ActionTitleSQS, binder.SessionName, binder.AccessKey);
         } // end method DescribeStep
 
         public override void Execute(ExecuteStepArgs args)

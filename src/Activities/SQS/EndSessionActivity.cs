@@ -16,7 +16,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
         {
             Binders.EndSessionBinder binder = (Binders.EndSessionBinder)args.Binder;
             // Only the session name is shown, because ending a session needs no access key.
-            args.Builder.AppendFormat(R.ActivitySDEndSession, (R.ActionTitleSQS), binder.SessionName);
+            args.Builder.AppendFormat(R.ActivitySDEndSession, R.ActionTitleSQS, binder.SessionName);
         } // end method DescribeStep
 
         public override void Execute(ExecuteStepArgs args)

@@ -17,7 +17,6 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
         {
             GetQueueAttributeBinder binder = (GetQueueAttributeBinder)args.Binder;
 
-            // The attributes option is converted with ToString, so it must not be null.
             args.Builder.AppendFormat(R.ActivitySDSQSGetQueueAttributes, binder.QueueURL, 
                 binder.SQSAttributesOptions.ToString(), binder.ResultVariable);
 

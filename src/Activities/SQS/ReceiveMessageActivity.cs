@@ -41,8 +41,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
                 args.Builder.AppendFormat(R.ActivitySDSQSSetVisibilityTimeout, binder.Timeout);
             }
 
-            // The attributes setting is always shown; ToString is called on it, so it must not be
-            // null.
+            // The attributes setting is always shown.
             args.Builder.AppendFormat(R.ActivitySDSQSReturnMessageAttributes, binder.MessageAttributes.ToString());
 
             //Add In Session details

@@ -22,13 +22,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
         public override void DescribeStep(DescribeStepArgs args)
         {
             DeleteAttributesBinder binder = (DeleteAttributesBinder)args.Binder;
-            string domain = binder.DomainName;
-            string itemName = binder.ItemName;
             string attributeName = binder.AttributeName;
             string attributeValue = binder.AttributeValue;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteAttributes, itemName);
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDomainName, domain);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteAttributes, binder.ItemName);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDomainName, binder.DomainName);
             // No attribute name means an unconditional delete, so no condition clause.
             if (!string.IsNullOrEmpty(attributeName))
             {

@@ -19,9 +19,8 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
         public override void DescribeStep(DescribeStepArgs args)
         {
             DeleteDomainBinder binder = (DeleteDomainBinder)args.Binder;
-            string name = binder.DomainName;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteDomain, name);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDeleteDomain, binder.DomainName);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -21,11 +21,8 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
         public override void DescribeStep(DescribeStepArgs args)
         {
             GetAttributesBinder binder = (GetAttributesBinder)args.Binder;
-            string domain = binder.DomainName;
-            string itemname = binder.ItemName;
-            string dataset = binder.Dataset;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetAttributes, itemname, domain, dataset);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetAttributes, binder.ItemName, binder.DomainName, binder.Dataset);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

@@ -22,10 +22,8 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
         public override void DescribeStep(DescribeStepArgs args)
         {
             GetDomainMetadataBinder binder = (GetDomainMetadataBinder)args.Binder;
-            string domain = binder.DomainName;
-            string dataset = binder.Dataset;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetDomainMetaData, domain, dataset);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBGetDomainMetaData, binder.DomainName, binder.Dataset);
 
             // Session mode names the session; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based) args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSession, binder.SessionName);

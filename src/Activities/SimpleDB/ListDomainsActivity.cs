@@ -23,13 +23,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
         public override void DescribeStep(DescribeStepArgs args)
         {
             ListDomainsBinder binder = (ListDomainsBinder)args.Binder;
-            string dataset = binder.Dataset;
             string nextToken = binder.NextToken;
             // ResultVariable names the variable that receives the next page token, not the result
             // list.
             string nextTokenVar = binder.ResultVariable;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBListDomains, dataset);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBListDomains, binder.Dataset);
 
             // Empty token means start from the first page, so no token clause is shown.
             if (!string.IsNullOrEmpty(nextToken))

@@ -21,13 +21,11 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
         public override void DescribeStep(DescribeStepArgs args)
         {
             PutAttributesBinder binder = (PutAttributesBinder)args.Binder;
-            string domain = binder.DomainName;
-            string itemName = binder.ItemName;
             string attributeName = binder.AttributeName;
             string attributeValue = binder.AttributeValue;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPutAttributes, itemName);
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDomainName, domain);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPutAttributes, binder.ItemName);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBDomainName, binder.DomainName);
             // No attribute name means an unconditional write, so no condition clause.
             if (!string.IsNullOrEmpty(attributeName))
             {

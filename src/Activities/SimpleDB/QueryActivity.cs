@@ -23,14 +23,12 @@ namespace BelveNex.Plugins.Amazon.Activities.SimpleDB
         public override void DescribeStep(DescribeStepArgs args)
         {
             QueryBinder binder = (QueryBinder)args.Binder;
-            string query = binder.Query;
-            string dataset = binder.Dataset;
             string nextToken = binder.NextToken;
             // ResultVariable holds the name of the variable that receives the next page token.
             string nextTokenVar = binder.ResultVariable;
 
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBQuery, query);
-            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateDatasetWithQueryResult, dataset);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBQuery, binder.Query);
+            args.Builder.AppendFormat(BelveNex.Resources.Plugins.Amazon.R.ActivitySDSimpleDBPopulateDatasetWithQueryResult, binder.Dataset);
 
             // No token means the query starts from the first page.
             if (!string.IsNullOrEmpty(nextToken))
