@@ -58,7 +58,7 @@ namespace BelveNex.Plugins.Amazon.Actions
         public const string ParamAttrExist = "ATTREXISTS";
         public const string ParamQueue = "QUEUE";
         public const string ParamResultVariable = "RESULTVARIABLE";
-        public const string ParamTimeOut = "TIMEOUT";
+        public const string ParamTimeout = "TIMEOUT";
         public const string ParamPrefix = "PREFIX";
         public const string ParamQueueURL = "QUEUEURL";
         /// <summary>

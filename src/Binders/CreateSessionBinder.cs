@@ -187,18 +187,18 @@ namespace BelveNex.Plugins.Amazon.Binders
             ProxyHost = p.GetString("PROXYHOST");
             ProxyPort = p.GetString("PROXYPORT");
             ProxyUsername = p.GetString("PROXYUSER");
-            String encrypted2 = p.GetString("PROXYPWD");
-            if (!String.IsNullOrEmpty(encrypted2))
+            String pwd = p.GetString("PROXYPWD");
+            if (!String.IsNullOrEmpty(pwd))
             {
                 // The proxy password may be stored plain or encrypted, so it is decrypted only
                 // when the context reports it as encrypted.
-                if (context.IsEncrypted(encrypted2))
+                if (context.IsEncrypted(pwd))
                 {
-                    ProxyPassword = context.Decrypt(encrypted2);
+                    ProxyPassword = context.Decrypt(pwd);
                 }
                 else
                 {
-                    ProxyPassword = encrypted2;
+                    ProxyPassword = pwd;
                 }
             }
             

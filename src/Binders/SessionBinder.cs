@@ -225,17 +225,17 @@ namespace BelveNex.Plugins.Amazon.Binders
                 ProxyPort = p.GetString("PROXYPORT");
                 ProxyUsername = p.GetString("PROXYUSER");
 
-                string reatPwd = p.GetString("PROXYPWD");
+                string pwd = p.GetString("PROXYPWD");
 
-                if (!string.IsNullOrEmpty(reatPwd))
+                if (!string.IsNullOrEmpty(pwd))
                 {
-                    if (context.IsEncrypted(reatPwd))
+                    if (context.IsEncrypted(pwd))
                     {
-                        ProxyPassword = context.Decrypt(reatPwd);
+                        ProxyPassword = context.Decrypt(pwd);
                     }
                     else
                     {
-                        ProxyPassword = reatPwd;
+                        ProxyPassword = pwd;
                     }
                 }
                 

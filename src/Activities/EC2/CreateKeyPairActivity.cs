@@ -23,7 +23,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             var binder = (CreateKeyBinder)args.Binder;
             // This resource takes two placeholders: {0} for the key name and {1} for the file
             // path.
-            args.Builder.AppendFormat(R.ActivitySDEC2CreateKeyPair, binder.KeypairName, binder.FilePath);
+            args.Builder.AppendFormat(R.ActivitySDEC2CreateKeyPair, binder.KeyPairName, binder.FilePath);
             // The overwrite note appears only when overwriting is enabled; otherwise nothing is
             // said about an existing file.
             if (binder.IsOverwrite)
@@ -42,7 +42,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             CreateKeyBinder binder = (CreateKeyBinder)args.Binder;
             EC2Steps.Run(() =>
             {
-                string keyName = binder.RKeypairName;
+                string keyName = binder.RKeyPairName;
                 string file = binder.RFilePath;
                 // The key material comes only once: without OVERWRITEFILE an existing file stops the step before the key is made.
                 if (!binder.IsOverwrite && File.Exists(file))

@@ -21,7 +21,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
         {
             var binder = (DeleteKeyPairBinder)args.Binder;
             // The key name is shown as given; there are no optional parts.
-            args.Builder.AppendFormat(R.ActivitySDEC2DeleteKeyPair, binder.KeypairName);
+            args.Builder.AppendFormat(R.ActivitySDEC2DeleteKeyPair, binder.KeyPairName);
             // Session mode names the session; every other mode names the access key.
             if (binder.Mode == Provider.Session_Based)
                 args.Builder.AppendFormat(R.ActivitySDSession, binder.SessionName);
@@ -35,7 +35,7 @@ namespace BelveNex.Plugins.Amazon.Activities.EC2
             EC2Steps.Run(() =>
             {
                 EC2Client client = EC2Steps.GetClient(binder, args.Context);
-                client.DeleteKeyPair(binder.RKeypairName);
+                client.DeleteKeyPair(binder.RKeyPairName);
             });
         }
 

@@ -57,9 +57,9 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
                 args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedBackupWindow, binder.BackupWindow);
             }
 
-            if (!string.IsNullOrEmpty(binder.MaintananceWindow))
+            if (!string.IsNullOrEmpty(binder.MaintenanceWindow))
             {
-                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintananceWindow);
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintenanceWindow);
             }
 
             if (!string.IsNullOrEmpty(binder.Dataset))
@@ -94,7 +94,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
                     DBName = binder.DatabaseName,
                     BackupRetentionPeriod = RDSSteps.Optional(binder.BackupPeriod, () => binder.RBackupPeriod),
                     PreferredBackupWindow = binder.BackupWindow,
-                    PreferredMaintenanceWindow = binder.MaintananceWindow
+                    PreferredMaintenanceWindow = binder.MaintenanceWindow
                 };
                 RDSSteps.SetDataset(args.Context, binder.Dataset, client.CreateDBInstance(instance, binder.MasterPassword));
             });

@@ -51,9 +51,9 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
                 args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedBackupWindow, binder.BackupWindow);
             }
 
-            if (!string.IsNullOrEmpty(binder.MaintananceWindow))
+            if (!string.IsNullOrEmpty(binder.MaintenanceWindow))
             {
-                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintananceWindow);
+                args.Builder.AppendFormat(Resources.Plugins.Amazon.R.ActivitySDRDSPreferedMaintenanceWindow, binder.MaintenanceWindow);
             }
 
             if (!string.IsNullOrEmpty(binder.Dataset))
@@ -81,7 +81,7 @@ namespace BelveNex.Plugins.Amazon.Activities.RDS
                     DBSecurityGroup = binder.SecurityGroup,
                     DBParameterGroup = binder.ParameterGroup,
                     PreferredBackupWindow = binder.BackupWindow,
-                    PreferredMaintenanceWindow = binder.MaintananceWindow
+                    PreferredMaintenanceWindow = binder.MaintenanceWindow
                 };
                 RDSSteps.SetDataset(args.Context, binder.Dataset, client.ModifyDBInstance(instance, binder.MasterPassword, binder.IsApply));
             });

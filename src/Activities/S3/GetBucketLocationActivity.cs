@@ -26,7 +26,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
         {
             GetBucketLocationBinder binder = (GetBucketLocationBinder)args.Binder;
 
-            args.Builder.AppendFormat(R.ActivitySDS3GetBucketLocation, binder.BucketName, binder.ResulatVariable);
+            args.Builder.AppendFormat(R.ActivitySDS3GetBucketLocation, binder.BucketName, binder.ResultVariable);
 
             // Any mode other than session-based is described by its access key.
             if (binder.Mode == Provider.Session_Based)
@@ -45,7 +45,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             S3Steps.Run(() =>
             {
                 string location = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetBucketLocation(binder.RBucketName);
-                args.Context.SetVariable(binder.RResulatVariable, location);
+                args.Context.SetVariable(binder.RResultVariable, location);
             });
         }
     }

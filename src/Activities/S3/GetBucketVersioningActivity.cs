@@ -25,7 +25,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
         {
             GetBucketVersioningBinder binder = (GetBucketVersioningBinder)args.Binder;
 
-            args.Builder.AppendFormat(R.ActivitySDS3GetBucketVersioning, binder.BucketName, binder.ResulatVariable);
+            args.Builder.AppendFormat(R.ActivitySDS3GetBucketVersioning, binder.BucketName, binder.ResultVariable);
 
             // Session mode shows the session name; otherwise the access key is shown.
             if (binder.Mode == Provider.Session_Based)
@@ -44,7 +44,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             S3Steps.Run(() =>
             {
                 string status = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute).GetBucketVersioning(binder.RBucketName);
-                args.Context.SetVariable(binder.RResulatVariable, status);
+                args.Context.SetVariable(binder.RResultVariable, status);
             });
         }
     }

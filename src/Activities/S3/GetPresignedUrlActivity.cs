@@ -25,7 +25,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
         {
             GetPresignedURLBinder binder = (GetPresignedURLBinder)args.Binder;
 
-            args.Builder.AppendFormat(R.ActivitySDS3GetPresignedUrl, binder.KeyName, binder.BucketName, binder.ResulatVariable);
+            args.Builder.AppendFormat(R.ActivitySDS3GetPresignedUrl, binder.KeyName, binder.BucketName, binder.ResultVariable);
 
             // Expiry is shown only when an expression was entered.
             if (!string.IsNullOrEmpty(binder.Expression))
@@ -63,7 +63,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             {
                 string url = S3Steps.GetClient(binder, args.Context, binder.ItemAttribute)
                     .GetPreSignedUrl(binder.RBucketName, binder.RKeyName, binder.ProtocolOptions.ToString(), binder.HTTPOptions.ToString(), binder.Expression);
-                args.Context.SetVariable(binder.RResulatVariable, url);
+                args.Context.SetVariable(binder.RResultVariable, url);
             });
         }
     }

@@ -73,8 +73,8 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                     MaxKeys = string.IsNullOrEmpty(binder.MaxKey) ? 0 : binder.RMaxKey
                 }, out nextMarker);
                 args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(items, S3Steps.ListColumns));
-                if (!string.IsNullOrEmpty(binder.ResulatVariable))
-                    args.Context.SetVariable(binder.ResulatVariable, nextMarker);
+                if (!string.IsNullOrEmpty(binder.ResultVariable))
+                    args.Context.SetVariable(binder.ResultVariable, nextMarker);
             });
         }
     }

@@ -76,10 +76,10 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
                     MaxKeys = string.IsNullOrEmpty(binder.MaxKey) ? 0 : binder.RMaxKey
                 }, out nextKeyMarker, out nextVersionIdMarker);
                 args.Context.SetDataset(binder.RDataset, Steps.ToDataSet(items, S3Steps.ListColumns.Concat(new[] { "VersionId", "IsLatest", "IsDeleteMarker" }).ToArray()));
-                if (!string.IsNullOrEmpty(binder.ResulatVariableNextMarker))
-                    args.Context.SetVariable(binder.ResulatVariableNextMarker, nextKeyMarker);
-                if (!string.IsNullOrEmpty(binder.ResulatVariableVersionID))
-                    args.Context.SetVariable(binder.ResulatVariableVersionID, nextVersionIdMarker);
+                if (!string.IsNullOrEmpty(binder.ResultVariableNextMarker))
+                    args.Context.SetVariable(binder.ResultVariableNextMarker, nextKeyMarker);
+                if (!string.IsNullOrEmpty(binder.ResultVariableVersionID))
+                    args.Context.SetVariable(binder.ResultVariableVersionID, nextVersionIdMarker);
             });
         }
     }

@@ -30,7 +30,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
 
             // Only the canned path names an ACL value; the other path has a fixed opening line
             // with no arguments.
-            if (binder.IscannedACL)
+            if (binder.IsCannedACL)
             {
                 args.Builder.AppendFormat(R.ActivitySDS3SetAcl, binder.ACLOptions.ToString());
             }
@@ -72,7 +72,7 @@ namespace BelveNex.Plugins.Amazon.Activities.S3
             S3Steps.Run(() =>
             {
                 S3SetACLRequestConstruct request = new S3SetACLRequestConstruct { BucketName = binder.RBucketName, Key = binder.KeyName, VersionId = binder.VersionID };
-                if (binder.IscannedACL)
+                if (binder.IsCannedACL)
                 {
                     request.CannedACL = binder.ACLOptions.ToString();
                 }

@@ -36,7 +36,7 @@ namespace BelveNex.Plugins.Amazon.Activities.SQS
             SQSSteps.Run(() =>
             {
                 SQSClient client = SQSSteps.GetClient(binder, args.Context);
-                args.Context.SetVariable(binder.RResultVariable, client.CreateQueue(binder.RQueueName, binder.RTimeOut));
+                args.Context.SetVariable(binder.RResultVariable, client.CreateQueue(binder.RQueueName, binder.RTimeout));
             });
         } // end method Execute
     } // end class CreateQueueActivity

@@ -153,10 +153,8 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             RangeType = p.GetEnum<KeyAttributeType>(PRangeType, KeyAttributeType.String);
             // The stored value is text and Convert.ToInt64 parses it. Text that is not numeric
             // throws a FormatException here, so one bad value stops the whole load.
-            var read = p.GetString(PRead, Default_CapacityUnits.ToString());
-            Read = Convert.ToInt64(read);
-            var write = p.GetString(PWrite, Default_CapacityUnits.ToString());
-            Write = Convert.ToInt64(write);
+            Read = Convert.ToInt64(p.GetString(PRead, Default_CapacityUnits.ToString()));
+            Write = Convert.ToInt64(p.GetString(PWrite, Default_CapacityUnits.ToString()));
         }
 
         public override void Save(AmlParam p, IContext context)

@@ -76,7 +76,7 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
             ResultDataset = p.GetString(PResultDataset);
             // The old misspelled key wins over the new one when both exist. Save writes the new
             // key and removes the old one.
-            if (p.Has(PResultDatasetOLD) == true)
+            if (p.Has(PResultDatasetOLD))
             {
                 ResultDataset = p.GetString(PResultDatasetOLD);
             }

@@ -75,10 +75,8 @@ namespace BelveNex.Plugins.Amazon.Binders.DynamoDB
 
             // A missing READ or WRITE loads as 5, because Save leaves out 5 and any non-positive
             // value.
-            var read = p.GetString(PRead, Default_CapacityUnits.ToString());
-            Read = Convert.ToInt64(read);
-            var write = p.GetString(PWrite, Default_CapacityUnits.ToString());
-            Write = Convert.ToInt64(write);
+            Read = Convert.ToInt64(p.GetString(PRead, Default_CapacityUnits.ToString()));
+            Write = Convert.ToInt64(p.GetString(PWrite, Default_CapacityUnits.ToString()));
         }
 
         public override void Save(AmlParam p, IContext context)

@@ -8,7 +8,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
     #endregion
 
     /// <summary>
-    /// Holds the public address and the server it should be bound to.
+    /// Holds the public address and the instance it should be bound to.
     /// </summary>
     public class AssociateAddressBinder : SessionBinder
     {

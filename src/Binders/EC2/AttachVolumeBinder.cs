@@ -8,7 +8,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
     #endregion
 
     /// <summary>
-    /// Holds the disk, the target server and the device name to attach it under.
+    /// Holds the volume, the target instance and the device name to attach it under.
     /// </summary>
     public class AttachVolumeBinder : SessionBinder
     {
@@ -45,10 +45,6 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
 
         #region Required Properties
 
-        /// <summary>
-        /// The exception carries the saved parameter key, not the property name, so the error
-        /// points at the stored setting.
-        /// </summary>
         public string RVolumeID
         {
             get { if (string.IsNullOrWhiteSpace(VolumeID)) throw new MissingRequiredParameterException("VOLUMEID"); return VolumeID; }

@@ -2,13 +2,13 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for creating a login key and writing it to a file, with an optional overwrite flag.
+  /// Settings for creating a key pair and writing it to a file, with an optional overwrite flag.
   /// </summary>
   public class CreateKeyBinder : SessionBinder {
-    public string KeypairName {
-      get {return this._KeypairName;}
-      set {this._KeypairName = value; RaisePropertyChanged("KeypairName");}
-    }private string _KeypairName;
+    public string KeyPairName {
+      get {return this._KeyPairName;}
+      set {this._KeyPairName = value; RaisePropertyChanged("KeyPairName");}
+    }private string _KeyPairName;
     public string FilePath {
       get {return this._FilePath;}
       set {this._FilePath = value; RaisePropertyChanged("FilePath");}
@@ -18,10 +18,10 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       set {this._IsOverwrite = value; RaisePropertyChanged("IsOverwrite");}
     }private bool _IsOverwrite;
 
-    public string RKeypairName {
+    public string RKeyPairName {
       get {
-        if (String.IsNullOrWhiteSpace(KeypairName)) throw new MissingRequiredParameterException("KEYPAIR");
-        return KeypairName;
+        if (String.IsNullOrWhiteSpace(KeyPairName)) throw new MissingRequiredParameterException("KEYPAIR");
+        return KeyPairName;
       }
     }
     /// <summary>
@@ -37,7 +37,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
     public override void Load(AmlParam p, IContext context) {
       base.Load(p, context);
 
-      KeypairName = p.GetString("KEYPAIR");
+      KeyPairName = p.GetString("KEYPAIR");
       FilePath = p.GetString("FILE");
       // When OVERWRITEFILE is absent the flag keeps its current value, false on a new object.
       if (p.Has("OVERWRITEFILE")) IsOverwrite = p.GetBoolean("OVERWRITEFILE");
@@ -46,7 +46,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
     public override void Save(AmlParam p, IContext context) {
       base.Save(p, context);
 
-      p.Set("KEYPAIR", KeypairName);
+      p.Set("KEYPAIR", KeyPairName);
       p.Set("FILE", FilePath);
       // Only true is stored, as "yes"; false is saved by omitting the key.
       if (IsOverwrite) p.Set("OVERWRITEFILE", "yes"); else p.Set("OVERWRITEFILE", null);

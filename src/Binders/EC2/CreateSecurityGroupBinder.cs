@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for creating a firewall group; both name and description are required.
+  /// Settings for creating a security group; both name and description are required.
   /// </summary>
   public class CreateSecurityGroupBinder : SessionBinder {
     public string GroupName {

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for backing up a disk; the disk is required, and description and result dataset are
+  /// Settings for creating a snapshot of a volume; the volume is required, and description and result dataset are
   /// optional.
   /// </summary>
   public class CreateSnapShotBinder : SessionBinder {
@@ -18,7 +18,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
     private string _Dataset;
 
     /// <summary>
-    /// Throws for a blank disk identifier; description and dataset are never checked.
+    /// Throws for a blank volume identifier; description and dataset are never checked.
     /// </summary>
     public string RVolumeID {
       get {

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for creating a disk; size and zone are required, and a source backup and result
+  /// Settings for creating a volume; size and zone are required, and a source snapshot and result
   /// dataset are optional.
   /// </summary>
   public class CreateVolumeBinder : SessionBinder{
@@ -51,7 +51,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
 
       VolumeSize = p.GetString("SIZE");
       // "No Preference" is the default text when no zone was stored.
-      AvailabilityZone = p.GetString("ZONE","No Preference");
+      AvailabilityZone = p.GetString("ZONE", Actions.Parameters.Default_EC2AvailabilityZone);
       if (p.Has("SNAPSHOTID")) SnapShotID = p.GetString("SNAPSHOTID");
       // The result dataset is optional here, unlike in the list settings.
       if (p.Has("RESULTDATASET")) Dataset = p.GetString("RESULTDATASET");

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for deleting a firewall group by name.
+  /// Settings for deleting a security group by name.
   /// </summary>
   public class DeleteSecurityGroupBinder : SessionBinder{
     public string GroupName {

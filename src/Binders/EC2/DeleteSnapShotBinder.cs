@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for deleting one backup, identified by SNAPSHOTID.
+  /// Settings for deleting one snapshot, identified by SNAPSHOTID.
   /// </summary>
   public class DeleteSnapShotBinder : SessionBinder{
     public string SnapShotID {
@@ -11,7 +11,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
     }private string _SnapShotID;
 
     /// <summary>
-    /// Throws for a blank or whitespace backup identifier.
+    /// Throws for a blank or whitespace snapshot identifier.
     /// </summary>
     public string RSnapShotID {
       get {
@@ -29,7 +29,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
     public override void Save(AmlParam p, IContext context) {
       base.Save(p, context);
 
-      // Always written, even when empty, unlike the optional backup filter in the list settings.
+      // Always written, even when empty, unlike the optional snapshot filter in the list settings.
       p.Set("SNAPSHOTID", SnapShotID);
     }
   }

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for deleting one disk, identified by VOLUMEID.
+  /// Settings for deleting one volume, identified by VOLUMEID.
   /// </summary>
   public class DeleteVolumeBinder : SessionBinder{
     public string VolumeID {get => _VolumeID;set {_VolumeID=value;RaisePropertyChanged("VolumeID");}}private string _VolumeID;

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for detaching a disk; only the disk identifier is required, while server, device and
+  /// Settings for detaching a volume; only the volume identifier is required, while instance, device and
   /// force are optional.
   /// </summary>
   public class DetachVolumeBinder : SessionBinder {
@@ -24,7 +24,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
     }private bool _IsForce;
 
     /// <summary>
-    /// Only the disk is enforced; server and device may be left empty.
+    /// Only the volume is enforced; instance and device may be left empty.
     /// </summary>
     public string RVolumeID {
       get {

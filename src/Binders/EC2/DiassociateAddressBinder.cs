@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for releasing a public address from its server; the address is required.
+  /// Settings for releasing a public address from its instance; the address is required.
   /// </summary>
   public class DiassociateAddressBinder : SessionBinder {
     public string PublicIP {

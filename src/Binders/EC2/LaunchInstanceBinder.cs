@@ -5,7 +5,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
     using BelveNex.Resources.Plugins.Amazon;
 
     /// <summary>
-    /// Holds everything needed to launch servers. Image and instance type are each kept both as a
+    /// Holds everything needed to launch instances. Image and instance type are each kept both as a
     /// display label and as the raw saved value, the *Parameter properties.
     /// </summary>
     public class LaunchInstanceBinder : SessionBinder
@@ -182,10 +182,8 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
         public override void Load(AmlParam p, IContext context)
         {
             base.Load(p, context);
-            // Initial values are needed only for the out parameters of TryParse. TryParse
-            // overwrites them either way.
-            AWSEC2ImageID amiImageName = AWSEC2ImageID.ami22b0534b;
-            AWSEC2InstanceType amiInstanceName = AWSEC2InstanceType.m1small;
+            AWSEC2ImageID amiImageName;
+            AWSEC2InstanceType instanceType;
 
             if (p.Has("IMAGEID"))
             {
@@ -213,10 +211,10 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
                 InstanceTypeParameter = p.GetString("INSTANCETYPE");
                 // Dots are removed so the saved type can match an enum member name. Unknown types
                 // are kept verbatim.
-                string ImageId = p.GetString("INSTANCETYPE").Replace(".", string.Empty);
-                if (System.Enum.TryParse<AWSEC2InstanceType>(ImageId, out amiInstanceName))
+                string instanceTypeName = p.GetString("INSTANCETYPE").Replace(".", string.Empty);
+                if (System.Enum.TryParse<AWSEC2InstanceType>(instanceTypeName, out instanceType))
                 {
-                    InstanceType = amiInstanceName.GetLabel();
+                    InstanceType = instanceType.GetLabel();
                 }
                 else
                 {
@@ -230,10 +228,10 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
             KeyPairName = p.GetString("KEYPAIR");
             // "No Preference" is stored as ordinary text. Nothing here treats it specially, so it
             // is saved back unchanged.
-            AvailabilityZone = p.GetString("ZONE", "No Preference");
-            NumberInstance = p.GetString("TOTALINSTANCES", "1");
+            AvailabilityZone = p.GetString("ZONE", Parameters.Default_EC2AvailabilityZone);
+            NumberInstance = p.GetString("TOTALINSTANCES", Parameters.Default_EC2NoOfInstances);
             // Optional values are read only when present, so previously held values survive an
-            // absent key. The key "KernalID" is mixed case and must match Save exactly.
+            // absent key.
             if (p.Has("KernalID")) KernalID = p.GetString("KernalID");
             if (p.Has("RAMDISKID")) RAMDiskID = p.GetString("RAMDISKID");
             if (p.Has("USERDATA")) UserData = p.GetString("USERDATA");
@@ -250,42 +248,42 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
             // Maps each display label back to its raw id so the saved parameter never holds
             // localized text. Comparison ignores case. Any text that matches no label is saved
             // as-is.
-            string ImageId = ImageID.ToString();
+            string imageLabel = ImageID;
             // The label "R" text must stay paired with the id on the next line. If a label is
             // added here without its id, the label itself is saved as the image.
-            if (ImageId.Equals(R.EnumLabelamib232d0db.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            if (imageLabel.Equals(R.EnumLabelamib232d0db, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-b232d0db");
             }
-            else if (ImageId.Equals(R.EnumLabelami22b0534b.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelami22b0534b, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-22b0534b");
             }
-            else if (ImageId.Equals(R.EnumLabelami2cb05345.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelami2cb05345, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-2cb05345");
             }
-            else if (ImageId.Equals(R.EnumLabelami84db39ed.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelami84db39ed, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-84db39ed");
             }
-            else if (ImageId.Equals(R.EnumLabelami86db39ef.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelami86db39ef, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-86db39ef");
             }
-            else if (ImageId.Equals(R.EnumLabelami69c32f00.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelami69c32f00, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-69c32f00");
             }
-            else if (ImageId.Equals(R.EnumLabelami45c22e2c.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelami45c22e2c, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-45c22e2c");
             }
-            else if (ImageId.Equals(R.EnumLabelamicdc22ea4.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelamicdc22ea4, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-cdc22ea4");
             }
-            else if (ImageId.Equals(R.EnumLabelami2bc32f42.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (imageLabel.Equals(R.EnumLabelami2bc32f42, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("IMAGEID", "ami-2bc32f42");
             }
@@ -296,36 +294,36 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
 
             // This is the same label-to-id mapping for instance types. It must be kept in step
             // with the enum used in Load.
-            string InstanceName = InstanceType.ToString();
-            if (InstanceName.Equals(R.EnumLabelm1small.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            string instanceTypeLabel = InstanceType;
+            if (instanceTypeLabel.Equals(R.EnumLabelm1small, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "m1.small");
             }
-            else if (InstanceName.Equals(R.EnumLabelc1medium.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (instanceTypeLabel.Equals(R.EnumLabelc1medium, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "c1.medium");
             }
-            else if (InstanceName.Equals(R.EnumLabelm1large.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (instanceTypeLabel.Equals(R.EnumLabelm1large, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "m1.large");
             }
-            else if (InstanceName.Equals(R.EnumLabelm1xlarge.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (instanceTypeLabel.Equals(R.EnumLabelm1xlarge, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "m1.xlarge");
             }
-            else if (InstanceName.Equals(R.EnumLabelm2xlarge.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (instanceTypeLabel.Equals(R.EnumLabelm2xlarge, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "m2.xlarge");
             }
-            else if (InstanceName.Equals(R.EnumLabelm22xlarge.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (instanceTypeLabel.Equals(R.EnumLabelm22xlarge, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "m2.2xlarge");
             }
-            else if (InstanceName.Equals(R.EnumLabelm24xlarge.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (instanceTypeLabel.Equals(R.EnumLabelm24xlarge, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "m2.4xlarge");
             }
-            else if (InstanceName.Equals(R.EnumLabelc1xlarge.ToString(), System.StringComparison.InvariantCultureIgnoreCase))
+            else if (instanceTypeLabel.Equals(R.EnumLabelc1xlarge, System.StringComparison.InvariantCultureIgnoreCase))
             {
                 p.Set("INSTANCETYPE", "c1.xlarge");
             }

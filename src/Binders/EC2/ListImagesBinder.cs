@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for listing images into a result dataset, with optional image, runner and owner
+  /// Settings for listing images into a result dataset, with optional image, executable-by and owner
   /// filters.
   /// </summary>
   public class ListImagesBinder : SessionBinder {
@@ -30,7 +30,6 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       Dataset = p.GetString("RESULTDATASET");
       // An explicit empty-string default is passed here, unlike the other optional reads.
       if(p.Has("IMAGEID")) ImageID = p.GetString("IMAGEID",String.Empty);
-      // The stored key is EXECUTEBY while the property is ExecutableBy; Save uses the same key.
       if(p.Has("EXECUTEBY")) ExecutableBy = p.GetString("EXECUTEBY");
       if(p.Has("OWNER")) Owner = p.GetString("OWNER");
     }

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for listing login keys; the only value is the result dataset name.
+  /// Settings for listing key pairs; the only value is the result dataset name.
   /// </summary>
   public class ListKeyPairsBinder: SessionBinder {
     public string Dataset { get => _Dataset; set { _Dataset = value; RaisePropertyChanged("Dataset"); } }

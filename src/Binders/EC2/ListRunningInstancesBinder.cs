@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for listing servers into a result dataset, optionally narrowed to one server
+  /// Settings for listing instances into a result dataset, optionally narrowed to one instance
   /// identifier.
   /// </summary>
   public class ListRunningInstancesBinder: SessionBinder {

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for listing firewall groups into a result dataset, optionally narrowed to one group
+  /// Settings for listing security groups into a result dataset, optionally narrowed to one group
   /// name.
   /// </summary>
   public class ListSecurityGroupsBinder: SessionBinder {

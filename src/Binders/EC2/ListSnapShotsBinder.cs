@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for listing backups; owner and result dataset are required, while backup identifier
+  /// Settings for listing snapshots; owner and result dataset are required, while snapshot identifier
   /// and restore permission are optional filters.
   /// </summary>
   public class ListSnapShotsBinder: SessionBinder {
@@ -44,7 +44,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
 
       Dataset = p.GetString("RESULTDATASET");
       // "Self" is the default when no owner was stored.
-      Owner = p.GetString("OWNER", "Self");
+      Owner = p.GetString("OWNER", Actions.Parameters.Default_Owner);
       if (p.Has("SNAPSHOTID")) SnapShotID = p.GetString("SNAPSHOTID");
       // The stored key is spelled RESTOREABLEBY; Save uses the same spelling, so both must change
       // together.

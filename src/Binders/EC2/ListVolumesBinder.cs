@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for listing disks into a named result dataset, optionally narrowed to one disk.
+  /// Settings for listing volumes into a named result dataset, optionally narrowed to one volume.
   /// </summary>
   public class ListVolumesBinder : SessionBinder {
     public string VolumeID { get => _VolumeID; set { _VolumeID = value; RaisePropertyChanged("VolumeID"); } }
@@ -24,7 +24,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2 {
       base.Load(p, context);
 
       Dataset = p.GetString("RESULTDATASET");
-      // The disk filter is read only when the key exists, so an absent key leaves the property
+      // The volume filter is read only when the key exists, so an absent key leaves the property
       // unchanged.
       if (p.Has("VOLUMEID")) VolumeID = p.GetString("VOLUMEID");
     }

@@ -2,7 +2,7 @@ using System;
 
 namespace BelveNex.Plugins.Amazon.Binders.EC2 {
   /// <summary>
-  /// Settings for rebooting one server; the server identifier is the only value it holds.
+  /// Settings for rebooting one instance; the instance identifier is the only value it holds.
   /// </summary>
   public class RebootInstanceBinder: SessionBinder {
     public string InstanceID {

@@ -8,7 +8,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
     #endregion
 
     /// <summary>
-    /// Closes a firewall rule in one of two mutually exclusive forms: an address range with
+    /// Closes a security group rule in one of two mutually exclusive forms: an address range with
     /// protocol and ports, or a source group with its owner. This class mirrors the authorize step
     /// key for key, so saved steps of either kind share one layout.
     /// </summary>
@@ -104,10 +104,6 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
             get { if (string.IsNullOrWhiteSpace(UserID)) throw new MissingRequiredParameterException("USERID"); return UserID; }
         }
 
-        /// <summary>
-        /// The key named here is "SOURCEGROUP", which matches the saved key rather than the
-        /// property name.
-        /// </summary>
         public string RSourceSecurityGroup
         {
             get { if (string.IsNullOrWhiteSpace(SourceSecurityGroup)) throw new MissingRequiredParameterException("SOURCEGROUP"); return SourceSecurityGroup; }

@@ -4,7 +4,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
     using BelveNex.Plugins.Amazon.Binders;
 
     /// <summary>
-    /// Holds the server to stop, whether to force the stop, and an optional result dataset.
+    /// Holds the instance to stop, whether to force the stop, and an optional result dataset.
     /// </summary>
     public class StopInstanceBinder : SessionBinder
     {

@@ -4,7 +4,7 @@ namespace BelveNex.Plugins.Amazon.Binders.EC2
     using BelveNex.Plugins.Amazon.Binders;
 
     /// <summary>
-    /// Holds the server to terminate and an optional dataset name for the result.
+    /// Holds the instance to terminate and an optional dataset name for the result.
     /// </summary>
     public class TerminateInstanceBinder : SessionBinder
     {

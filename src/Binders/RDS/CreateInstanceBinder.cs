@@ -22,7 +22,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
         private string    _DatabaseName;
         private string    _BackupPeriod;
         private string    _BackupWindow;
-        private string    _MaintananceWindow;
+        private string    _MaintenanceWindow;
 
         public string InstanceIdentifier
         {
@@ -150,13 +150,13 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
                 RaisePropertyChanged("BackupWindow");
             }
         }
-        public string MaintananceWindow
+        public string MaintenanceWindow
         {
-            get { return _MaintananceWindow; }
+            get { return _MaintenanceWindow; }
             set
             {
-                _MaintananceWindow = value;
-                RaisePropertyChanged("MaintananceWindow");
+                _MaintenanceWindow = value;
+                RaisePropertyChanged("MaintenanceWindow");
             }
         }
 
@@ -244,15 +244,15 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
                     MasterPassword = password;
                 }
             }
-            Port = p.GetString("PORT", "3306");
-            Size = p.GetString("STORAGE", "5");
-            Engine = p.GetString("ENGINE", "MySQL");
+            Port = p.GetString("PORT", Actions.Parameters.Default_RDSPort);
+            Size = p.GetString("STORAGE", Actions.Parameters.Default_RDSStorageSize);
+            Engine = p.GetString("ENGINE", Actions.Parameters.Default_RdsEngine);
             if (p.Has("SECURITYGROUP")) SecurityGroup = p.GetString("SECURITYGROUP");
             if (p.Has("PARAMGROUP")) ParameterGroup = p.GetString("PARAMGROUP");
             if (p.Has("DATABASE")) DatabaseName = p.GetString("DATABASE");
             if (p.Has("BACKUPPERIOD")) BackupPeriod = p.GetString("BACKUPPERIOD");
             if (p.Has("BACKUPWINDOW")) BackupWindow = p.GetString("BACKUPWINDOW");
-            if (p.Has("MAINTENANCEWINDOW")) MaintananceWindow = p.GetString("MAINTENANCEWINDOW");
+            if (p.Has("MAINTENANCEWINDOW")) MaintenanceWindow = p.GetString("MAINTENANCEWINDOW");
             if (p.Has("RESULTDATASET")) Dataset = p.GetString("RESULTDATASET");
         }
         public override void Save(Session.AmlParam p, Context.IContext context)
@@ -261,9 +261,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             p.Set("INSTANCEID", InstanceIdentifier);
             p.Set("INSTANCETYPE", InstanceType);
             p.Set("ZONE", AvailabilityZone);
-            // Written from the field directly; the property holds the same value, so either gives
-            // the same result.
-            p.Set("MASTERUSER", _MasterUserName);
+            p.Set("MASTERUSER", MasterUserName);
             // Always encrypted and written, even when no password was set, so the key is always
             // present after Save.
             p.Set("MASTERPWD", context.Encrypt(MasterPassword));
@@ -277,7 +275,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             p.Set("DATABASE", DatabaseName, false);
             p.Set("BACKUPPERIOD", BackupPeriod, false);
             p.Set("BACKUPWINDOW", BackupWindow, false);
-            p.Set("MAINTENANCEWINDOW", MaintananceWindow, false);
+            p.Set("MAINTENANCEWINDOW", MaintenanceWindow, false);
             p.Set("RESULTDATASET", Dataset, false);
         }
     }

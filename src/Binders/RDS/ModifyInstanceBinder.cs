@@ -16,7 +16,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
         private string _SecurityGroup;
         private string _ParameterGroup;
         private string _BackupWindow;
-        private string _MaintananceWindow;
+        private string _MaintenanceWindow;
         private bool _IsApply;
         private string _Dataset;
 
@@ -92,13 +92,13 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
                 RaisePropertyChanged("BackupWindow");
             }
         }
-        public string MaintananceWindow
+        public string MaintenanceWindow
         {
-            get { return _MaintananceWindow; }
+            get { return _MaintenanceWindow; }
             set 
             { 
-                _MaintananceWindow = value;
-                RaisePropertyChanged("MaintananceWindow");
+                _MaintenanceWindow = value;
+                RaisePropertyChanged("MaintenanceWindow");
             }
         }
         public bool IsApply
@@ -161,7 +161,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             // The defaults fill the form when the key is missing; once saved they are stored like
             // any other value.
             InstanceType = p.GetString("INSTANCETYPE", "db.m1.small");
-            Size = p.GetString("STORAGE", "5");
+            Size = p.GetString("STORAGE", Actions.Parameters.Default_RDSStorageSize);
             // The stored password is encrypted. It is decrypted only when present, so
             // MasterPassword stays null for a step without one.
             string password = p.GetString("MASTERPWD");
@@ -171,7 +171,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             if (p.Has("SECURITYGROUP")) SecurityGroup = p.GetString("SECURITYGROUP");
             if (p.Has("PARAMGROUP")) ParameterGroup = p.GetString("PARAMGROUP");
             if (p.Has("BACKUPWINDOW")) BackupWindow = p.GetString("BACKUPWINDOW");
-            if (p.Has("MAINTENANCEWINDOW")) MaintananceWindow = p.GetString("MAINTENANCEWINDOW");
+            if (p.Has("MAINTENANCEWINDOW")) MaintenanceWindow = p.GetString("MAINTENANCEWINDOW");
             // Absent APPLYFAST reads as false; Save writes "yes" only when true, so a false flag
             // leaves no key.
             IsApply = p.GetBoolean("APPLYFAST");
@@ -190,7 +190,7 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             p.Set("SECURITYGROUP", SecurityGroup, false);
             p.Set("PARAMGROUP", ParameterGroup, false);
             p.Set("BACKUPWINDOW", BackupWindow, false);
-            p.Set("MAINTENANCEWINDOW", MaintananceWindow, false);
+            p.Set("MAINTENANCEWINDOW", MaintenanceWindow, false);
             if (IsApply) p.Set("APPLYFAST", "yes"); else p.Set("APPLYFAST", null);
             p.Set("RESULTDATASET", Dataset, false);
         }

@@ -80,10 +80,6 @@ namespace BelveNex.Plugins.Amazon.Binders.RDS
             }
         }
 
-        /// <summary>
-        /// Required-value accessors throw MissingRequiredParameterException naming the stored key,
-        /// so the message matches the saved parameter rather than the property.
-        /// </summary>
         public string RGroupName
         {
             get

@@ -199,7 +199,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             // Missing values fall back to a private ACL and to copying the source metadata.
             ACLOptions = p.GetEnum<CannedACL>("ACL", CannedACL.Private, false);
             MetaDataOptions = p.GetEnum<MetaDataDirective>("DIRECTIVE", MetaDataDirective.Copy, false);
-            Timeout = p.GetString("TIMEOUT", "20");
+            Timeout = p.GetString("TIMEOUT", Parameters.Default_S3Timeout.ToString());
             if (p.Has("SOURCEVERSION")) SourceVersionID = p.GetString("SOURCEVERSION");
             // A missing RESULTDATASET keeps the current Dataset, but RDataset will throw if it
             // stays empty.

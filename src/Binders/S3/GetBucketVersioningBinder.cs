@@ -35,14 +35,14 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
         #region Result Variable
 
-        private string _ResulatVariable;
-        public string ResulatVariable
+        private string _ResultVariable;
+        public string ResultVariable
         {
-            get => _ResulatVariable;
+            get => _ResultVariable;
             set
             {
-                _ResulatVariable = value;
-                RaisePropertyChanged("ResulatVariable");
+                _ResultVariable = value;
+                RaisePropertyChanged("ResultVariable");
             }
         }
 
@@ -64,17 +64,13 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             }
         }
 
-        /// <summary>
-        /// The property name is spelled ResulatVariable, but the stored key and the error both use
-        /// RESULTVARIABLE. Keep the key unchanged or saved steps will no longer load.
-        /// </summary>
-        public string RResulatVariable
+        public string RResultVariable
         {
             get
             {
-                if (string.IsNullOrWhiteSpace(ResulatVariable))
+                if (string.IsNullOrWhiteSpace(ResultVariable))
                     throw new MissingRequiredParameterException("RESULTVARIABLE");
-                return ResulatVariable;
+                return ResultVariable;
             }
         }
 
@@ -83,7 +79,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             base.Load(p, context);
 
             BucketName = p.GetString("BUCKETNAME");
-            ResulatVariable = p.GetString("RESULTVARIABLE");
+            ResultVariable = p.GetString("RESULTVARIABLE");
 
             // The collection is refilled in place so existing bindings stay attached.
             ItemAttribute.Clear();
@@ -95,7 +91,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
         {
             base.Save(p, context);
             p.Set("BUCKETNAME", BucketName);
-            p.Set("RESULTVARIABLE", ResulatVariable);
+            p.Set("RESULTVARIABLE", ResultVariable);
 
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();

@@ -14,7 +14,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
         private URLProtocol _ProtocolOptions;
         private HTTPVerbs _HTTPOptions;
         private string _Expression;
-        private string _ResulatVariable;
+        private string _ResultVariable;
 
         public GetPresignedURLBinder()
         {
@@ -67,13 +67,13 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 RaisePropertyChanged("Expression");
             }
         }
-        public string ResulatVariable
+        public string ResultVariable
         {
-            get { return _ResulatVariable; }
+            get { return _ResultVariable; }
             set
             {
-                _ResulatVariable = value;
-                RaisePropertyChanged("ResulatVariable");
+                _ResultVariable = value;
+                RaisePropertyChanged("ResultVariable");
             }
         }
 
@@ -97,17 +97,13 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             }
         }
 
-        /// <summary>
-        /// Thrown under the key RESULTVARIABLE, which is the key Load and Save use for this
-        /// property.
-        /// </summary>
-        public string RResulatVariable
+        public string RResultVariable
         {
             get
             {
-                if (string.IsNullOrWhiteSpace(ResulatVariable))
+                if (string.IsNullOrWhiteSpace(ResultVariable))
                     throw new MissingRequiredParameterException("RESULTVARIABLE");
-                return ResulatVariable;
+                return ResultVariable;
             }
         }
 
@@ -119,7 +115,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             // Missing protocol and verb keys fall back to HTTP and Get.
             ProtocolOptions = p.GetEnum<URLProtocol>("URLPROTOCOL", URLProtocol.HTTP);
             HTTPOptions = p.GetEnum<HTTPVerbs>("HTTPVERB", HTTPVerbs.Get);
-            ResulatVariable = p.GetString("RESULTVARIABLE");
+            ResultVariable = p.GetString("RESULTVARIABLE");
             // Expression keeps its previous value when EXPIRES is absent, since it is assigned
             // only when the key exists.
             if (p.Has("EXPIRES"))
@@ -139,7 +135,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("KEYNAME", KeyName);
             p.Set("URLPROTOCOL", ProtocolOptions);
             p.Set("HTTPVERB", HTTPOptions);
-            p.Set("RESULTVARIABLE", ResulatVariable);
+            p.Set("RESULTVARIABLE", ResultVariable);
             // EXPIRES is always written, even when Expression is null or empty, unlike the
             // optional keys of the other binders.
             p.Set("EXPIRES", Expression);

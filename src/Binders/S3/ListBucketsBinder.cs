@@ -35,9 +35,6 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
         #endregion
 
-        /// <summary>
-        /// The property is Dataset, but the key and the error both use RESULTDATASET.
-        /// </summary>
         public string RDataset
         {
             get

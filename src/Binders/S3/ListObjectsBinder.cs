@@ -11,7 +11,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
     {
         #region Variables
         private string _BucketName;
-        private string _ResulatVariable;
+        private string _ResultVariable;
         private string _Dataset;
         private string _Prefix;
         private string _Marker;
@@ -21,7 +21,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
         #region Properties
         public string BucketName { get { return _BucketName; } set { _BucketName = value; RaisePropertyChanged("BucketName"); } }
-        public string ResulatVariable { get { return _ResulatVariable; } set { _ResulatVariable = value; RaisePropertyChanged("ResulatVariable"); } }
+        public string ResultVariable { get { return _ResultVariable; } set { _ResultVariable = value; RaisePropertyChanged("ResultVariable"); } }
         public string Dataset { get { return _Dataset; } set { _Dataset = value; RaisePropertyChanged("Dataset"); } }
         public string Prefix { get { return _Prefix; } set { _Prefix = value; RaisePropertyChanged("Prefix"); } }
         public string Marker { get { return _Marker; } set { _Marker = value; RaisePropertyChanged("Marker"); } }
@@ -71,9 +71,9 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (p.Has("MARKER")) Marker = p.GetString("MARKER");
             if (p.Has("MAXKEYS")) MaxKey = p.GetString("MAXKEYS");
             if (p.Has("DELIMITER")) Delimiter = p.GetString("DELIMITER");
-            // ResulatVariable is the name of the variable that receives the next marker, stored as
+            // ResultVariable is the name of the variable that receives the next marker, stored as
             // NEXTMARKER.
-            if (p.Has("NEXTMARKER")) ResulatVariable = p.GetString("NEXTMARKER");
+            if (p.Has("NEXTMARKER")) ResultVariable = p.GetString("NEXTMARKER");
 
             // Cleared so a reused binder does not accumulate headers across loads.
             ItemAttribute.Clear();
@@ -90,7 +90,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("MARKER", Marker, false);
             p.Set("MAXKEYS", MaxKey, false);
             p.Set("DELIMITER", Delimiter, false);
-            p.Set("NEXTMARKER", ResulatVariable, false);
+            p.Set("NEXTMARKER", ResultVariable, false);
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();
             if (ItemAttribute.Count > 0)

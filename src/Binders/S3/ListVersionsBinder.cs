@@ -17,8 +17,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
         private string _MaxKey;
         private string _Delimiter;
         private string _VersionID;
-        private string _ResulatVariableNextMarker;
-        private string _ResulatVariableVersionID;
+        private string _ResultVariableNextMarker;
+        private string _ResultVariableVersionID;
         #endregion
 
         #region Properties
@@ -29,8 +29,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
         public string MaxKey { get { return _MaxKey; } set { _MaxKey = value; RaisePropertyChanged("MaxKey"); } }
         public string Delimiter { get { return _Delimiter; } set { _Delimiter = value; RaisePropertyChanged("Delimiter"); } }
         public string VersionID { get { return _VersionID; } set { _VersionID = value; RaisePropertyChanged("VersionID"); } }
-        public string ResulatVariableNextMarker { get { return _ResulatVariableNextMarker; } set { _ResulatVariableNextMarker = value; RaisePropertyChanged("ResulatVariableNextMarker"); } }
-        public string ResulatVariableVersionID { get { return _ResulatVariableVersionID; } set { _ResulatVariableVersionID = value; RaisePropertyChanged("ResulatVariableVersionID"); } }
+        public string ResultVariableNextMarker { get { return _ResultVariableNextMarker; } set { _ResultVariableNextMarker = value; RaisePropertyChanged("ResultVariableNextMarker"); } }
+        public string ResultVariableVersionID { get { return _ResultVariableVersionID; } set { _ResultVariableVersionID = value; RaisePropertyChanged("ResultVariableVersionID"); } }
         public ObservableCollection<Header> ItemAttribute { get; set; }
         public string RBucketName
         {
@@ -85,8 +85,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (p.Has("VERSIONMARKER")) VersionID = p.GetString("VERSIONMARKER");
             // These hold the names of variables that receive the next key and version markers, not
             // the marker values themselves.
-            if (p.Has("NEXTMARKER")) ResulatVariableNextMarker = p.GetString("NEXTMARKER");
-            if (p.Has("NEXTVERSIONID")) ResulatVariableVersionID = p.GetString("NEXTVERSIONID");
+            if (p.Has("NEXTMARKER")) ResultVariableNextMarker = p.GetString("NEXTMARKER");
+            if (p.Has("NEXTVERSIONID")) ResultVariableVersionID = p.GetString("NEXTVERSIONID");
             ItemAttribute.Clear();
             foreach (Header item in p.GetObjects<Header>())
                 ItemAttribute.Add(item);
@@ -102,8 +102,8 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             p.Set("MAXKEYS", MaxKey, false);
             p.Set("DELIMITER", Delimiter, false);
             p.Set("VERSIONMARKER", VersionID, false);
-            p.Set("NEXTMARKER", ResulatVariableNextMarker, false);
-            p.Set("NEXTVERSIONID", ResulatVariableVersionID, false);
+            p.Set("NEXTMARKER", ResultVariableNextMarker, false);
+            p.Set("NEXTVERSIONID", ResultVariableVersionID, false);
             // Stored objects are removed first, so the saved list replaces them even when empty.
             p.RemoveObjects();
             if (ItemAttribute.Count > 0)

@@ -365,7 +365,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             IsFile = true;
             KeyName = p.GetString("KEYNAME");
             BucketName = p.GetString("BUCKETNAME");
-            Timeout = p.GetString("TIMEOUT", "20");
+            Timeout = p.GetString("TIMEOUT", Parameters.Default_S3Timeout.ToString());
             ACLOptions = p.GetEnum<CannedACL>("ACL", CannedACL.Private);
             AWSStorageClass = p.GetEnum<AWSStorageClass>("STORAGECLASS", AWSStorageClass.Standard);
             AWSServerSideEncryption = p.GetEnum<AWSServerSideEncryption>("ENCRYPTIONTYPE", AWSServerSideEncryption.None);

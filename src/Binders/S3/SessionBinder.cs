@@ -257,10 +257,10 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
             // The mode is inferred from the stored data: an ACCESSKEY, even empty, means direct
             // credentials.
-            var buket= p.GetString("ACCESSKEY", null);
+            var accessKey = p.GetString("ACCESSKEY", null);
             // Markup that is exactly "<amawss3 />" in any letter case, meaning a step with no
             // attributes, also loads as a direct connection. Steps saved that way keep that mode.
-            if (buket != null || p.Markup.ToLower().Equals("<amawss3 />")) //backwards compatibility
+            if (accessKey != null || p.Markup.ToLower().Equals("<amawss3 />")) //backwards compatibility
             {
                 HostTypeConnection = HostTypeConnection.Host;
                 Mode = Provider.Custom;

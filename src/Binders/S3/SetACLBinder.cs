@@ -55,14 +55,14 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             }
         }
 
-        private bool _IscannedACL;
-        public bool IscannedACL
+        private bool _IsCannedACL;
+        public bool IsCannedACL
         {
-            get { return this._IscannedACL; }
+            get { return this._IsCannedACL; }
             set
             {
-                this._IscannedACL = value;
-                RaisePropertyChanged("IscannedACL");
+                this._IsCannedACL = value;
+                RaisePropertyChanged("IsCannedACL");
             }
         }
 
@@ -150,7 +150,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             base.Load(p, context);
             // Canned mode is the default, so a step with neither ACL nor owner keys loads as
             // canned with CannedACL.Private.
-            this.IscannedACL = true;
+            this.IsCannedACL = true;
             this.BucketName = p.GetString("BUCKETNAME");
             if (p.Has("KEYNAME")) this.KeyName = p.GetString("KEYNAME");
             if (p.Has("VERSION")) this.VersionID = p.GetString("VERSION");
@@ -159,7 +159,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             if (p.Has("ACL"))
             {
                 this.ACLOptions = p.GetEnum<CannedACL>("ACL", CannedACL.Private);
-                this.IscannedACL = true;
+                this.IsCannedACL = true;
                 this.IsAccessControlList = false;
             }
             // Owner and display name must both be present to switch to grant-list mode. This check
@@ -168,7 +168,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             {
                 this.OwnerID = p.GetString("OWNERID");
                 this.DisplayName = p.GetString("DISPLAYNAME");
-                this.IscannedACL = false;
+                this.IsCannedACL = false;
                 this.IsAccessControlList = true;
                 
                 // The same objects are read back as S3ACLConstruct here and as Header below. How
@@ -193,7 +193,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
 
             // Canned mode writes only ACL and removes the owner keys, and grant mode writes owner
             // and display name. Load relies on which keys exist to pick the mode again.
-            if (this.IscannedACL)
+            if (this.IsCannedACL)
             {
                 p.Set("ACL", this.ACLOptions);
                 p.Set("OWNERID", null);
@@ -218,7 +218,7 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
                 p.AddObjects<Header>(this.ItemAttribute);
             }
 
-            if (this.IsAccessControlList == true)
+            if (this.IsAccessControlList)
             {
                 // Grants are appended after any headers written above.
                 if (this.ACLListAttribute.Count > 0)

@@ -100,10 +100,6 @@ namespace BelveNex.Plugins.Amazon.Binders.S3
             }
         }
 
-        /// <summary>
-        /// The error names the stored key MFACODES rather than the property name, so it matches the
-        /// saved attribute.
-        /// </summary>
         public string RMFACode
         {
             get

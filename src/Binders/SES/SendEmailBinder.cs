@@ -280,8 +280,7 @@ public string ResultVariable
 
             p.Set(SendEmailBinder.PFrom, this.From);
             p.Set(SendEmailBinder.PTo, this.To);
-            // The extra false argument is passed for optional text fields and not for required
-            // ones. What it does is decided inside Set.
+            // Optional text values are not written when empty.
             p.Set(SendEmailBinder.PSubject, this.Subject, false);
             // Only one body source is written, chosen by IsBodyFile. The other value is dropped
             // from the saved step even when the property holds text.

@@ -80,10 +80,6 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
             }
         }
 
-        /// <summary>
-        /// The parameter name is ACTION, not the property name, so the error matches the stored
-        /// key.
-        /// </summary>
         public String RActionName
         {
             get

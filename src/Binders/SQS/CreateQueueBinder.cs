@@ -12,7 +12,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
     public class CreateQueueBinder: SessionBinder
     {
         private string _QueueName;
-        private string _TimeOut;
+        private string _Timeout;
         private string _ResultVariable;
 
         public string QueueName
@@ -25,13 +25,13 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
             }
         }
 
-        public string TimeOut
+        public string Timeout
         {
-            get { return _TimeOut; }
+            get { return _Timeout; }
             set
             {
-                _TimeOut = value;
-                RaisePropertyChanged("TimeOut");
+                _Timeout = value;
+                RaisePropertyChanged("Timeout");
             }
         }
 
@@ -66,14 +66,14 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
         }
 
         /// <summary>
-        /// TimeOut is text; GetInt turns it into a number at run time and reports problems under
+        /// Timeout is text; GetInt turns it into a number at run time and reports problems under
         /// TIMEOUT.
         /// </summary>
-        public int RTimeOut
+        public int RTimeout
         {
             get
             {
-                return GetInt("TIMEOUT", TimeOut);
+                return GetInt("TIMEOUT", Timeout);
             }
         }
 
@@ -83,7 +83,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
 
             QueueName = p.GetString("QUEUE");
             // A step stored without TIMEOUT loads as "30".
-            TimeOut = p.GetString("TIMEOUT", "30");
+            Timeout = p.GetString("TIMEOUT", Actions.Parameters.Default_SQSTimeout.ToString());
             ResultVariable = p.GetString("RESULTVARIABLE");
         }
 
@@ -93,7 +93,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
 
             p.Set("QUEUE", QueueName);
             // An empty timeout is not stored, so the next load falls back to "30".
-            p.Set("TIMEOUT", TimeOut, false);
+            p.Set("TIMEOUT", Timeout, false);
             p.Set("RESULTVARIABLE", ResultVariable);
         }
     }

@@ -74,8 +74,6 @@ namespace BelveNex.Plugins.Amazon.Binders.SQS
             base.Load(p, context);
 
             QueueURL = p.GetString("QUEUEURL");
-            // The attribute choice is read and written under ATTR with the same extra argument on
-            // both sides.
             SQSAttributesOptions = p.GetEnum<SQSAttributes>("ATTR", false);
             ResultVariable = p.GetString("RESULTVARIABLE");
         }

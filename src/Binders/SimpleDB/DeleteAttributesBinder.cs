@@ -14,12 +14,12 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
     {
         private string _DomainName;
         private string _ItemName;
+        private bool _IsCondition;
+        
         /// <summary>
         /// IsExist and IsNotExist are kept as opposite flags so two choices can bind to them; Load
         /// and Save always set them as a pair.
         /// </summary>
-        private bool _IsCondition;
-        
         private bool _IsExist;
         private bool _IsNotExist;
         private string _AttributeName;

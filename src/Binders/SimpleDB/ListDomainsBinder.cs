@@ -71,7 +71,7 @@ namespace BelveNex.Plugins.Amazon.Binders.SimpleDB
             base.Load(p, context);
 
             // A step without MAXDOMAIN loads with "100".
-            this.MaxNo = p.GetString("MAXDOMAIN", "100");
+            this.MaxNo = p.GetString("MAXDOMAIN", Actions.Parameters.Default_MaxNumDomain);
             if (p.Has("NEXTTOKEN")) this.NextToken = p.GetString("NEXTTOKEN");
             if (p.Has("RESULTVARIABLE")) this.ResultVariable = p.GetString("RESULTVARIABLE");
             this.Dataset = p.GetString("RESULTDATASET");
